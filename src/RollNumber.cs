@@ -1,0 +1,110 @@
+using UnityEngine;
+using UnityEngine.UI;
+/// <summary>
+/// Counts a Text from begin up to end over timeRoll seconds. The roll flag set to true means it has
+/// finished.
+/// </summary>
+public class RollNumber : MonoBehaviour
+{
+	public int begin;
+	private float tmp;
+	public int end;
+	private float speed;
+	public bool hightScore;
+	public bool highWave;
+	public Text mesh;
+	private float sec;
+
+	private int fadeCout = 5;
+	private bool roll;
+	private float timeRoll = 1f;
+	private Transform mTransform;
+	void Awake()
+	{
+		mTransform = transform;
+	}
+	void OnEnable()
+	{
+		// Speed is units per second, so the full range is covered in one second by default.
+		speed = end  - begin;
+		tmp = begin;
+		if (hightScore)
+		{
+			// Despite the flag, the counter still animates after the high score or wave is shown,
+			// because roll set to false keeps it running.
+			roll = false;
+			mesh.text = PlayerPrefs.GetInt("HighScore" + GameManager.levelScene, 0) + string.Empty;
+		}
+		if (highWave)
+		{
+			roll = false;
+			mesh.text = PlayerPrefs.GetInt("HighWave", 1) + string.Empty;
+		}
+	}
+	public void SetRoll()
+	{
+		roll = false;
+		begin = 0;
+		tmp = begin;
+	}
+	void Update()
+	{
+		if (roll)
+			return;
+		sec += Time.deltaTime;
+		if ((int)tmp != end)
+		{
+			tmp += Time.deltaTime * speed;
+			// Ends the roll when time is up, or once the count falls to zero or below.
+			if (sec >= timeRoll || tmp <= 0)
+			{
+				tmp = end;
+				begin = end;
+				roll = true;
+			}
+			mesh.text = (int)tmp + string.Empty;
+		}
+	}
+	public void Roll(int start, int finish, float time = 1)
+	{
+		sec = 0f;
+		roll = false;
+		begin = start;
+		end = finish;
+		speed = end  - begin;
+		tmp = begin;
+		timeRoll = time;
+	}
+	public void UpdateHighScore()
+	{
+		mesh.text = PlayerPrefs.GetInt("HighScore" + GameManager.levelScene, 0) + string.Empty;
+		Fade();
+	}
+	public void UpdateHighWave()
+	{
+
+	}
+	/// <summary>
+	/// Blinks the children off and on every 0.15 s. fadeCout is never reset, so it runs five times
+	/// the first time only.
+	/// </summary>
+	private void Fade()
+	{
+		for (int i = 0; i < mTransform.childCount; i++)
+		{
+			mTransform.GetChild(i).gameObject.SetActive(false);
+		}
+		Invoke("Fade2", 0.15f);
+	}
+	private void Fade2()
+	{
+		fadeCout--;
+		for (int i = 0; i < mTransform.childCount; i++)
+		{
+			mTransform.GetChild(i).gameObject.SetActive(true);
+		}
+		if (fadeCout == 0)
+			return;
+		Invoke("Fade", 0.15f);
+	}
+}

@@ -1,0 +1,233 @@
+using ABIPlugins;
+using Facebook.Unity;
+using UnityEngine;
+using UnityEngine.UI;
+using Game;
+using System.Collections.Generic;
+
+public class UIFriendLeaderboard : SingletonPopup<UIFriendLeaderboard>
+{
+    [SerializeField] public Image imgAvatar;
+    [SerializeField] public Text txtName, txtEndless, txtStar, txtLimit, txtPower, txtCombat, txtPvpPoint, txtLevel, txtVip;
+    [SerializeField] public Button btnClose;
+    public List<GameObject> listSpaceshipObject;
+    [SerializeField] public Button btnLogin;
+    [SerializeField] public Button btnShare;
+    [SerializeField] public Image imgSpaceship;
+    private int[] startPower = new int[10] { 10, 11, 11, 12, 12, 13, 14, 15, 16, 17 };
+
+    #region Card
+    [Header("Card")]
+    public List<Image> borderCard;
+    public List<Image> iconCard;
+    public List<Sprite> activeIconCard;
+    public Sprite inActiveCard;
+    public List<Sprite> typeCard;
+    #endregion
+    #region CustomSpaceShip
+    [Header("Space")]
+    public List<Image> spaceShip;
+    public List<SkinSpaceShip> skinSpaceShip;
+    #endregion
+
+    [Header("Miniship")]
+    public List<Image> miniShip;
+
+    private void Start()
+    {
+        btnClose.onClick.AddListener(() => ClickClose());
+        btnLogin.onClick.AddListener(() => ClickLogin());
+        btnShare.onClick.AddListener(() => ShareFacebook());
+    }
+    private void ClickLogin()
+    {
+        Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK);
+        // The callback argument is ignored, so the name, both avatars and the buttons update on
+        // every callback.
+        SingletonGame<FBManager>.Instance.OnLoginClick((callback) =>
+        {
+            txtName.text = GAMESTATE.name;
+            Singleton<HomeController>.Instance.Setimagewithid(imgAvatar, GAMESTATE.user_id);
+            // Also updates the avatar on the home screen, not just in this popup.
+            Singleton<HomeController>.Instance.Setimagewithid(Singleton<HomeController>.Instance.imgAvatar, GAMESTATE.user_id);
+            btnLogin.gameObject.SetActive(false);
+            btnShare.gameObject.SetActive(true);
+
+        });
+    }
+    private void ShareFacebook()
+    {
+        Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK);
+        Share.Instance.ShareScreenshotWithText(" Hey, This is my game progress in Alien Shooter \n" +
+            "http://blog.example/2018/07/galaxy-attack-alien-shooter.html");
+    }
+    private void ClickClose()
+    {
+        Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK);
+        Hide();
+    }
+    public void Show(User user, Sprite avatar, bool isUser)
+    {
+        imgAvatar.sprite = avatar;
+        string _name = user.n;
+        // Names longer than 16 characters are cut to the first 16 so they fit the label.
+        if (user.n.Length > 16)
+        {
+            _name = user.n.Substring(0, 16);
+        }
+        txtName.text = _name;
+        txtEndless.text = user.b.ToString();
+        txtLevel.text = "Lv <color=Yellow>" + user.c.ToString() + "</color>";
+        txtStar.text = user.d.ToString();
+        // Values below 2 are raised to 2 before use as an index, so this also changes the passed
+        // User. user.h indexes both listSpaceshipObject and the 10-entry startPower table.
+        if (user.h < 2)
+            user.h = 2;
+                
+        listSpaceshipObject[user.h].SetActive(true);
+        // The stored limit is offset by 10 for display, so 0 shows as 10.
+        txtLimit.text = (user.f + 10).ToString();
+        // Shown power adds a per-ship base to the stored value. Example: h = 3, g = 5 gives 12 + 5
+        // = 17.
+        txtPower.text = (user.g + startPower[user.h]).ToString();
+        txtCombat.text = user.e.ToString();
+        txtPvpPoint.text = user.pvpPoint.ToString();
+        HandleListSpaceSHip(user.listSpaceShip, ref spaceShip);
+        HandleListMiniship(user.listMiniShip, ref miniShip);
+        HandleListCard(user.listCard, ref borderCard, ref iconCard);
+        txtVip.text = user.vip.ToString();
+        // Login and share buttons are only set when showing the player's own profile; for a friend
+        // they keep whatever state they had.
+        if (isUser)
+        {
+            if (FB.IsLoggedIn)
+            {
+                btnLogin.gameObject.SetActive(false);
+                btnShare.gameObject.SetActive(true);
+            }
+            else
+            {
+                btnLogin.gameObject.SetActive(true);
+                btnShare.gameObject.SetActive(false);
+            }
+        }
+        Show();
+    }
+
+    /// <summary>
+    /// Decodes a packed decimal int, five digits from the ten-thousands place down; a nonzero digit
+    /// at position i tints mini-ship i white. Example: 10100 lights slots 0 and 2. Zero leaves
+    /// every slot untouched.
+    /// </summary>
+    private void HandleListMiniship(int listMiniShip, ref List<Image> _MiniShip)
+    {
+        int j = 10000;
+        int k0 = listMiniShip;
+        if (k0 == 0)
+        {
+            return;
+        }
+        for (int i = 0; i < 5; i++)
+        {
+            var k1 = k0 / j;
+            if (k1 != 0)
+            {
+                _MiniShip[i].color = Color.white;
+            }
+            k0 %= j;
+            j /= 10;
+        }
+    }
+    /// <summary>
+    /// Reads a packed decimal long one digit per card, starting at the billions place, for cards
+    /// 1..9. Digit 1-4 picks border typeCard[digit-1] and the active icon; any other digit leaves
+    /// that card as it was. Example: with 0203000000, card 1 gets border 2 and card 3 gets border
+    /// 3.
+    /// </summary>
+    private void HandleListCard(long _listCard, ref List<Image> _border, ref List<Image> _iconCard)
+    {
+        long j = 1000000000;
+        long k0 = _listCard;
+        if (k0 == 0)
+        {
+            return;
+        }
+        // Nine passes only reach the tens place, so the lowest digit of the value is never read.
+        for (int i = 1; i <= 9; i++)
+        {
+            var k1 = k0 / j;
+            if (k1 >= 1 && k1 <= 4)
+            {
+                switch (k1 - 1)
+                {
+                    case 0:
+                        _border[i - 1].sprite = typeCard[0];
+                        _iconCard[i - 1].sprite = activeIconCard[i - 1];
+                        break;
+                    case 1:
+                        _border[i - 1].sprite = typeCard[1];
+                        _iconCard[i - 1].sprite = activeIconCard[i - 1];
+                        break;
+                    case 2:
+                        _border[i - 1].sprite = typeCard[2];
+                        _iconCard[i - 1].sprite = activeIconCard[i - 1];
+                        break;
+                    case 3:
+                        _border[i - 1].sprite = typeCard[3];
+                        _iconCard[i - 1].sprite = activeIconCard[i - 1];
+                        break;
+                }
+            }
+            k0 %= j;
+            j /= 10;
+        }
+    }
+    /// <summary>
+    /// Ten passes cover every digit from the billions place to the ones place. Digit 0 blacks out
+    /// ship i; 1 shows the default skin and 2-4 show Skin1-Skin3. Example: 1200000000 shows ship 1
+    /// default, ship 2 in Skin1 and blacks out the other eight.
+    /// </summary>
+    private void HandleListSpaceSHip(long listSpaceShip, ref List<Image> _listSpaceShip)
+    {
+        long j = 1000000000;
+        long k0 = listSpaceShip;
+        // A zero value returns before the loop, so no ship is blacked out and the images keep
+        // their last state.
+        if (k0 == 0)
+        {
+            return;
+        }
+        for (int i = 1; i <= 10; i++)
+        {
+            var k1 = k0 / j;
+            if (k1 >= 0 && k1 <= 4)
+            {
+                switch (k1)
+                {
+                    case 0:
+                        _listSpaceShip[i - 1].color = Color.black;
+                        break;
+                    case 1:
+                        _listSpaceShip[i - 1].color = Color.white;
+                        _listSpaceShip[i - 1].sprite = skinSpaceShip[i - 1].defaultSkin;
+                        break;
+                    case 2:
+                        _listSpaceShip[i - 1].color = Color.white;
+                        _listSpaceShip[i - 1].sprite = skinSpaceShip[i - 1].Skin1;
+                        break;
+                    case 3:
+                        _listSpaceShip[i - 1].color = Color.white;
+                        _listSpaceShip[i - 1].sprite = skinSpaceShip[i - 1].Skin2;
+                        break;
+                    case 4:
+                        _listSpaceShip[i - 1].color = Color.white;
+                        _listSpaceShip[i - 1].sprite = skinSpaceShip[i - 1].Skin3;
+                        break;
+
+                }
+            }
+            k0 %= j;
+            j /= 10;
+        }
+    }
+}
