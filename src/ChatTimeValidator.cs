@@ -9,7 +9,7 @@ using UnityEngine;
 public class ChatTimeValidator
 {
     /// <summary>
-    /// Limits checked together by IsCanSendNextMsg: at most about 5 sends per minute, 20 per ten
+    /// Limits checked together by IsCanSendNextMsg: at most 5 sends per minute, 20 per ten
     /// minutes, and 5 seconds between any two sends.
     /// </summary>
     private const int oneMinuteMsgLimit = 5;
@@ -80,7 +80,7 @@ public class ChatTimeValidator
             oneMinuteSendCount = 0;
             oneMinuteLastTime = Time.realtimeSinceStartup;
         }
-        else if (oneMinuteSendCount > oneMinuteMsgLimit)
+        else if (oneMinuteSendCount >= oneMinuteMsgLimit)
         {
             // Example: window started at 100s, now 130s, gives a wait of 30 seconds.
             waitingTimeForNextMsg = (int)((1 * 60) - (Time.realtimeSinceStartup - oneMinuteLastTime));
@@ -97,7 +97,7 @@ public class ChatTimeValidator
             tenMinutesSendCount = 0;
             tenMinutesLastTime = Time.realtimeSinceStartup;
         }
-        else if (tenMinutesSendCount > tenMinutesMsgLimit)
+        else if (tenMinutesSendCount >= tenMinutesMsgLimit)
         {
             waitingTimeForNextMsg = (int)((10 * 60) - (Time.realtimeSinceStartup - tenMinutesLastTime));
             return false;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 
 /// <summary>
 /// Spins the object around z at speedRoll degrees per second, starting from its rotation when

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using UnityEngine;
-using UnityEngine.Networking;
 
 /// <summary>
 /// One spawn entry as it appears in the level data. Fields are set through public setters during

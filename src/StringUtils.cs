@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using UnityEngine.Purchasing;
 
 
 public class StringUtils

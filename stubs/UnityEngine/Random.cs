@@ -1,0 +1,27 @@
+// Stand-in for the Unity engine's Random, over System.Random.
+namespace UnityEngine
+{
+    public static class Random
+    {
+        static System.Random rng = new System.Random();
+
+        public static void InitState(int seed) { rng = new System.Random(seed); }
+
+        /// <summary>An int from min up to max, max excluded (min when max is not above it).</summary>
+        public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
+
+        /// <summary>A float from min to max, both included.</summary>
+        public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
+
+        public static float value { get { return (float)rng.NextDouble(); } }
+
+        public static Vector2 insideUnitCircle
+        {
+            get
+            {
+                float a = Range(0f, Mathf.PI * 2f), r = Mathf.Sqrt(value);
+                return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r);
+            }
+        }
+    }
+}

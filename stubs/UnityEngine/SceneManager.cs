@@ -1,0 +1,46 @@
+// Stand-in for the Unity engine's SceneManagement: LoadScene ends the open scene (all but the
+// DontDestroyOnLoad objects) at the end of the frame and builds the named one through the
+// builder the host registered for it; a scene without a builder opens empty under its name.
+using UnityEngine.Events;
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode { Single, Additive }
+
+    public struct Scene
+    {
+        public string name { get; internal set; }
+        public int buildIndex { get { return -1; } }
+        public bool isLoaded { get { return true; } }
+        public int handle { get; internal set; }
+    }
+
+    public static class SceneManager
+    {
+        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
+
+        public static Scene GetActiveScene() { return new Scene { name = Engine.ActiveScene, handle = Engine.SceneHandle }; }
+
+        public static void LoadScene(string sceneName) { Engine.RequestScene(sceneName); }
+
+        public static void LoadScene(string sceneName, LoadSceneMode mode) { Engine.RequestScene(sceneName); }
+
+        public static AsyncOperation LoadSceneAsync(string sceneName)
+        {
+            var op = new AsyncOperation();
+            Engine.RequestScene(sceneName);
+            sceneLoadedOnce = op;
+            return op;
+        }
+
+        static AsyncOperation sceneLoadedOnce;
+
+        internal static void RaiseLoaded()
+        {
+            var op = sceneLoadedOnce;
+            sceneLoadedOnce = null;
+            op?.Complete();
+            sceneLoaded?.Invoke(GetActiveScene(), LoadSceneMode.Single);
+        }
+    }
+}
