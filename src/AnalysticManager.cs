@@ -1,9 +1,7 @@
 using System;
 using Firebase.Analytics;
 using UnityEngine;
-using DalmeRo.Ultils;
 using Firebase;
-using Http;
 
 /// <summary>
 /// Singleton that pushes player traits as Firebase user properties once Firebase is ready, and

@@ -1,7 +1,5 @@
 using UnityEngine;
-using DG.Tweening;
 using UnityEngine.UI;
-using RGSK;
 
 public class ChoseButon : MonoBehaviour
 {

@@ -1,4 +1,3 @@
-using TpLib;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

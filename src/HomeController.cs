@@ -3,12 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using ABIPlugins;
 using Facebook.Unity;
-using Firebase.Analytics;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 using Newtonsoft.Json;
-using Firebase.Database;
 using Localization;
 
 
@@ -609,7 +606,7 @@ public class HomeController : Singleton<HomeController> {
     void ClickAvatar()
     {
         user = GAMESTATE.Us;
-        UIFriendLeaderboard.Instance.Show(user, imgAvatar.sprite);
+        UIFriendLeaderboard.Instance.Show(user, imgAvatar.sprite, true);
     }
 
     void ClickBestSale()

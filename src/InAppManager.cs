@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using TordeFen;
-using DefaultNamespace;
 using Localization;
 using UnityEngine;
 using UnityEngine.Purchasing;

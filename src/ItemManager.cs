@@ -1,9 +1,7 @@
 using System;
 using ABIPlugins;
-using Spine.Unity;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using DG.Tweening;
 
 public class ItemManager : Singleton<ItemManager>
 {

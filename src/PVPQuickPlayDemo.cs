@@ -1,4 +1,3 @@
-using BPUtils;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,5 @@
 using UnityEngine;
 using ABIPlugins;
-using Store;
-using TFramework;
 using Localization;
 
 public class PvPGameManager :  GameManager
@@ -27,9 +25,9 @@ public class PvPGameManager :  GameManager
     {
         Debug.Log("clear pvp");
         // Drop counters are cleared at the start of each PvP match.
-        for (int i = 0; i < GameManager.GAMESTATE.turnDropSpaceShip.Length; i++)
+        for (int i = 0; i < GAMESTATE.turnDropSpaceShip.Length; i++)
         {
-            GameManager.GAMESTATE.turnDropSpaceShip[i] = 0;
+            GAMESTATE.turnDropSpaceShip[i] = 0;
         }
         // The number of HUD slots decides whether 2-player or 4-player screens are used.
         maxPlayer = playerInGames.Length;

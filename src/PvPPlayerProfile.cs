@@ -1,5 +1,4 @@
 using System.Collections;
-using BPUtils;
 using UnityEngine;
 using UnityEngine.UI;
 using Localization;

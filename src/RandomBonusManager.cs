@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using ABIPlugins;
-using JsonFx.Json;
 
 /// <summary>
 /// Picks a random bonus ship. Ships that are not owned give their weight to the owned ones, and a

@@ -1,9 +1,7 @@
 using System;
-using BPUtils;
 using UnityEngine;
 
 using UnityEngine.UI;
-using ExitGames.Client.Photon;
 using ABIPlugins;
 using Facebook.Unity;
 using Localization;

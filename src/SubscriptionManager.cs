@@ -1,9 +1,5 @@
 using System;
-using Facebook.Unity;
-using Stores.Purchasing;
 using UnityEngine;
-using UnityEngine.Analytics;
-using UnityEngine.Networking;
 
 /// <summary>
 /// Three 30-day subscriptions, each stored as a PlayerPrefs flag, an end time, a last-claim time

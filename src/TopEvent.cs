@@ -1,5 +1,4 @@
 using Facebook.Unity;
-using TpLib;
 using UnityEngine;
 using UnityEngine.UI;
 

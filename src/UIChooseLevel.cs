@@ -1,11 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using ABI.CrossLib;
-using ABI.CrossLib.Garage;
 using ABIPlugins;
 using AbiClientLib;
-using DG.Tweening;
 using Localization;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using TordeFen;
-using Spine.Unity;
 
 /// <summary>
 /// End-of-round screen for special missions; levelSpecial is 1-based and indexes ten-entry reward

@@ -1,11 +1,7 @@
-using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
-using Spine.Unity;
-using TMPro;
 using TordeFen;
-using DailyQuestMain;
 
 /// <summary>
 /// Campaign end screen; isWin must be set before Start runs, since Start and OnEnable both read it.

@@ -2,7 +2,6 @@ using ABIPlugins;
 using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.UI;
-using Game;
 using System.Collections.Generic;
 
 public class UIFriendLeaderboard : SingletonPopup<UIFriendLeaderboard>

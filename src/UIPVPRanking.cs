@@ -1,10 +1,8 @@
 using System.Collections.Generic;
-using Firebase.RemoteConfig;
 using Localization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using AbiClientLib;
 using AbiClientLib.Message.Impl;
 using AbiClientLib.Data;
 

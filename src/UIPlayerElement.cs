@@ -78,7 +78,7 @@ public class UIPlayerElement : MonoBehaviour
 
         Debug.Log("Loading profile completed " + facebookId);
 
-        SingletonPopup<UIFriendLeaderboard>.Instance.Show(user, imgAvatar.sprite);
+        SingletonPopup<UIFriendLeaderboard>.Instance.Show(user, imgAvatar.sprite, false);
 			}
 		});
 	}

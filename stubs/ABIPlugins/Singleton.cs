@@ -1,5 +1,6 @@
 // Stand-in for the maker's ABIPlugins library: Singleton<T>. A small working replacement:
-// Instance is the scene's object of T (active or not), or a new object carrying T.
+// Instance is the scene's object of T (active or not), or a new object carrying T, made whole
+// as the library's prefab would be.
 using UnityEngine;
 
 namespace ABIPlugins
@@ -13,7 +14,7 @@ namespace ABIPlugins
             get
             {
                 if (instance == null) instance = FindObjectOfType<T>(true);
-                if (instance == null) instance = new GameObject(typeof(T).Name).AddComponent<T>();
+                if (instance == null) instance = Engine.Make<T>(true);
                 return instance;
             }
         }

@@ -9,8 +9,9 @@ namespace ABIPlugins
 {
     public class BasePopup : MonoBehaviour
     {
-        public virtual void Show(Action onShown = null)
+        public virtual void Show(Action onShowing = null, bool animated = true, Action onShown = null)
         {
+            onShowing?.Invoke();
             gameObject.SetActive(true);
             PopupManager.Instance.Push(this);
             onShown?.Invoke();
@@ -35,12 +36,7 @@ namespace ABIPlugins
             get
             {
                 if (instance == null) instance = FindObjectOfType<T>(true);
-                if (instance == null)
-                {
-                    var go = new GameObject(typeof(T).Name);
-                    go.SetActive(false);
-                    instance = go.AddComponent<T>();
-                }
+                if (instance == null) instance = Engine.Make<T>(false);
                 return instance;
             }
         }

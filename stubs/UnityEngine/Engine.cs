@@ -70,6 +70,20 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// A new object carrying T, made whole as a scene would give it (blank placeholders for its
+        /// serialized references), active or not: what a library makes when the scene has none.
+        /// </summary>
+        public static T Make<T>(bool active) where T : Component
+        {
+            var go = new GameObject(typeof(T).Name);
+            go.SetActive(false);
+            var c = go.AddComponent<T>();
+            FillPlaceholders(new List<GameObject> { go });
+            if (active) go.SetActive(true);
+            return c;
+        }
+
         /// <summary>A blank asset (Sprite, Texture2D, AudioClip, ...) under a name.</summary>
         public static T Asset<T>(string name) where T : Object { return (T)BlankAsset(typeof(T), name); }
 
@@ -372,10 +386,10 @@ namespace UnityEngine
                 else Debug.Log("Scene '" + name + "' has no builder: it opens empty.");
             }
             catch (Exception e) { Report(e); }
-            finally { building = false; }
             var made = created;
             created = null;
             FillPlaceholders(made);
+            building = false;
             foreach (var g in made)
                 if (!g.destroyed && g.activeInHierarchy)
                     foreach (var c in g.components.ToArray())

@@ -87,6 +87,12 @@ namespace UnityEngine
             return transform.position + new Vector3((p.x / Screen.width * 2f - 1f) * w, (p.y / Screen.height * 2f - 1f) * h, p.z);
         }
 
+        public Vector3 WorldToViewportPoint(Vector3 p)
+        {
+            var s = WorldToScreenPoint(p);
+            return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
+        }
+
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
             float h = orthographicSize, w = h * aspect;

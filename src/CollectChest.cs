@@ -1,0 +1,6 @@
+/// <summary>Where a chest came from, for analytics.</summary>
+public enum CollectChest
+{
+    IAP,
+    SpecialMode
+}

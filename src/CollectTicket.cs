@@ -1,0 +1,7 @@
+/// <summary>Where drone tickets came from, for analytics.</summary>
+public enum CollectTicket
+{
+    BestSale,
+    Inapp,
+    Quest
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Tournament events sent to the game while it runs.
+/// </summary>
+public enum EventFireState
+{
+    StartReward
+}

@@ -1,0 +1,2 @@
+/// <summary>Messages published on a chat channel, each with its sender.</summary>
+public delegate void OnGetMessages(ChannelData channelData, ChatUserData[] senders, MessageData[] messages);

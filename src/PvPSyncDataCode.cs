@@ -1,0 +1,9 @@
+/// <summary>
+/// What a scene tells PvPGameFlowHandler.FireGameEvent.
+/// </summary>
+public enum PvPSyncDataCode
+{
+    LoadRoomCompleted,
+    LoadGamePlayCompleted,
+    GameDataChange
+}

@@ -1,0 +1,5 @@
+/// <summary>What crystals were spent on, for analytics.</summary>
+public enum SpendCrystal
+{
+    Card
+}

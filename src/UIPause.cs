@@ -1,0 +1,39 @@
+using ABIPlugins;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The pause popup (UIGameplay.btnPause opens it): while it is open, time, sound and the game
+/// stand still; btnResume closes it.
+/// </summary>
+public class UIPause : SingletonPopup<UIPause>
+{
+    public Button btnResume;
+
+    void Start()
+    {
+        btnResume.onClick.AddListener(() => Hide());
+    }
+
+    void OnEnable()
+    {
+        Time.timeScale = 0f;
+        AudioListener.volume = 0f;
+        ItemManager.isPause = true;
+        if (GameManager.state == GameManager.State.Playing)
+        {
+            GameManager.state = GameManager.State.Pause;
+        }
+    }
+
+    void OnDisable()
+    {
+        Time.timeScale = 1f;
+        AudioListener.volume = 1f;
+        ItemManager.isPause = false;
+        if (GameManager.state == GameManager.State.Pause)
+        {
+            GameManager.state = GameManager.State.Playing;
+        }
+    }
+}
