@@ -1,15 +1,28 @@
 // What a contact brings when the scene has no active object of that tag: the host makes one,
-// with the components the game reads from it, kept only for the frame of the contact.
+// with the components the game reads from it (registered by area), kept only for the frame of
+// the contact.
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 
-public static class Contacts
+public static partial class Contacts
 {
+    static readonly Dictionary<string, Func<GameObject>> makers = new Dictionary<string, Func<GameObject>>();
+
+    static partial void RegisterGameplay();
+
     public static GameObject Make(string tag)
     {
-        var g = new GameObject(tag);
+        if (makers.Count == 0) RegisterGameplay();
+        GameObject g;
+        if (makers.TryGetValue(tag, out var make)) g = make();
+        else
+        {
+            g = new GameObject(tag);
+            g.AddComponent<BoxCollider2D>();
+        }
         g.tag = tag;
-        g.AddComponent<BoxCollider2D>();
-        Object.Destroy(g);
+        UnityEngine.Object.Destroy(g);
         return g;
     }
 }

@@ -6,6 +6,7 @@
 //   hit NAME TAG      delivers a contact with an object of that tag to NAME
 //   wait SECONDS      runs frames for that long
 //   show              prints the open scene, the popups open, the music and each active text
+//   peer ...          acts as another player's client on the same stand-in servers (Peer.cs)
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -34,6 +35,12 @@ public static class Host
         string verb = parts[0].ToLowerInvariant();
         string arg = parts.Length > 1 ? parts[1] : null;
         string rest = parts.Length > 2 ? parts[2] : null;
+        try { Run(verb, arg, rest, line, output); }
+        catch (Exception e) { Engine.Report(e); }
+    }
+
+    static void Run(string verb, string arg, string rest, string line, TextWriter output)
+    {
         switch (verb)
         {
             case "click" when arg != null: Click(arg, output); break;
@@ -45,6 +52,7 @@ public static class Host
                 else output.WriteLine("wait takes seconds, not '" + arg + "'");
                 break;
             case "show": Show(output); break;
+            case "peer" when arg != null: Peer.Execute(arg, rest ?? "", output); Settle(); break;
             default: output.WriteLine("unknown command: " + line.Trim()); break;
         }
     }

@@ -25,9 +25,12 @@ public sealed class GameRun : IDisposable
         }
     }
 
-    public GameRun()
+    /// <summary>Starts the game on "Home", with these saved PlayerPrefs (int, float or string) on the device.</summary>
+    public GameRun(params (string key, object value)[] prefs)
     {
         example = context.LoadFromAssemblyName(new AssemblyName("Example"));
+        foreach (var (key, value) in prefs)
+            Static("UnityEngine.PlayerPrefs", value is int ? "SetInt" : value is float ? "SetFloat" : "SetString", key, value);
         Static("Host", "Start");
     }
 
@@ -55,6 +58,20 @@ public sealed class GameRun : IDisposable
         try { return Type(type).InvokeMember(method, BindingFlags.InvokeMethod | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static, null, null, args); }
         catch (TargetInvocationException e) { throw e.InnerException; }
     }
+
+    /// <summary>A static field or property of the game, its stand-ins or the host (Instance, state, ...).</summary>
+    public dynamic Get(string type, string member)
+    {
+        return Type(type).InvokeMember(member, BindingFlags.GetField | BindingFlags.GetProperty | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.FlattenHierarchy, null, null, null);
+    }
+
+    public void SetStatic(string type, string member, object value)
+    {
+        Type(type).InvokeMember(member, BindingFlags.SetField | BindingFlags.SetProperty | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.FlattenHierarchy, null, null, new[] { value });
+    }
+
+    /// <summary>The exceptions the game's scripts threw so far, as Unity logs them.</summary>
+    public int Errors { get { return ((System.Collections.ICollection)Get("UnityEngine.Engine", "Errors")).Count; } }
 
     public dynamic New(string type, params object[] args) { return Activator.CreateInstance(Type(type), args); }
 

@@ -131,15 +131,19 @@ namespace UnityEngine
         public bool mute { get; set; }
         public float pitch { get; set; } = 1f;
         public bool playOnAwake { get; set; }
-        public bool isPlaying { get; private set; }
+        bool playing;
+        float startedAt;
+
+        /// <summary>A clip plays for its length (a second here), or on and on when it loops.</summary>
+        public bool isPlaying { get { return playing && clip != null && (loop || Time.unscaledTime < startedAt + clip.length); } }
 
         /// <summary>The clip last started with PlayOneShot.</summary>
         public AudioClip LastOneShot { get; private set; }
 
-        public void Play() { isPlaying = clip != null; }
-        public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
-        public void UnPause() { isPlaying = clip != null; }
+        public void Play() { playing = clip != null; startedAt = Time.unscaledTime; }
+        public void Stop() { playing = false; }
+        public void Pause() { playing = false; }
+        public void UnPause() { playing = clip != null; }
         public void PlayOneShot(AudioClip c) { LastOneShot = c; }
         public void PlayOneShot(AudioClip c, float volumeScale) { LastOneShot = c; }
     }
