@@ -329,7 +329,7 @@ public class EventBackButton : Singleton<EventBackButton>
                 ChatHandler.Instance.Disconnected();
                 ChatHandler.Instance.UnsubscribeDefaultChannels();
 
-                Singleton<WaitScene>.Instance.LoadScene("EndlessChose");
+                Singleton<WaitScene>.Instance.LoadScene("EndLessChose");
             }
         }
     }

@@ -210,16 +210,15 @@ public class HomeController : Singleton<HomeController> {
             // skipped and the first gift after install can be granted on any later day.
             if (dayReturn != 0)
             {
-                if (TimeFromToGoogle.Instance.Now().DayOfYear <= PlayerPrefs.GetInt("DayNew", 0))
+                if (TimeFromToGoogle.Instance.Now().Year == PlayerPrefs.GetInt("YearNew", 0) && TimeFromToGoogle.Instance.Now().DayOfYear <= PlayerPrefs.GetInt("DayNew", 0))
                 {
                     ItemManager.isCheckRentGun = true;
                     return;
                 }
             }
             // The consecutive-day streak grows only when today is exactly one day after the last
-            // visit. Because DayOfYear is compared, a visit on Jan 1 after Dec 31 does not count
-            // and resets allDay to 0.
-            if (TimeFromToGoogle.Instance.Now().DayOfYear == PlayerPrefs.GetInt("DayNew", 0) + 1)
+            // visit, Jan 1 after Dec 31 included.
+            if (TimeFromToGoogle.Instance.Now().AddDays(-1).DayOfYear == PlayerPrefs.GetInt("DayNew", 0) && TimeFromToGoogle.Instance.Now().AddDays(-1).Year == PlayerPrefs.GetInt("YearNew", 0))
             {
                 ItemManager.isCheckRentGun = false;
                 allDay++;
@@ -241,6 +240,7 @@ public class HomeController : Singleton<HomeController> {
 
             UIDailyGiftNew.Instance.Show(dayReturn);
             PlayerPrefs.SetInt("DayNew", TimeFromToGoogle.Instance.Now().DayOfYear);
+            PlayerPrefs.SetInt("YearNew", TimeFromToGoogle.Instance.Now().Year);
             PlayerPrefs.SetInt("DayReturn", dayReturn);
             PlayerPrefs.SetInt("ActiveDay", PlayerPrefs.GetInt("ActiveDay", 0) + 1);
             PlayerPrefs.SetInt("AllDayReturn", allDay);
@@ -626,7 +626,7 @@ public class HomeController : Singleton<HomeController> {
             // This stamps an expiry 20 days ahead the first time the pack is shown.
             // CheckBestSalePack reads the stamp to hold back this pack until that day.
             ItemManager.Instance.WriteTimestamp("TimeBestSale" + targetPack, Singleton<TimeFromToGoogle>.Instance.UtcNow().AddDays(20));
-            PlayerPrefs.GetInt("SaveDaySale" + targetPack, 1);
+            PlayerPrefs.SetInt("SaveDaySale" + targetPack, 1);
         }
         switch (targetPack)
         {

@@ -35,6 +35,36 @@ public static partial class Scenes
         return reward;
     }
 
+    /// <summary>The daily gift of days 1..28: 1000 gold a day, 10 crystal each seventh day.</summary>
+    static void DailyGift(Transform canvas)
+    {
+        var gift = Add<UIDailyGiftNew>("UIDailyGiftNew", canvas, false);
+        gift.giftId = new int[28];
+        gift.giftAmount = new int[28];
+        for (int day = 1; day <= 28; day++)
+        {
+            gift.giftId[day - 1] = day % 7 == 0 ? 2 : 1;
+            gift.giftAmount[day - 1] = day % 7 == 0 ? 10 : 1000;
+        }
+    }
+
+    /// <summary>The profile popup (UIFriendLeaderboard) with its lists: 10 ships, 9 cards, 5 drones.</summary>
+    public static UIFriendLeaderboard ProfilePopup(Transform parent)
+    {
+        var profile = Add<UIFriendLeaderboard>("UIFriendLeaderboard", parent, false);
+        Buttons(profile, "btnClose", "btnLogin", "btnShare");
+        profile.listSpaceshipObject = new System.Collections.Generic.List<GameObject>(new GameObject[10]);
+        profile.spaceShip = new System.Collections.Generic.List<Image>(new Image[10]);
+        profile.skinSpaceShip = new System.Collections.Generic.List<SkinSpaceShip>();
+        for (int i = 0; i < 10; i++) profile.skinSpaceShip.Add(new SkinSpaceShip());
+        profile.borderCard = new System.Collections.Generic.List<Image>(new Image[9]);
+        profile.iconCard = new System.Collections.Generic.List<Image>(new Image[9]);
+        profile.activeIconCard = new System.Collections.Generic.List<Sprite>(new Sprite[9]);
+        profile.typeCard = new System.Collections.Generic.List<Sprite>(new Sprite[4]);
+        profile.miniShip = new System.Collections.Generic.List<Image>(new Image[5]);
+        return profile;
+    }
+
     static void Home()
     {
         Managers();
@@ -48,6 +78,8 @@ public static partial class Scenes
         Add<ButtonHomeController>("ButtonHomeController", canvas);
         Add<EventBackButton>("EventBackButton", canvas).type = 0;
         RewardPanel(canvas);
+        DailyGift(canvas);
+        ProfilePopup(canvas);
         SpinPopup(canvas);
         StartPackPopup(canvas);
     }

@@ -1,0 +1,61 @@
+using System;
+using Xunit;
+
+public class HomeTests
+{
+    [Fact]
+    public void HomeShowsTheLevelAndMusicAndItsButtonsOpenTheirScenes()
+    {
+        using var game = new GameRun(("Level", 7));
+        var home = game.Do("show");
+        Assert.Contains("scene Home", home);
+        Assert.Contains("text txtLevelMax: Lv 7", home);
+        Assert.Matches("music MusicMenu[12]", home);
+        Assert.Contains("button btnSingleplayer", home);
+        Assert.Contains("scene ChoseLevel", game.Do("click btnSingleplayer", "show"));
+        Assert.Equal(0, game.Errors);
+    }
+
+    [Fact]
+    public void ADailyVisitShowsTheNextDaysGiftAndRecordsTheStreak()
+    {
+        var yesterday = DateTime.Now.AddDays(-1);
+        using var game = new GameRun(("Level", 3), ("DayNew", yesterday.DayOfYear), ("YearNew", yesterday.Year),
+            ("DayReturn", 2), ("AllDayReturn", 4), ("ActiveDay", 7));
+        var home = game.Do("show");
+        Assert.Contains("popup UIDailyGiftNew", home);
+        Assert.Contains("text txtDay: Day 3", home);
+        Assert.Equal(3, game.Int("DayReturn"));
+        Assert.Equal(5, game.Int("AllDayReturn"));
+        Assert.Equal(8, game.Int("ActiveDay"));
+        Assert.Equal(DateTime.Now.DayOfYear, game.Int("DayNew"));
+    }
+
+    [Fact]
+    public void TheFirstRunOnlyRecordsTheDayAndAVisitAfterTheYearEndStillGetsItsGift()
+    {
+        using (var first = new GameRun(("Level", 3)))
+        {
+            Assert.DoesNotContain("UIDailyGiftNew", first.Do("show"));
+            Assert.Equal(DateTime.Now.DayOfYear, first.Int("DayNew"));
+        }
+        using var game = new GameRun(("Level", 3), ("DayNew", new DateTime(DateTime.Now.Year - 1, 12, 31).DayOfYear),
+            ("YearNew", DateTime.Now.Year - 1), ("DayReturn", 28), ("AllDayReturn", 4));
+        Assert.Contains("text txtDay: Day 1", game.Do("show"));
+        Assert.Equal(DateTime.Now.Year, game.Int("YearNew"));
+        Assert.Equal(DateTime.Now.DayOfYear == 1 ? 5 : 0, game.Int("AllDayReturn"));
+    }
+
+    [Fact]
+    public void TheBackKeyClosesTheOpenPopupElseAsksToQuit()
+    {
+        using var game = new GameRun();
+        Assert.Contains("popup UISetting", game.Do("click btnSetting", "show"));
+        Assert.DoesNotContain("popup", game.Do("key Escape", "show"));
+        var asked = game.Do("key Escape", "show");
+        Assert.Contains("popup DialogConfirm", asked);
+        Assert.Contains("Do you want to quit", asked);
+        game.Do("click btnOk");
+        Assert.True((bool)game.Get("UnityEngine.Engine", "QuitRequested"));
+    }
+}
