@@ -65,6 +65,25 @@ public static partial class Scenes
         return profile;
     }
 
+    /// <summary>The small sprite parts of Home: a profile panel's close button, a touch-dimmed button,
+    /// a flag, a discount label, and the buy-item dialog with its inspector-wired buttons.</summary>
+    static void SmallParts(Transform canvas)
+    {
+        var panel = Obj("PanelProfile", canvas);
+        var close = Add<ButonClose>("ButonClose", panel.transform);
+        close.gameObject.AddComponent<BoxCollider2D>();
+        close.listspace = new Sprite[1];
+        var touch = Add<CheckingTouch>("CheckingTouch", canvas);
+        touch.boxButton = touch.gameObject.AddComponent<BoxCollider2D>();
+        touch.clButton = touch.gameObject.AddComponent<SpriteRenderer>();
+        Add<WorldCupFlag>("WorldCupFlag", canvas).flag = new Sprite[31];
+        Add<TxtDiscount>("TxtDiscount", canvas).skuSale = "";
+        var buy = Add<UIDialogBuyItem>("UIDialogBuyItem", canvas, false);
+        buy.listSprItem = new System.Collections.Generic.List<Sprite>(new Sprite[35]);
+        Button("btnYes", buy.transform).onClick.AddPersistentListener(buy.OnClickYes);
+        Button("btnNo", buy.transform).onClick.AddPersistentListener(buy.OnClickNo);
+    }
+
     static void Home()
     {
         Managers();
@@ -80,6 +99,7 @@ public static partial class Scenes
         RewardPanel(canvas);
         DailyGift(canvas);
         ProfilePopup(canvas);
+        SmallParts(canvas);
         SpinPopup(canvas);
         StartPackPopup(canvas);
     }
