@@ -1,9 +1,11 @@
+using AbiClientLib.Data;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
 /// Ship picker of the hangar ("Upgrade"): the skin panels, the unlock and upgrade effects (no new
-/// upgrade while one plays), the combat power shown, and the ship rent offer (uiRentGun).
+/// upgrade while one plays), the combat power shown, and the ship rent offer (uiRentGun) of
+/// rentPack, which Rentmanager takes unless it was rented before.
 /// </summary>
 public class IconPickUpgrade : Singleton<IconPickUpgrade>
 {
@@ -20,11 +22,13 @@ public class IconPickUpgrade : Singleton<IconPickUpgrade>
     public GameObject uiRentGun;
     public Button btnRent;
     public int timeRent = 86400;
+    public Mini_RentPack rentPack;
 
     void Start()
     {
         ItemManager.isInUpgrade = true;
         btnRent.onClick.AddListener(ClickRent);
+        Rentmanager.instance.Handle_MiniRentPack(rentPack);
         uiRentGun.SetActive(GAMESTATE._has_rentpack == 1 || Rentmanager._is_count_time);
         btnRent.gameObject.SetActive(GAMESTATE._has_rentpack == 1);
         UpdateCP();
@@ -39,6 +43,7 @@ public class IconPickUpgrade : Singleton<IconPickUpgrade>
     {
         Rentmanager.instance.Action_Rent(timeRent);
         btnRent.gameObject.SetActive(false);
+        UpdateCP();
     }
 
     public void SetNotiSpaceship()
