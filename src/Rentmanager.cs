@@ -80,7 +80,9 @@ public class Rentmanager: MonoBehaviour {
 		PlayerPrefs.SetInt("IS_RENT", 2);
 		PlayerPrefs.SetInt(_current_minirent._reference, 1);
 		// These PlayerPrefs keys grant the rented ship's power while the rental lasts. Out_date
-		// clears them to 0.
+		// puts back the ship's own values, kept here.
+		PlayerPrefs.SetInt("RentLimitPower", PlayerPrefs.GetInt("LimitPower" + _current_minirent.index));
+		PlayerPrefs.SetInt("RentPowerUpShip", PlayerPrefs.GetInt("PowerUpShip" + _current_minirent.index));
 		PlayerPrefs.SetInt("LimitPower" + _current_minirent.index, 3);
 		PlayerPrefs.SetInt("PowerUpShip" + _current_minirent.index, 7);
 		_is_count_time = true;
@@ -89,9 +91,8 @@ public class Rentmanager: MonoBehaviour {
 	public void Out_date()
 	{
 		Debug.Log("Out_Date");
-		PlayerPrefs.SetInt(_current_minirent._reference, 0);
-		PlayerPrefs.SetInt("LimitPower" + _current_minirent.index, 0);
-		PlayerPrefs.SetInt("PowerUpShip" + _current_minirent.index, 0);
+		PlayerPrefs.SetInt("LimitPower" + _current_minirent.index, PlayerPrefs.GetInt("RentLimitPower"));
+		PlayerPrefs.SetInt("PowerUpShip" + _current_minirent.index, PlayerPrefs.GetInt("RentPowerUpShip"));
 		_is_count_time = false;
 		PlayerPrefs.SetInt("IS_RENT", 0);
 		// The rent pack is cleared to null. Handle_MiniRentPack sets it again before the next

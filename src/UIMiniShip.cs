@@ -303,8 +303,9 @@ public class UIMiniShip : MonoBehaviour
         }
         else
         {
-            btnUnlockTicket.gameObject.SetActive(true);
-            btnUnlockPiece.gameObject.SetActive(true);
+            // Drones unlock in order: no unlock while "Require unlock" shows.
+            btnUnlockTicket.gameObject.SetActive(!requireUnlockObj.activeSelf);
+            btnUnlockPiece.gameObject.SetActive(!requireUnlockObj.activeSelf);
             uiUnlock.SetActive(false);
 
             txtUnlockTicket.text = requireUnlock[UIUpgradeShip.instance.currentIndexMini].ToString();
