@@ -1,0 +1,165 @@
+using System;
+using Xunit;
+
+public class HangarTests
+{
+    /// <summary>A count as the game saves pieces and drone tickets.</summary>
+    static string Code(int n) { return Convert.ToString(n * 32 + 5, 2); }
+
+    static int Stars(GameRun game)
+    {
+        int lit = 0;
+        foreach (var star in game.Get("UIMiniShip", "instance").imgStar)
+            if (star.sprite.name == "sprStarActive") lit++;
+        return lit;
+    }
+
+    [Fact]
+    public void TabsAndSelectionShowEachDroneAndTheInfo()
+    {
+        using var game = new GameRun();
+        string shown = game.Do("click btnUpgrade", "click tabMiniShip", "click btnNext", "show");
+        Assert.Contains("text txtNameMini: Bot ERA-7", shown);
+        Assert.Contains("Require unlock <Color=Yellow>Alien Mercenacy</Color>", shown);
+        Assert.Contains("text txtTicket: 0/20", shown);
+        Assert.DoesNotContain("btnSkin1", shown);
+        Assert.Equal(2, Stars(game));
+        shown = game.Do("click btnMiniShip5", "show");
+        Assert.Contains("text txtNameMini: Thunder Spirit", shown);
+        Assert.DoesNotContain("button btnNext", shown);
+        Assert.Equal(4, Stars(game));
+        shown = game.Do("click tabMainShip", "click btnInfoCP", "show");
+        Assert.Contains("popup PanelCPInfo", shown);
+        Assert.Contains("button btnSkin1", shown);
+        Assert.Equal(0, game.Errors);
+    }
+
+    [Fact]
+    public void UnlockWithTicketsAndGoldThenWithPieces()
+    {
+        using var game = new GameRun(("Gold", 3000), ("TicketMiniship", Code(12)), ("Piece", Code(25)));
+        game.Do("click btnUpgrade", "click tabMiniShip", "click btnUnlockTicket");
+        Assert.Equal(1, game.Int("MiniShip1"));
+        Assert.Equal(1000, game.Int("Gold"));
+        Assert.Equal(Code(2), game.Str("TicketMiniship"));
+        Assert.True(game.Get("IconPickUpgrade", "Instance").fxUnlock.activeSelf);
+        Assert.Contains("text txtCP: " + game.Int("CombatPower"), game.Do("show"));
+        int cp = game.Int("CombatPower");
+        game.Do("click btnNext", "click btnUnlockPiece");
+        Assert.Equal(1, game.Int("MiniShip2"));
+        Assert.Equal(Code(5), game.Str("Piece"));
+        Assert.Equal(1000, game.Int("Gold"));
+        Assert.Equal(cp + 1000, game.Int("CombatPower"));
+        Assert.Equal(2, game.Int("AchiownDrone"));
+        Assert.Equal(0, game.Errors);
+    }
+
+    [Fact]
+    public void ShortUnlockOpensTheShopOnItsTabAndTheOrderHolds()
+    {
+        using var game = new GameRun(("Gold", 1000), ("TicketMiniship", Code(10)), ("Piece", Code(50)));
+        string shown = game.Do("click btnUpgrade", "click tabMiniShip", "click btnUnlockTicket", "show");
+        Assert.Contains("text txtMessage: Not enough gold. Get more?", shown);
+        Assert.Contains("text txtTab: Gold", game.Do("click btnOk", "show"));
+        game.Do("click DialogInapp/btnClose", "click btnNext", "click btnNext");
+        Assert.Contains("no button named btnUnlockPiece", game.Do("click btnUnlockPiece"));
+        Assert.Equal(0, game.Int("MiniShip3"));
+        game.Do("click btnBack", "click btnBack", "click btnUnlockPiece", "click btnNext", "click btnUnlockTicket");
+        Assert.Contains("text txtMessage: Not enough drone tickets to unlock this drone. Get more?", game.Do("show"));
+        Assert.Contains("text txtTab: Drone Tickets", game.Do("click btnOk", "show"));
+        Assert.Equal(1, game.Int("MiniShip1"));
+        Assert.Equal(0, game.Int("MiniShip2"));
+        Assert.Equal(1000, game.Int("Gold"));
+        Assert.Equal(0, game.Errors);
+    }
+
+    [Fact]
+    public void UpgradeStopsAtPowerTen()
+    {
+        using var game = new GameRun(("Gold", 5000), ("MiniShip1", 1), ("PowerMiniShip1", 8),
+            ("TicketMiniship", Code(5)), ("Piece", Code(5)));
+        game.Do("click btnUpgrade", "click tabMiniShip", "click btnUpgradeTicket", "click btnUpgradeTicket");
+        Assert.Equal(9, game.Int("PowerMiniShip1"));
+        Assert.Equal(4000, game.Int("Gold"));
+        game.Do("wait 1", "click btnUpgradePiece", "wait 1");
+        Assert.Equal(10, game.Int("PowerMiniShip1"));
+        Assert.Equal(Code(4), game.Str("Piece"));
+        Assert.Contains("text upgradeMaxTicket: MAX", game.Do("show"));
+        game.Do("click btnUpgradeTicket", "click btnUpgradePiece");
+        Assert.Equal(10, game.Int("PowerMiniShip1"));
+        Assert.Equal(Code(4), game.Str("TicketMiniship"));
+        Assert.Equal(4000, game.Int("Gold"));
+        Assert.Equal(0, game.Errors);
+    }
+
+    [Fact]
+    public void TryNowLoadsTheTryLevelWithThatDrone()
+    {
+        using var game = new GameRun();
+        string shown = game.Do("click btnUpgrade", "click tabMiniShip", "click btnMiniShip3", "click btnTryNow", "show");
+        Assert.Contains("scene Loading", shown);
+        Assert.Equal(0, game.Get("GameManager", "levelScene"));
+        Assert.Equal(3, game.Get("ItemManager", "miniShipTryNow"));
+        Assert.True(game.Get("DialogItemManager", "check"));
+    }
+
+    [Fact]
+    public void RentRaisesTheShipForItsTimeThenPutsItBack()
+    {
+        using var game = new GameRun(("PowerUpShip1", 2), ("LimitPower1", 1));
+        game.Do("click btnUpgrade");
+        int cp = game.Int("CombatPower");
+        game.Do("click btnRent");
+        Assert.Equal(7, game.Int("PowerUpShip1"));
+        Assert.Equal(3, game.Int("LimitPower1"));
+        Assert.True(game.Int("CombatPower") > cp);
+        Assert.Contains("text txtCP: " + game.Int("CombatPower"), game.Do("show"));
+        game.Do("key Escape", "wait 300");
+        Assert.InRange((double)game.Get("Rentmanager", "_time_remaing").TotalSeconds, 290, 305);
+        Assert.Equal(2, game.Int("IS_RENT"));
+        game.Do("wait 310");
+        Assert.Equal(0, game.Int("IS_RENT"));
+        Assert.Equal(2, game.Int("PowerUpShip1"));
+        Assert.Equal(1, game.Int("LimitPower1"));
+        Assert.DoesNotContain("btnRent", game.Do("click btnUpgrade", "show"));
+        Assert.Equal(0, game.Errors);
+    }
+
+    [Fact]
+    public void RentalGoesOnAfterARestart()
+    {
+        var keys = new[] { "IS_RENT", "TimeForRent", "INFOR_RENT_PACK", "RentPack1", "LimitPower1", "PowerUpShip1", "RentLimitPower", "RentPowerUpShip" };
+        var saved = new (string, object)[keys.Length];
+        using (var first = new GameRun(("LimitPower1", 1)))
+        {
+            first.Do("click btnUpgrade", "click btnRent");
+            for (int i = 0; i < keys.Length; i++)
+                saved[i] = (keys[i], i == 1 || i == 2 ? first.Str(keys[i]) : (object)first.Int(keys[i]));
+        }
+        using var game = new GameRun(saved);
+        string shown = game.Do("click btnUpgrade", "show");
+        Assert.DoesNotContain("btnRent", shown);
+        Assert.True(game.Get("IconPickUpgrade", "Instance").uiRentGun.activeSelf);
+        Assert.Equal(3, game.Int("LimitPower1"));
+        game.Do("wait 600");
+        Assert.Equal(0, game.Int("IS_RENT"));
+        Assert.Equal(1, game.Int("LimitPower1"));
+        Assert.False(game.Get("IconPickUpgrade", "Instance").uiRentGun.activeSelf);
+        Assert.Equal(0, game.Errors);
+    }
+
+    [Fact]
+    public void BackClosesAPopupThenASkinPanelThenLeavesForHome()
+    {
+        using var game = new GameRun();
+        game.Do("click btnUpgrade", "click btnSkin4", "click btnInfoCP");
+        string shown = game.Do("key Escape", "show");
+        Assert.DoesNotContain("popup PanelCPInfo", shown);
+        Assert.DoesNotContain("button btnSkin1", shown);
+        shown = game.Do("key Escape", "show");
+        Assert.Contains("scene Upgrade", shown);
+        Assert.Contains("button btnSkin1", shown);
+        Assert.Contains("scene Home", game.Do("key Escape", "show"));
+        Assert.Equal(0, game.Errors);
+    }
+}
