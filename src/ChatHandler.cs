@@ -25,7 +25,7 @@ public class FriendListData {
 public class ChatHandler : MonoBehaviour, IChatClientListener{
 
 	/// <summary>
-	/// AddFriend rejects only when the count is already above 50, so a list can hold 51 entries.
+	/// AddFriend rejects once the list holds 50 friends.
 	/// </summary>
 	public const int MAX_FRIEND_PERMISION = 50; 
 	public ChatClient chatClient;
@@ -97,7 +97,7 @@ public class ChatHandler : MonoBehaviour, IChatClientListener{
 		LoadLocalFriendListData();
 		for(int i = 0; i < mFriendListData.friendsList.Count;i++) {
 			chatClient.AddFriends(new string[] { 
-				mFriendListData.friendsList[i].id
+				mFriendListData.friendsList[i].SenderID
 			});
 		}
 		chatClient.SetOnlineStatus(ChatUserStatus.Online);
@@ -200,7 +200,7 @@ public class ChatHandler : MonoBehaviour, IChatClientListener{
 
 	public void RemoveFriend(ChatUserData user) {
 		if(IsFriend(user)) {
-			chatClient.RemoveFriends(new string[] { user.id });
+			chatClient.RemoveFriends(new string[] { user.SenderID });
 			CheckRemoveWaitingRequestFriend(user);
 			for(int i = 0; i < mFriendListData.friendsList.Count;i++) {
 				if(mFriendListData.friendsList[i].IsSameUser(user)) {
@@ -245,7 +245,7 @@ public class ChatHandler : MonoBehaviour, IChatClientListener{
 
 	public void AddFriend(ChatUserData user, Action<bool, string> callback = null) {
 		// On rejection the callback runs and nothing is added or saved.
-		if(mFriendListData.friendsList.Count > MAX_FRIEND_PERMISION) {
+		if(mFriendListData.friendsList.Count >= MAX_FRIEND_PERMISION) {
 			if(callback != null)
 				callback(false, "Reach max friend");
 			return;
@@ -262,7 +262,7 @@ public class ChatHandler : MonoBehaviour, IChatClientListener{
 		// The callback reports success before the server call and the local save.
 		if(callback != null)
 			callback(true, string.Empty);
-		chatClient.AddFriends(new string[] { user.id });
+		chatClient.AddFriends(new string[] { user.SenderID });
 		CheckRemoveWaitingRequestFriend(user);
 		mFriendListData.friendsList.Add(user);
 		SaveLocalFriendList(mFriendListData);

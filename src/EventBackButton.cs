@@ -326,10 +326,10 @@ public class EventBackButton : Singleton<EventBackButton>
             {
                 ItemManager.fromChat = false;
                 ItemManager.isChatScene = false;
-                ChatHandler.Instance.Disconnected();
                 ChatHandler.Instance.UnsubscribeDefaultChannels();
+                ChatHandler.Instance.Disconnected();
 
-                Singleton<WaitScene>.Instance.LoadScene("EndlessChose");
+                Singleton<WaitScene>.Instance.LoadScene("EndLessChose");
             }
         }
     }

@@ -18,9 +18,9 @@ public class PWMData
         this.level = level;
         this.combat = combat;
 
-        // Each new challenge gets a random 5-character code that is used as the room password and
-        // to match join or cancel messages.
-        this.roomCode = StringUtils.RandomString(5);
+        // Each new challenge gets a room code of its stake (RoomCodeFactory), numeric as the waiting
+        // room's invite reads it; it is the room password and matches join or cancel messages.
+        this.roomCode = RoomCodeFactory.CoinToRoomCode(bet).ToString();
     }
 
     public static PWMData Parse(string json) {

@@ -119,8 +119,7 @@ public class UIFriendManager : MonoBehaviour
     }
 
     public void OnFriendRequestEvent(ChatUserData friend) {
-        // Request items are made under the friend list content, not under friendRequestContent.
-        UIFriendRequestItem instance       = Instantiate(fiendRequestItemPrefab, Vector3.zero, Quaternion.identity, friendListContent);
+        UIFriendRequestItem instance       = Instantiate(fiendRequestItemPrefab, Vector3.zero, Quaternion.identity, friendRequestContent);
         instance.SetData(friend);
         instance.MovetToTop();
         friendRequestList.Add(instance);

@@ -2,8 +2,8 @@
 // a chat server kept in this process. A client connects under the user id of its
 // AuthenticationValues; its callbacks are queued and delivered inside Service(). Channels keep
 // their messages as history; a private message reaches its target and is echoed to its sender;
-// a status change reaches every client that listed the user with AddFriends (friends are listed
-// by the id that starts a user id). Calls while not connected report an error and do nothing.
+// a status change reaches every client that listed the user's id with AddFriends. Calls while
+// not connected report an error and do nothing.
 using System;
 using System.Collections.Generic;
 
@@ -140,7 +140,7 @@ namespace ExitGames.Client.Photon.Chat
             {
                 if (!this.friends.Contains(friend)) this.friends.Add(friend);
                 foreach (ChatClient client in online)
-                    if (client.status != ChatUserStatus.Offline && client.UserId.StartsWith(friend, StringComparison.Ordinal))
+                    if (client.status != ChatUserStatus.Offline && client.UserId == friend)
                     {
                         string user = client.UserId;
                         int userStatus = client.status;
@@ -188,7 +188,7 @@ namespace ExitGames.Client.Photon.Chat
             string user = UserId;
             int userStatus = status;
             foreach (ChatClient client in online)
-                if (client.friends.Exists(friend => user.StartsWith(friend, StringComparison.Ordinal)))
+                if (client.friends.Contains(user))
                     client.pending.Enqueue(() => client.listener.OnStatusUpdate(user, userStatus, false, null));
         }
     }

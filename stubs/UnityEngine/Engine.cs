@@ -613,7 +613,7 @@ namespace UnityEngine
                     if (engine ? f.IsInitOnly && !typeof(UnityEventBase).IsAssignableFrom(f.FieldType) : !SerializedFields(t).Contains(f)) continue;
                     if (f.IsInitOnly)
                     {
-                        ((UnityEventBase)f.GetValue(dst))?.CopyPersistent((UnityEventBase)f.GetValue(src));
+                        ((UnityEventBase)f.GetValue(dst))?.CopyPersistent((UnityEventBase)f.GetValue(src), map);
                         continue;
                     }
                     f.SetValue(dst, CopyValue(f.GetValue(src), map, 0));
@@ -629,7 +629,7 @@ namespace UnityEngine
             if (v is UnityEventBase ev)
             {
                 var copy = (UnityEventBase)Activator.CreateInstance(t, true);
-                copy.CopyPersistent(ev);
+                copy.CopyPersistent(ev, map);
                 return copy;
             }
             if (v is Array arr)

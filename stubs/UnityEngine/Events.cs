@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's UnityEvent and UnityAction. Listeners added at run time are
 // called in order; listeners set up "in the inspector" (AddPersistentListener, the host's) are
-// also kept when an object is cloned, as Unity keeps them.
+// also kept when an object is cloned, as Unity keeps them: a listener on an object of the cloned
+// tree goes to that object's clone.
 using System;
 using System.Collections.Generic;
 
@@ -16,11 +17,12 @@ namespace UnityEngine.Events
         internal readonly List<Delegate> persistent = new List<Delegate>();
         internal readonly List<Delegate> runtime = new List<Delegate>();
 
-        internal void CopyPersistent(UnityEventBase other)
+        internal void CopyPersistent(UnityEventBase other, IDictionary<Object, Object> clones)
         {
             if (other == null) return;
             persistent.Clear();
-            persistent.AddRange(other.persistent);
+            foreach (var d in other.persistent)
+                persistent.Add(d.Target is Object o && clones.TryGetValue(o, out var c) ? Delegate.CreateDelegate(d.GetType(), c, d.Method) : d);
         }
 
         protected IEnumerable<Delegate> Listeners()
@@ -49,7 +51,9 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call) { runtime.Add(call); }
         public void RemoveListener(UnityAction<T0> call) { runtime.Remove(call); }
         public void AddPersistentListener(UnityAction<T0> call) { persistent.Add(call); }
-        public void Invoke(T0 arg0) { foreach (UnityAction<T0> d in Listeners()) d(arg0); }
+        /// <summary>An inspector listener that takes no argument, as Unity allows.</summary>
+        public void AddPersistentListener(UnityAction call) { persistent.Add(call); }
+        public void Invoke(T0 arg0) { foreach (var d in Listeners()) if (d is UnityAction<T0> a) a(arg0); else ((UnityAction)d)(); }
     }
 
     [Serializable]
