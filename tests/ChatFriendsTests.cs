@@ -143,9 +143,11 @@ public class ChatFriendsTests
         }
         using (var game = Ann(("Level", 5), ("Gold", 900), ("TotalCrystal", 5)))
         {
-            game.Do("click WorldChannel/btnPWM", "click btn1000Gold");
+            game.Do("peer challenge 1000", "click pwmButton");
+            Assert.Contains("txtMessage: Not enough gold to join this room. Get more?", game.Do("show"));
+            game.Do("click btnCancel", "click WorldChannel/btnPWM", "click btn1000Gold");
             Assert.Contains("txtMessage: Not enough gold. Get more?", game.Do("show"));
-            Assert.DoesNotContain("challenge", game.Do("peer inbox"));
+            Assert.DoesNotContain("Ann raised", game.Do("peer inbox"));
             game.Do("click btnCancel", "click WorldChannel/btnPWM", "click btn5Crystal");
             string code = Regex.Match(game.Do("peer inbox"), "Ann raised a challenge on World: 5 Crystal, room (\\d+)").Groups[1].Value;
             Assert.Contains("scene FindMatchMulti", game.Do("show"));
