@@ -120,7 +120,7 @@ public static class Host
     /// <summary>
     /// A contact between NAME and an object of the tag: an active object of that tag that the
     /// game has (such as the player's ship), else one the host makes with what the tag carries.
-    /// Both sides get OnTriggerEnter2D, as the physics engine sends it.
+    /// Both sides get OnTriggerEnter2D, then OnTriggerStay2D, as the physics engine sends them.
     /// </summary>
     static void Hit(string name, string tag, TextWriter output)
     {
@@ -130,9 +130,12 @@ public static class Host
             ?? Contacts.Make(tag);
         var otherCollider = other.GetComponent<Collider2D>() ?? other.AddComponent<BoxCollider2D>();
         var targetCollider = target.GetComponent<Collider2D>();
-        target.SendMessage("OnTriggerEnter2D", otherCollider, SendMessageOptions.DontRequireReceiver);
-        if (targetCollider != null && other.activeInHierarchy)
-            other.SendMessage("OnTriggerEnter2D", targetCollider, SendMessageOptions.DontRequireReceiver);
+        foreach (var message in new[] { "OnTriggerEnter2D", "OnTriggerStay2D" })
+        {
+            if (target.activeInHierarchy) target.SendMessage(message, otherCollider, SendMessageOptions.DontRequireReceiver);
+            if (targetCollider != null && other.activeInHierarchy)
+                other.SendMessage(message, targetCollider, SendMessageOptions.DontRequireReceiver);
+        }
         Settle();
     }
 

@@ -16,11 +16,20 @@ public class BonusMiniController : MonoBehaviour
     }
 
     /// <summary>
-    /// type indexes both listSprMini and Player.miniShip, so both arrays must share the same order
-    /// and length.
+    /// The drop is drawn from 0..ItemManager.countAvaiableMini-1, a count of owned drones: it is
+    /// the type-th owned slot (MiniShip1..5). type indexes both listSprMini and Player.miniShip, so
+    /// both arrays must share the same order and length.
     /// </summary>
     public void SetType(int type)
     {
+        for (int slot = 0; slot < Player.Instance.miniShip.Length; slot++)
+        {
+            if (ItemManager.Instance.GetMiniShip(slot + 1) == 1 && type-- == 0)
+            {
+                type = slot;
+                break;
+            }
+        }
         this.type = type;
         sprBonusMini.sprite = listSprMini[type];
     }

@@ -231,6 +231,9 @@ public class Enemy : MonoBehaviour
 
 	public float TakeDame (int _dame)
 	{
+		if (hp <= 0) {
+			return hp;
+		}
 		hp -= _dame;
 		if (hp <= 0) {
 			hp = 0;
@@ -248,12 +251,13 @@ public class Enemy : MonoBehaviour
 	public void StartNew (float timeFlyEnd, int color = 0)
 	{
 		maxHp = hp;
-		// Only maxHp is scaled here; hp keeps the value set earlier. Example: maxHp 100,
-		// difficulty 2, wave 3 gives 100 + 0.15 * 2 * 3 * 100 = 190.
+		// The hp rises with the difficulty and the wave. Example: hp 100, difficulty 2, wave 3
+		// gives 100 + 0.15 * 2 * 3 * 100 = 190.
 		maxHp = maxHp + 0.15f * GameManager.difficultLevelCampaign * LevelManager.Instance.GetWave () * maxHp;
 		if (ItemManager.isSpecialSkin) {
 			maxHp += maxHp * 0.15f;
 		}
+		hp = maxHp;
 		mTransform.GetChild (0).GetChild (0).GetComponent<ImageChange> ().ChangeAll (typeEnemy, false);
 
 		if (timeDelayAnim == 0)

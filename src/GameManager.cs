@@ -637,8 +637,10 @@ public class GameManager : PvPGameMonoBehaviour
                     if (GameManager.levelScene == PlayerPrefs.GetInt("Level", 1) && GameManager.levelScene < SyncDataUtil.MAX_LEVEL)
                     {
                         PlayerPrefs.SetInt("PassCampaign" + GameManager.levelScene, 1);
+                        PlayerPrefs.SetInt("Level", GameManager.levelScene + 1);
                         Singleton<AnalysticManager>.Instance.SetLevelProperties();
                         ItemManager.statusFirstGame = true;
+                        goldMake = 1000 + 100 * (GameManager.levelScene - 1);
                         if (GameManager.levelScene % 4 == 0)
                         {
                             PlayerPrefs.SetInt("LevelBoss", GameManager.levelScene);
@@ -656,10 +658,6 @@ public class GameManager : PvPGameMonoBehaviour
 
 
 
-                        // This assignment replaces the boss bonus added just above, so first
-                        // clears on levels that are multiples of 4 get no boss gold. Example:
-                        // level 8 gives 1000 + 700 = 1700 before the multipliers.
-                        goldMake = 1000 + 100 * (GameManager.levelScene - 1);
                         if (PlayerPrefs.GetInt("Golden_Subscription") == 1)
                         {
                             // On first clear the 1.2x subscription bonus is applied before x2Gold.

@@ -2,26 +2,50 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// A campaign level on the level map (a Button): ClickLevel starts it once unlocked (level up to
-/// the saved "Level"), at the difficulty its stars open (PassCampaign{level}: 0 to 2).
+/// A level on the level map (a Button). A campaign level is open up to the saved "Level" and
+/// shows its stars (StarOfLevel, PassCampaign{level}); ClickLevel starts it at the difficulty its
+/// stars open (0 to 2). A special mission (LevelSpecial{level}) opens one every 6 campaign levels,
+/// as UIChooseLevel takes its locks off, and starts in special mode.
 /// </summary>
 public class LevelItem : MonoBehaviour
 {
     public int level;
+    public bool special;
 
     void Start()
     {
-        GetComponent<Button>().onClick.AddListener(ClickLevel);
+        Button button = GetComponent<Button>();
+        button.onClick.AddListener(ClickLevel);
+        button.interactable = IsOpen();
+        StarOfLevel stars = GetComponent<StarOfLevel>();
+        if (stars != null)
+        {
+            stars.Show(PlayerPrefs.GetInt("PassCampaign" + level, 0));
+        }
+    }
+
+    bool IsOpen()
+    {
+        return special ? (PlayerPrefs.GetInt("Level", 0) - 1) / 6 >= level : level <= PlayerPrefs.GetInt("Level", 1);
     }
 
     public void ClickLevel()
     {
-        if (level > PlayerPrefs.GetInt("Level", 1))
+        if (!IsOpen())
         {
             return;
         }
-        GameManager.levelScene = level;
-        GameManager.difficultLevelCampaign = Mathf.Min(PlayerPrefs.GetInt("PassCampaign" + level, 0), 2);
+        ItemManager.isSpecialMode = special;
+        if (special)
+        {
+            ItemManager.levelSpecial = level;
+            GameManager.difficultLevelCampaign = 0;
+        }
+        else
+        {
+            GameManager.levelScene = level;
+            GameManager.difficultLevelCampaign = Mathf.Min(PlayerPrefs.GetInt("PassCampaign" + level, 0), 2);
+        }
         Singleton<WaitScene>.Instance.LoadScene("Loading");
     }
 }

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The gun of the player's ship: while the game is playing it fires a bullet from the
-/// "BullPlayer" pool every fireDelay seconds, straight up, for gun level + 1 damage (double in
+/// The gun of the player's ship: while the game is playing it fires a bullet from the pool
+/// every fireDelay seconds, straight up, for gun level + 1 damage (double in
 /// super mode, which lasts superTime seconds) with the damage card's bonus. minDropBonusDuration
 /// is the least time between two ship drops.
 /// </summary>
@@ -50,11 +50,18 @@ public class PlayerController : MonoBehaviour
             return;
         }
         sec = 0f;
+        Fire();
+    }
+
+    /// <summary>A bullet of the gun now, from the pool ("BullLightX" for ship 9, "BullPlayer" else).</summary>
+    public BulletController Fire()
+    {
         float dmg = (levelBull + 1) * (super ? 2 : 1);
         BulletController.CalculateCardDamage(ref dmg);
-        BulletController bull = PoolUtils.Spawn<BulletController>("BullPlayer", transform.position + Vector3.up / 2, Quaternion.identity);
+        BulletController bull = PoolUtils.Spawn<BulletController>(typeBull == (int)TypeBull.LIGHT_X ? "BullLightX" : "BullPlayer", transform.position + Vector3.up / 2, Quaternion.identity);
         bull.typeBullet = typeBull;
         bull.dmg = dmg;
         bull.speed = speedBullet;
+        return bull;
     }
 }

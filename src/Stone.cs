@@ -430,10 +430,10 @@ public class Stone : MonoBehaviour
                 {
                     FireSpecial();
                 }
-                // FireSpecial already despawned the stone when it ran, so this is a second despawn
-                // call in that path.
-                PoolUtils.Despawn(transform);
             }
+            // FireSpecial already despawned the stone when it fired, so this is a second despawn
+            // call in that path; it recycles the stones FireSpecial leaves (below y -4).
+            PoolUtils.Despawn(transform);
         }
 
     }

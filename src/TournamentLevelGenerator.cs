@@ -69,10 +69,10 @@ public class TournamentLevelGenerator : MonoBehaviour
 
 	public void Init(CPRange cPRange)
 	{
-		// CPRange is 1-based here; a value of 0 or above 5 indexes outside the band tables and
-		// throws.
-		TournamentLevelGenerator.MIN_CAMPAIGN_LEVEL = TournamentLevelGenerator.MIN_CAMPAIGN_LEVEL_BY_CP[(int)cPRange - 1];
-		TournamentLevelGenerator.MAX_CAMPAIGN_LEVEL = TournamentLevelGenerator.MAX_CAMPAIGN_LEVEL_BY_CP[(int)cPRange - 1];
+		// CPRange is 1-based here; the top league (Range_6) plays the band of Range_5.
+		int band = Mathf.Min((int)cPRange, MIN_CAMPAIGN_LEVEL_BY_CP.Length) - 1;
+		TournamentLevelGenerator.MIN_CAMPAIGN_LEVEL = TournamentLevelGenerator.MIN_CAMPAIGN_LEVEL_BY_CP[band];
+		TournamentLevelGenerator.MAX_CAMPAIGN_LEVEL = TournamentLevelGenerator.MAX_CAMPAIGN_LEVEL_BY_CP[band];
 		// Integer division runs first: for band 1, 50 / 4 = 12, times 3 boss modes gives 36 unique
 		// bosses.
 		this.maxUniqueBoss = (float)(TournamentLevelGenerator.MAX_CAMPAIGN_LEVEL / TournamentLevelGenerator.CAMPAIGN_BOSS_DURATION * TournamentLevelGenerator.MAX_RANDOM_BOSS_MODE);

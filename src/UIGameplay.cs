@@ -4,10 +4,11 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
-/// The gameplay screen: the HUD (uiObj, with btnPause opening UIPause), the score, quest and ship
-/// recommendation views, the end dialogs and the ways out of a level: home, the next level (the
-/// next special mission, else back to the level map, which opens a newly passed campaign's next
-/// level) and replay.
+/// The gameplay screen: the HUD (uiObj, with btnPause opening UIPause), the score, the weekly
+/// quest's progress (while a quest is open, as its items drop only then), the ship
+/// recommendation, the end dialogs and the ways out of a level: home, the next level (the next
+/// special mission, else back to the level map, which opens a newly passed campaign's next level)
+/// and replay.
 /// </summary>
 public class UIGameplay : MonoBehaviour
 {
@@ -44,6 +45,7 @@ public class UIGameplay : MonoBehaviour
         btnNext.onClick.AddListener(ClickNextLevel);
         btnHomeWin.onClick.AddListener(ClickHome);
         btnReplayWin.onClick.AddListener(ClickReplayLose);
+        uiQuest.gameObject.SetActive(ItemManager.isQuestAvaiable);
         PlayMusicBackground();
     }
 

@@ -1,0 +1,204 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+
+public class CampaignTests
+{
+    /// <summary>The hits that clear waves 1..9 of a campaign level, each enemy dying in one bullet (a Ufo in two).</summary>
+    static readonly string[] Waves1To9 =
+    {
+        "wait 1.5", "hit Chicken(Clone) bull", "hit Ufo(Clone) bull", "hit Ufo(Clone) bull",
+        "wait 1.2", "hit Hairy(Clone) bull", "hit Stone(Clone) bull",
+        "wait 1.2", "hit Kamikaze(Clone) bull",
+        "wait 1.2", "hit Chicken(Clone) bull",
+        "wait 1.2", "hit Ufo(Clone) bull", "hit Ufo(Clone) bull",
+        "wait 1.2", "hit Hairy(Clone) bull",
+        "wait 1.2", "hit Chicken(Clone) bull", "hit Stone(Clone) bull",
+        "wait 1.2", "hit Kamikaze(Clone) bull",
+        "wait 1.2", "hit Chicken(Clone) bull", "wait 1.5",
+    };
+
+    static string Play(GameRun game, string level, params string[] then)
+    {
+        return game.Do(new[] { "click btnSingleplayer", "click " + level }.Concat(Waves1To9).Concat(then).ToArray());
+    }
+
+    static List<string> Analytics(GameRun game)
+    {
+        return (List<string>)game.Get("Firebase.Analytics.FirebaseAnalytics", "Logged");
+    }
+
+    static string WeekFromNow()
+    {
+        return DateTime.Now.AddDays(3).ToBinary().ToString();
+    }
+
+    [Fact]
+    public void LevelMapShowsReachedLevelsStarsEndlessBestQuestAndWhyTournamentIsLocked()
+    {
+        using var game = new GameRun(("Level", 8), ("PassCampaign1", 3), ("PassCampaign2", 1), ("HighWave", 17),
+            ("CurrentWeek", 1), ("ItemWeekyQuest", 2), ("TimeWeekyQuest", WeekFromNow()));
+        string map = game.Do("click btnSingleplayer", "show");
+        Assert.Contains("button Level8\n", map);
+        Assert.Contains("button Level9 (off)", map);
+        Assert.Contains("text star3: *", map);
+        Assert.Contains("text Level2/star1: *", map);
+        Assert.DoesNotContain("Level3/star1", map);
+        Assert.Contains("button Special1\n", map);
+        Assert.Contains("text Special2/lock: locked", map);
+        Assert.Contains("text txtQuest: 2/3", map);
+        string endless = game.Do("click btnEndless", "show");
+        Assert.Contains("text txtDataWave: 17", endless);
+        Assert.DoesNotContain("button Level8", endless);
+        Assert.Contains("text txtMessage: Pass 10 campaign levels first!", game.Do("click btnCampaign", "click btnTournament", "show"));
+        Assert.Equal(0, game.Errors);
+    }
+
+    [Fact]
+    public void WinPaysFirstClearGoldRecordsThePassAndOpensTheNextLevel()
+    {
+        using var game = new GameRun(("Gold", 100));
+        string end = Play(game, "Level1", "hit Ufo(Clone) bull", "hit Ufo(Clone) bull", "hit Chicken(Clone) bull", "wait 6", "show");
+        Assert.Contains("text txtGold: 1000", end);
+        Assert.Equal(1100, game.Int("Gold"));
+        Assert.Equal(1, game.Int("PassCampaign1"));
+        Assert.Equal(2, game.Int("Level"));
+        Assert.Contains("event Campaign_NORMAL_Win Level=1, LastSpaceShip=0", Analytics(game));
+        Assert.Contains("scene Loading", game.Do("click btnNext", "wait 1", "show"));
+        Assert.Equal(2, (int)game.Get("GameManager", "levelScene"));
+        Assert.Equal(0, game.Errors);
+    }
+
+    [Fact]
+    public void BossLevelFirstClearPaysTheBossGoldUnderTheSubscriptionAndX2()
+    {
+        using var game = new GameRun(("Level", 4), ("PowerUpShip1", 9), ("x2Gold", 1), ("Golden_Subscription", 1));
+        string end = Play(game, "Level4", "hit Boss bull", "hit Boss bull", "hit Boss bull", "hit Boss bull", "wait 6", "show");
+        Assert.Equal((int)((1300 + 20) * 1.2f) * 2, game.Int("Gold"));
+        Assert.Contains("text txtGoldBoss: 20", end);
+        Assert.Equal(4, game.Int("LevelBossSee"));
+    }
+
+    [Fact]
+    public void LossAfterTheReviveOfferPaysTheClearedWaves()
+    {
+        using var game = new GameRun();
+        string offer = game.Do("click btnSingleplayer", "click Level1", "wait 1.5", "hit Chicken(Clone) bull", "hit Ufo(Clone) bull",
+            "hit Ufo(Clone) bull", "wait 1.2", "hit Player BullEnemy", "wait 0.3", "show");
+        Assert.Contains("button btnRevive", offer);
+        string end = game.Do("click btnSkip", "wait 1", "show");
+        Assert.Contains("text txtGold: 11", end);
+        Assert.Equal(11, game.Int("Gold"));
+        Assert.Contains("event Campaign_NORMAL_Lose Level=1", Analytics(game));
+        Assert.Contains("scene Home", game.Do("click btnHomeLose", "show"));
+    }
+
+    [Fact]
+    public void RevivesAreOfferedByVipThenTheRunIsLost()
+    {
+        using var game = new GameRun(("NumLife", 5));
+        game.Do("click btnSingleplayer", "click Level1", "wait 1.5");
+        for (int death = 1; death <= 2; death++)
+        {
+            Assert.Contains("button btnRevive", game.Do("hit Player BullEnemy", "wait 0.3", "show"));
+            game.Do("click btnRevive", "wait 3");
+        }
+        string third = game.Do("hit Player BullEnemy", "wait 0.3", "show");
+        Assert.DoesNotContain("btnRevive", third);
+        Assert.Contains("button btnHomeLose", third);
+        Assert.Equal(3, game.Int("NumLife"));
+    }
+
+    [Fact]
+    public void BulletKillDropsABonusThatThePickupApplies()
+    {
+        using var game = new GameRun();
+        string kill = game.Do("click btnSingleplayer", "click Level1", "wait 1.5", "hit Ufo(Clone) bull", "show");
+        Assert.Contains("text Ufo(Clone)/label", kill);
+        string dead = game.Do("hit Ufo(Clone) bull", "show");
+        Assert.DoesNotContain("Ufo(Clone)", dead);
+        Assert.Contains("text Bonus(Clone)/label: Bonus", dead);
+        string picked = game.Do("hit Bonus(Clone) Player", "show");
+        Assert.DoesNotContain("Bonus(Clone)", picked);
+        Assert.Matches("text txtPowerLevel: S?Max", picked);
+    }
+
+    [Fact]
+    public void HardReplayRaisesEnemyHp()
+    {
+        using var game = new GameRun(("Level", 2), ("PassCampaign1", 1));
+        string shot = game.Do("click btnSingleplayer", "click Level1", "wait 1.5", "hit Chicken(Clone) bull", "show");
+        Assert.Contains("Chicken(Clone)", shot);
+        Assert.DoesNotContain("Chicken(Clone)", game.Do("hit Chicken(Clone) bull", "show"));
+    }
+
+    [Fact]
+    public void DroneDropIsAnOwnedDroneThatFightsForItsLifetimeAndPaysOneBossKill()
+    {
+        using var game = new GameRun(("Level", 4), ("MiniShip5", 1), ("PowerMiniShip5", 6));
+        Play(game, "Level4", "wait 50", "hit Boss bull");
+        string drone = game.Do("hit BonusMini(Clone) Player", "show");
+        Assert.Contains("text Drone5/label: drone 5", drone);
+        for (int i = 0; i < 10; i++) game.Do("hit Boss bull");
+        string after = game.Do("wait 2", "show");
+        Assert.DoesNotContain("label: Boss", after);
+        Assert.Equal(1, game.Int("AchitimesKillboss"));
+        Assert.DoesNotContain("drone 5", game.Do("wait 20", "show"));
+        Assert.Equal(0, game.Errors);
+    }
+
+    [Fact]
+    public void ShipNineBulletTakesAShareOfTheBossHpRaisedByTheDamageCard()
+    {
+        using var game = new GameRun(("Level", 48), ("PowerUpShip1", 4), ("SpaceShipNew9", 1), ("CardDamage", 2));
+        game.Do("click btnSingleplayer", "click Level48");
+        game.Do(Waves1To9.Take(Waves1To9.Length - 3).Concat(new[] { "wait 9", "hit Chicken(Clone) bull", "hit Bonus(Clone) Player", "wait 2" }).ToArray());
+        Assert.Equal(8, (int)game.Get("Player", "Instance").GetTypeShip());
+        game.Do("hit Boss bull");
+        dynamic boss = ((dynamic)game.Static("UnityEngine.GameObject", "Find", "Boss")).GetComponent(game.Type("Enemy"));
+        Assert.Equal(260f - 260f * 0.05f * 1.15f, (float)boss.hp, 2);
+    }
+
+    [Fact]
+    public void WeeklyQuestClaimPaysTicketsAndGoldAndMovesOn()
+    {
+        using var game = new GameRun(("Level", 8), ("Gold", 100), ("CurrentWeek", 1), ("ItemWeekyQuest", 3), ("TimeWeekyQuest", WeekFromNow()));
+        Assert.Contains("text txtRewardCoin: 500", game.Do("click btnSingleplayer", "show"));
+        string claimed = game.Do("click btnClaimQuest", "show");
+        Assert.Contains("text txtQuest: 0/5", claimed);
+        Assert.Equal(600, game.Int("Gold"));
+        Assert.Equal(1, (int)game.Get("ItemManager", "Instance").GetTicketMiniship());
+        Assert.Equal(2, game.Int("CurrentWeekyQuest"));
+    }
+
+    [Fact]
+    public void SpecialMissionFirstWinGrantsItsPrizeOnceEvenWhenAStoneFallsAway()
+    {
+        using var game = new GameRun(("Level", 7));
+        string end = game.Do("click btnSingleplayer", "click Special1", "wait 1.5", "hit Chicken(Clone) bull", "hit Chicken(Clone) bull",
+            "hit Ufo(Clone) bull", "hit Ufo(Clone) bull", "hit Ufo(Clone) bull", "wait 1.2", "hit Hairy(Clone) bull", "hit Hairy(Clone) bull",
+            "wait 15", "show");
+        Assert.Contains("text txtAward: 2000", end);
+        Assert.Equal(2000, game.Int("Gold"));
+        Assert.Equal(1, game.Int("PassLevelSpecial1"));
+        game.Do("click btnReplay", "wait 1.5", "hit Chicken(Clone) bull", "hit Chicken(Clone) bull", "hit Ufo(Clone) bull",
+            "hit Ufo(Clone) bull", "hit Ufo(Clone) bull", "wait 1.2", "hit Hairy(Clone) bull", "hit Hairy(Clone) bull", "wait 15");
+        Assert.Equal(2150, game.Int("Gold"));
+        Assert.Contains("scene Home", game.Do("click btnHome", "show"));
+    }
+
+    [Fact]
+    public void TournamentRoundsOfTheTopLeagueRiseToABossEveryFifth()
+    {
+        using var game = new GameRun();
+        dynamic gen = game.New("UnityEngine.GameObject", "levels").AddComponent(game.Type("TournamentLevelGenerator"));
+        gen.Init((dynamic)Enum.ToObject(game.Type("CPRange"), 6));
+        var rounds = Enumerable.Range(0, 6).Select(i => gen.GetNextLevelInfo()).ToList();
+        Assert.All(rounds.Take(5), r => Assert.Matches("^Level[0-9]+-[1-9]$", (string)r.path));
+        Assert.Matches("^DataBossMulti/LevelBoss[0-9]+-[1-3]$", (string)rounds[5].path);
+        Assert.Equal(10f, (float)rounds[0].enemyHP);
+        Assert.True(rounds[4].enemyHP > rounds[0].enemyHP);
+        Assert.Equal(1000f, (float)rounds[5].bossHP);
+    }
+}
