@@ -27,8 +27,13 @@ public class EnemySpecial : MonoBehaviour
     private Transform mTrans;
     private float time;
     private int moveStep;
-    private void Start()
+    /// <summary>Runs on every spawn from the pool, so a reused enemy starts its dive afresh.</summary>
+    private void OnEnable()
     {
+        time = 0;
+        moveStep = 0;
+        body.SetActive(true);
+        gunAttack.SetActive(false);
         if (animBomb != null)
             animBomb.enabled = false;
         mTrans = gameObject.transform;
@@ -57,7 +62,7 @@ public class EnemySpecial : MonoBehaviour
 
             if (time >= timeStartMove && moveStep == 1)
             {
-                // animBomb is only checked for null in Start, so self-destruct enemies need it
+                // animBomb is only checked for null in OnEnable, so self-destruct enemies need it
                 // assigned.
                 animBomb.enabled = true;
                 mTrans.DOMoveY(posYEnd, timeDelayDestroy);

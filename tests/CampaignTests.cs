@@ -5,17 +5,20 @@ using Xunit;
 
 public class CampaignTests
 {
-    /// <summary>The hits that clear waves 1..9 of a campaign level, each enemy dying in one bullet (a Ufo in two).</summary>
+    /// <summary>
+    /// The hits that clear waves 1..9 of a campaign level, each enemy dying in one bullet (a Ufo in
+    /// two); the kamikazes of waves 3 and 8 (one pooled enemy, used twice) dive and blow up alone.
+    /// </summary>
     static readonly string[] Waves1To9 =
     {
         "wait 1.5", "hit Chicken(Clone) bull", "hit Ufo(Clone) bull", "hit Ufo(Clone) bull",
         "wait 1.2", "hit Hairy(Clone) bull", "hit Stone(Clone) bull",
-        "wait 1.2", "hit Kamikaze(Clone) bull",
+        "wait 8.2",
         "wait 1.2", "hit Chicken(Clone) bull",
         "wait 1.2", "hit Ufo(Clone) bull", "hit Ufo(Clone) bull",
         "wait 1.2", "hit Hairy(Clone) bull",
         "wait 1.2", "hit Chicken(Clone) bull", "hit Stone(Clone) bull",
-        "wait 1.2", "hit Kamikaze(Clone) bull",
+        "wait 8.2",
         "wait 1.2", "hit Chicken(Clone) bull", "wait 1.5",
     };
 
@@ -29,16 +32,17 @@ public class CampaignTests
         return (List<string>)game.Get("Firebase.Analytics.FirebaseAnalytics", "Logged");
     }
 
-    static string WeekFromNow()
+    /// <summary>A time as ItemManager stores it.</summary>
+    static string FromNow(double hours)
     {
-        return DateTime.Now.AddDays(3).ToBinary().ToString();
+        return DateTime.Now.AddHours(hours).ToBinary().ToString();
     }
 
     [Fact]
-    public void LevelMapShowsReachedLevelsStarsEndlessBestQuestAndWhyTournamentIsLocked()
+    public void LevelMapShowsReachedLevelsStarsEndlessBestQuestCountdownAndWhyTournamentIsLocked()
     {
         using var game = new GameRun(("Level", 8), ("PassCampaign1", 3), ("PassCampaign2", 1), ("HighWave", 17),
-            ("CurrentWeek", 1), ("ItemWeekyQuest", 2), ("TimeWeekyQuest", WeekFromNow()));
+            ("CurrentWeek", 1), ("CurrentWeekyQuest", 2), ("ItemWeekyQuest", 2), ("TimeWeekyQuest", FromNow(72)), ("TimeWaittingQuest", FromNow(1)));
         string map = game.Do("click btnSingleplayer", "show");
         Assert.Contains("button Level8\n", map);
         Assert.Contains("button Level9 (off)", map);
@@ -47,7 +51,8 @@ public class CampaignTests
         Assert.DoesNotContain("Level3/star1", map);
         Assert.Contains("button Special1\n", map);
         Assert.Contains("text Special2/lock: locked", map);
-        Assert.Contains("text txtQuest: 2/3", map);
+        Assert.Contains("text txtQuest: 2/5", map);
+        Assert.Contains("text txtTimeQuest: 00:59:", map);
         string endless = game.Do("click btnEndless", "show");
         Assert.Contains("text txtDataWave: 17", endless);
         Assert.DoesNotContain("button Level8", endless);
@@ -163,7 +168,7 @@ public class CampaignTests
     [Fact]
     public void WeeklyQuestClaimPaysTicketsAndGoldAndMovesOn()
     {
-        using var game = new GameRun(("Level", 8), ("Gold", 100), ("CurrentWeek", 1), ("ItemWeekyQuest", 3), ("TimeWeekyQuest", WeekFromNow()));
+        using var game = new GameRun(("Level", 8), ("Gold", 100), ("CurrentWeek", 1), ("ItemWeekyQuest", 3), ("TimeWeekyQuest", FromNow(72)));
         Assert.Contains("text txtRewardCoin: 500", game.Do("click btnSingleplayer", "show"));
         string claimed = game.Do("click btnClaimQuest", "show");
         Assert.Contains("text txtQuest: 0/5", claimed);
