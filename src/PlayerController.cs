@@ -1,10 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// The gun of the player's ship: while the game is playing it fires a bullet from the pool
-/// every fireDelay seconds, straight up, for gun level + 1 damage (double in
-/// super mode, which lasts superTime seconds) with the damage card's bonus. minDropBonusDuration
-/// is the least time between two ship drops.
+/// The gun of the player's ship: while the game is playing it fires a bullet from the pool every
+/// fireDelay seconds, straight up, for gun level + 1 damage (double in super mode, which lasts
+/// superTime seconds) with the damage card's bonus. minDropBonusDuration is the least time
+/// between two ship drops.
 /// </summary>
 public class PlayerController : MonoBehaviour
 {

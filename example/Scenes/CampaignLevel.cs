@@ -9,7 +9,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 using static Build;
 
 public static partial class Scenes
@@ -286,6 +285,7 @@ public static partial class Scenes
         enemy.hp = hp;
         enemy.percentBonus = 100;
         enemy.dropBonus = true;
+        enemy.objShield = Obj("shield", boss.transform, false);
         var rage = boss.AddComponent<Boss120Controller>();
         rage.enemy = enemy;
         rage.bossTrans = boss.transform;
