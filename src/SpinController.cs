@@ -353,8 +353,8 @@ public class SpinController : SingletonPopup<SpinController> {
         int randomNum = UnityEngine.Random.Range(4, 6);
         // Each slot spans 25.714 degrees (360 / 14), so slot n lands at (n - 1) * 25.714 plus 4 or
         // 5 full backward turns. For example, slot 3 with randomNum 4 adds 51.43 - 1440 = -1388.57
-        // degrees. The rotation is additive, so it relies on bgSpin starting each spin aligned to
-        // a slot boundary.
+        // degrees. The rotation is additive, so bgSpin starts each spin from slot 1.
+        bgSpin.localRotation = Quaternion.identity;
         bgSpin.DORotate(new Vector3(0, 0, (indexQuay - 1) * 25.714f - 360 * randomNum), 5, RotateMode.LocalAxisAdd).SetEase(Ease.OutQuart).OnComplete(EndRotate);
         // isSpinning is set only after the tween has started and is cleared in EndRotate; tab,
         // close, gold, free and video clicks all check it, so the popup cannot change or close
@@ -383,7 +383,7 @@ public class SpinController : SingletonPopup<SpinController> {
                 break;
             case 2:
                 ItemManager.numBoom += 1;
-                Singleton<ItemManager>.Instance.UpdateNumBoom();
+                Singleton<ItemManager>.Instance.UpdateNumBoom(false);
                 int[] typeItem2 = { 7 };
                 int[] numItem2 = { 1 };
                 UIRewardAll.instance.ShowItem(typeItem2, numItem2, false);
@@ -395,7 +395,7 @@ public class SpinController : SingletonPopup<SpinController> {
                 break;
             case 4:
                 ItemManager.numLife += 1;
-                Singleton<ItemManager>.Instance.UpdateNumLife();
+                Singleton<ItemManager>.Instance.UpdateNumLife(false);
                 int[] typeItem4 = { 6 };
                 int[] numItem4 = { 1 };
                 UIRewardAll.instance.ShowItem(typeItem4, numItem4, false);
@@ -419,7 +419,7 @@ public class SpinController : SingletonPopup<SpinController> {
                 break;
             case 8:
                 ItemManager.numPower += 1;
-                Singleton<ItemManager>.Instance.UpdateNumPower();
+                Singleton<ItemManager>.Instance.UpdateNumPower(false);
                 int[] typeItem8 = { 3 };
                 int[] numItem8 = { 1 };
                 UIRewardAll.instance.ShowItem(typeItem8, numItem8, false);
@@ -444,7 +444,7 @@ public class SpinController : SingletonPopup<SpinController> {
                 break;
             case 12:
                 ItemManager.numSuper += 1;
-                Singleton<ItemManager>.Instance.UpdateNumSuper();
+                Singleton<ItemManager>.Instance.UpdateNumSuper(false);
                 int[] typeItem12 = { 4 };
                 int[] numItem12 = { 1 };
                 UIRewardAll.instance.ShowItem(typeItem12, numItem12, false);
@@ -456,7 +456,7 @@ public class SpinController : SingletonPopup<SpinController> {
                 break;
             case 14:
                 ItemManager.numShield += 1;
-                Singleton<ItemManager>.Instance.UpdateNumShield();
+                Singleton<ItemManager>.Instance.UpdateNumShield(false);
                 int[] typeItem14 = { 5 };
                 int[] numItem14 = { 1 };
                 UIRewardAll.instance.ShowItem(typeItem14, numItem14, false);

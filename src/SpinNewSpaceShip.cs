@@ -37,9 +37,9 @@ public class SpinNewSpaceShip : MonoBehaviour {
         numSpin = PlayerPrefs.GetInt("CoutSpinS8", 0);
         coutSpin.text = "x" + numSpin;
         coutCrystal.text = "x" + crystal;
-        // Chance shown is crystals / 20 percent, capped at 25; for example, 300 crystals shows
-        // 15%. The bar fills at crystals / 500 with a 0.04 minimum below 20.
-        chanceGift.text = "Chance: " + ((crystal / 20f) > 25 ? 25 : (crystal / 20f)) + "%";
+        // Chance shown is crystals / 20 percent, capped at 25, and 0 below 50 as the spin uses it;
+        // for example, 300 crystals shows 15%. The bar fills at crystals / 500 with a 0.04 minimum below 20.
+        chanceGift.text = "Chance: " + (crystal < 50 ? 0 : (crystal / 20f) > 25 ? 25 : (crystal / 20f)) + "%";
         percentSpin.fillAmount = crystal < 20 ? 0.04f : (crystal / 500f);
         mTransform.DOScale(new Vector3(0.7f, 0.7f, 0), 1f).SetLoops(1000, LoopType.Yoyo).SetEase(Ease.InOutCubic);
     }
@@ -90,6 +90,7 @@ public class SpinNewSpaceShip : MonoBehaviour {
         // Hiding the collider and sprite blocks another click until EndRotate restores them.
         GetComponent<Collider2D>().enabled = false;
         GetComponent<SpriteRenderer>().enabled = false;
+        circleSpin.localRotation = saveRotation;
         circleSpin.DORotate(new Vector3(0, 0, ran - 360 * UnityEngine.Random.Range(4, 6)), 5, RotateMode.LocalAxisAdd).SetEase(Ease.OutQuart).OnComplete(EndRotate);
     }
 
