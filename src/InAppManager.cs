@@ -191,7 +191,6 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
 
     public void RestorePurchases()
     {
-        isClickRestore = true;
         BPDebug.LogMessage("RestorePurchases Click ...");
         if (!IsInitialized())
         {
@@ -203,6 +202,7 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
             Application.platform == RuntimePlatform.OSXPlayer)
         {
             BPDebug.LogMessage("RestorePurchases started ...");
+            isClickRestore = true;
 
 
             var apple = m_StoreExtensionProvider.GetExtension<IAppleExtensions>();
@@ -785,15 +785,15 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                     break;
                 case 1: //mua thuong kc
                     ItemManager.numPower += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumPower();
+                    Singleton<ItemManager>.Instance.UpdateNumPower(false);
                     ItemManager.numSuper += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumSuper();
+                    Singleton<ItemManager>.Instance.UpdateNumSuper(false);
                     ItemManager.numLife += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumLife();
+                    Singleton<ItemManager>.Instance.UpdateNumLife(false);
                     ItemManager.numBoom += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumBoom();
+                    Singleton<ItemManager>.Instance.UpdateNumBoom(false);
                     ItemManager.numShield += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumShield();
+                    Singleton<ItemManager>.Instance.UpdateNumShield(false);
                     int[] cardIds1 = new int[5] {3, 4, 6, 7, 5};
                     int[] values1 = new int[5] {10, 10, 10, 10, 10};
                     UIRewardAll.instance.ShowItem(cardIds1, values1);
@@ -801,9 +801,9 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                 case 2: //mua thuong item
                     PlayerPrefs.SetInt(UpgradeWP.GetSpaceShipPrefs(7), 1);
                     ItemManager.numBoom += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumBoom();
+                    Singleton<ItemManager>.Instance.UpdateNumBoom(false);
                     ItemManager.numShield += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumShield();
+                    Singleton<ItemManager>.Instance.UpdateNumShield(false);
                     Singleton<GoldInapp>.Instance.UpdateGold(100000, CollectGold.IAP);
                     int[] cardIds2 = new int[4] {20, 7, 5, 1};
                     int[] values2 = new int[4] {0, 10, 10, 100000};
@@ -811,11 +811,11 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                     break;
                 case 3: //mua vua 1
                     ItemManager.numPower += 5;
-                    Singleton<ItemManager>.Instance.UpdateNumPower();
+                    Singleton<ItemManager>.Instance.UpdateNumPower(false);
                     ItemManager.numSuper += 5;
-                    Singleton<ItemManager>.Instance.UpdateNumSuper();
+                    Singleton<ItemManager>.Instance.UpdateNumSuper(false);
                     ItemManager.numLife += 5;
-                    Singleton<ItemManager>.Instance.UpdateNumLife();
+                    Singleton<ItemManager>.Instance.UpdateNumLife(false);
                     Singleton<GoldInapp>.Instance.UpdateGold(10000, CollectGold.IAP);
                     int[] cardIds3 = new int[4] {3, 4, 6, 1};
                     int[] values3 = new int[4] {5, 5, 5, 10000};
@@ -877,9 +877,9 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                     Singleton<GoldInapp>.Instance.UpdateGold(10000, CollectGold.IAP);
                     Singleton<GoldInapp>.Instance.UpdateCrystal(100, CollectCrystal.IAP);
                     ItemManager.numBoom += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumBoom();
+                    Singleton<ItemManager>.Instance.UpdateNumBoom(false);
                     ItemManager.numShield += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumShield();
+                    Singleton<ItemManager>.Instance.UpdateNumShield(false);
                     int[] cardIds11 = new int[4] {1, 2, 33, 5};
                     int[] values11 = new int[4] {10000, 100, 10, 10};
                     UIRewardAll.instance.ShowItem(cardIds11, values11);
@@ -900,7 +900,7 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                     Singleton<GoldInapp>.Instance.UpdateGold(200000, CollectGold.IAP);
                     Singleton<GoldInapp>.Instance.UpdateCrystal(400, CollectCrystal.IAP);
                     ItemManager.numLife += 50;
-                    Singleton<ItemManager>.Instance.UpdateNumLife();
+                    Singleton<ItemManager>.Instance.UpdateNumLife(false);
                     int[] cardIds15 = new int[3] {1, 2, 6};
                     int[] values15 = new int[3] {200000, 400, 50};
                     UIRewardAll.instance.ShowItem(cardIds15, values15);
@@ -945,35 +945,35 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                 //VIP BIES
                 case 101: //sp
                     ItemManager.numPower += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumPower();
+                    Singleton<ItemManager>.Instance.UpdateNumPower(false);
                     int[] cardIds101 = new int[1] {3};
                     int[] values101 = new int[1] {10};
                     UIRewardAll.instance.ShowItem(cardIds101, values101);
                     break;
                 case 102: //su
                     ItemManager.numSuper += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumSuper();
+                    Singleton<ItemManager>.Instance.UpdateNumSuper(false);
                     int[] cardIds102 = new int[1] {4};
                     int[] values102 = new int[1] {10};
                     UIRewardAll.instance.ShowItem(cardIds102, values102);
                     break;
                 case 103: //li
                     ItemManager.numLife += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumLife();
+                    Singleton<ItemManager>.Instance.UpdateNumLife(false);
                     int[] cardIds103 = new int[1] {6};
                     int[] values103 = new int[1] {10};
                     UIRewardAll.instance.ShowItem(cardIds103, values103);
                     break;
                 case 104: //b
                     ItemManager.numBoom += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumBoom();
+                    Singleton<ItemManager>.Instance.UpdateNumBoom(false);
                     int[] cardIds104 = new int[1] {7};
                     int[] values104 = new int[1] {10};
                     UIRewardAll.instance.ShowItem(cardIds104, values104);
                     break;
                 case 105: //sh
                     ItemManager.numShield += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumShield();
+                    Singleton<ItemManager>.Instance.UpdateNumShield(false);
                     int[] cardIds105 = new int[1] {5};
                     int[] values105 = new int[1] {10};
                     UIRewardAll.instance.ShowItem(cardIds105, values105);
@@ -1147,15 +1147,15 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                     break;
                 case 1: //mua thuong kc
                     ItemManager.numPower += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumPower();
+                    Singleton<ItemManager>.Instance.UpdateNumPower(false);
                     ItemManager.numSuper += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumSuper();
+                    Singleton<ItemManager>.Instance.UpdateNumSuper(false);
                     ItemManager.numLife += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumLife();
+                    Singleton<ItemManager>.Instance.UpdateNumLife(false);
                     ItemManager.numBoom += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumBoom();
+                    Singleton<ItemManager>.Instance.UpdateNumBoom(false);
                     ItemManager.numShield += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumShield();
+                    Singleton<ItemManager>.Instance.UpdateNumShield(false);
                     int[] cardIds1 = new int[5] {3, 4, 6, 7, 5};
                     int[] values1 = new int[5] {10, 10, 10, 10, 10};
                     UIRewardAll.instance.ShowItem(cardIds1, values1);
@@ -1163,9 +1163,9 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                 case 2: //mua thuong item
                     PlayerPrefs.SetInt(UpgradeWP.GetSpaceShipPrefs(7), 1);
                     ItemManager.numBoom += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumBoom();
+                    Singleton<ItemManager>.Instance.UpdateNumBoom(false);
                     ItemManager.numShield += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumShield();
+                    Singleton<ItemManager>.Instance.UpdateNumShield(false);
                     Singleton<GoldInapp>.Instance.UpdateGold(100000, CollectGold.IAP);
                     int[] cardIds2 = new int[4] {20, 7, 5, 1};
                     int[] values2 = new int[4] {0, 10, 10, 100000};
@@ -1173,11 +1173,11 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                     break;
                 case 3: //mua vua 1
                     ItemManager.numPower += 5;
-                    Singleton<ItemManager>.Instance.UpdateNumPower();
+                    Singleton<ItemManager>.Instance.UpdateNumPower(false);
                     ItemManager.numSuper += 5;
-                    Singleton<ItemManager>.Instance.UpdateNumSuper();
+                    Singleton<ItemManager>.Instance.UpdateNumSuper(false);
                     ItemManager.numLife += 5;
-                    Singleton<ItemManager>.Instance.UpdateNumLife();
+                    Singleton<ItemManager>.Instance.UpdateNumLife(false);
                     Singleton<GoldInapp>.Instance.UpdateGold(10000, CollectGold.IAP);
                     int[] cardIds3 = new int[4] {3, 4, 6, 1};
                     int[] values3 = new int[4] {5, 5, 5, 10000};
@@ -1244,9 +1244,9 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                     Singleton<GoldInapp>.Instance.UpdateGold(10000, CollectGold.IAP);
                     Singleton<GoldInapp>.Instance.UpdateCrystal(100, CollectCrystal.IAP);
                     ItemManager.numBoom += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumBoom();
+                    Singleton<ItemManager>.Instance.UpdateNumBoom(false);
                     ItemManager.numShield += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumShield();
+                    Singleton<ItemManager>.Instance.UpdateNumShield(false);
                     int[] cardIds11 = new int[4] {1, 2, 33, 5};
                     int[] values11 = new int[4] {10000, 100, 10, 10};
                     UIRewardAll.instance.ShowItem(cardIds11, values11);
@@ -1272,13 +1272,14 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                     Singleton<GoldInapp>.Instance.UpdateGold(250000, CollectGold.IAP);
                     Singleton<GoldInapp>.Instance.UpdateCrystal(500, CollectCrystal.IAP);
                     ItemManager.numLife += 50;
-                    Singleton<ItemManager>.Instance.UpdateNumLife();
+                    Singleton<ItemManager>.Instance.UpdateNumLife(false);
                     int[] cardIds15 = new int[3] {1, 2, 6};
                     int[] values15 = new int[3] {250000, 500, 50};
                     UIRewardAll.instance.ShowItem(cardIds15, values15);
                     PlayerPrefs.SetInt(UpgradeWP.GetSpaceShipPrefs(9), 1);
                     break;
                 case 16: //mua f7
+                    PlayerPrefs.SetInt(UpgradeWP.GetSpaceShipPrefs(9), 1);
                     int[] cardIds16 = new int[1] {22};
                     int[] values16 = new int[1];
                     UIRewardAll.instance.ShowItem(cardIds16, values16);
@@ -1291,11 +1292,11 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
             {
                 case 1: //gia 0.99
                     ItemManager.numPower += 1;
-                    Singleton<ItemManager>.Instance.UpdateNumPower();
+                    Singleton<ItemManager>.Instance.UpdateNumPower(false);
                     ItemManager.numSuper += 1;
-                    Singleton<ItemManager>.Instance.UpdateNumSuper();
+                    Singleton<ItemManager>.Instance.UpdateNumSuper(false);
                     ItemManager.numLife += 1;
-                    Singleton<ItemManager>.Instance.UpdateNumLife();
+                    Singleton<ItemManager>.Instance.UpdateNumLife(false);
                     Singleton<GoldInapp>.Instance.UpdateGold(1000, CollectGold.IAP);
                     Singleton<GoldInapp>.Instance.UpdateCrystal(1, CollectCrystal.IAP);
                     //Da mua
@@ -1309,9 +1310,9 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                     Singleton<GoldInapp>.Instance.UpdateGold(3000, CollectGold.IAP);
                     Singleton<GoldInapp>.Instance.UpdateCrystal(3, CollectCrystal.IAP);
                     ItemManager.numBoom += 1;
-                    Singleton<ItemManager>.Instance.UpdateNumBoom();
+                    Singleton<ItemManager>.Instance.UpdateNumBoom(false);
                     ItemManager.numShield += 1;
-                    Singleton<ItemManager>.Instance.UpdateNumShield();
+                    Singleton<ItemManager>.Instance.UpdateNumShield(false);
                     //Da mua
                     PlayerPrefs.SetInt("StartPack" + coin, 1);
 
@@ -1323,9 +1324,9 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                     Singleton<GoldInapp>.Instance.UpdateGold(5000, CollectGold.IAP);
                     Singleton<GoldInapp>.Instance.UpdateCrystal(5, CollectCrystal.IAP);
                     ItemManager.numPower += 5;
-                    Singleton<ItemManager>.Instance.UpdateNumPower();
+                    Singleton<ItemManager>.Instance.UpdateNumPower(false);
                     ItemManager.numSuper += 5;
-                    Singleton<ItemManager>.Instance.UpdateNumSuper();
+                    Singleton<ItemManager>.Instance.UpdateNumSuper(false);
                     //Da mua
                     PlayerPrefs.SetInt("StartPack" + coin, 1);
 
@@ -1341,7 +1342,7 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                     }
 
                     ItemManager.numLife += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumLife();
+                    Singleton<ItemManager>.Instance.UpdateNumLife(false);
                     //Da mua
                     PlayerPrefs.SetInt("StartPack" + coin, 1);
 
@@ -1357,7 +1358,7 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                     }
 
                     ItemManager.numLife += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumLife();
+                    Singleton<ItemManager>.Instance.UpdateNumLife(false);
                     //Da mua
                     PlayerPrefs.SetInt("StartPack" + coin, 1);
 

@@ -10,6 +10,7 @@ public class SubscriptionManager : Singleton<SubscriptionManager>
     public static SubscriptionState showSubscription;
     public void Start()
     {
+        InitSubscriptionManager();
         showSubscription = CheckHasSubscription();
     }
 
@@ -184,9 +185,9 @@ public class SubscriptionManager : Singleton<SubscriptionManager>
 
         Singleton<GoldInapp>.Instance.UpdateGold(1000, CollectGold.Subscription);
         ItemManager.numPower++;
-        Singleton<ItemManager>.Instance.UpdateNumPower();
+        Singleton<ItemManager>.Instance.UpdateNumPower(false);
         ItemManager.numSuper++;
-        Singleton<ItemManager>.Instance.UpdateNumSuper();
+        Singleton<ItemManager>.Instance.UpdateNumSuper(false);
     }
     public void GetAwardByCrystalSubscriptionOneTime()
     {
@@ -201,9 +202,9 @@ public class SubscriptionManager : Singleton<SubscriptionManager>
 
         Singleton<GoldInapp>.Instance.UpdateCrystal(5, CollectCrystal.Subscription);
         ItemManager.numBoom++;
-        Singleton<ItemManager>.Instance.UpdateNumBoom();
+        Singleton<ItemManager>.Instance.UpdateNumBoom(false);
         ItemManager.numShield++;
-        Singleton<ItemManager>.Instance.UpdateNumShield();
+        Singleton<ItemManager>.Instance.UpdateNumShield(false);
     }
 
     public void GetAwardByLegendarySubscriptionOneTime()
@@ -220,7 +221,7 @@ public class SubscriptionManager : Singleton<SubscriptionManager>
         Singleton<ItemManager>.Instance.AddEpicChest(1);
         Singleton<ItemManager>.Instance.AddNormalChest(1);
         ItemManager.numLife++;
-        Singleton<ItemManager>.Instance.UpdateNumLife();
+        Singleton<ItemManager>.Instance.UpdateNumLife(false);
     }
 
     /// <summary>

@@ -91,14 +91,12 @@ public class EconomyTests
         int spins = 0;
         while (spins < 2 || !itemSeen && spins < 20)
         {
-            var shown = game.Do("show");
-            string slot = null;
             var before = new Dictionary<string, int>();
             foreach (var key in new[] { "Gold", "NumBoom", "NumLife", "NumPower", "NumSuper", "NumShield" }) before[key] = game.Int(key);
             for (int ship = 4; ship <= 8; ship++) before["NumSpaceship" + ship] = game.Int("NumSpaceship" + ship);
-            shown = game.Do("click panelSpin/btnSpin", "wait 5.5", "show");
+            var shown = game.Do("click panelSpin/btnSpin", "wait 5.5", "show");
             spins++;
-            slot = AtPointer(wheel);
+            string slot = AtPointer(wheel);
             Assert.Equal(slot, Text(shown, "txtReward"));
             var (grantKey, amount) = Grant(slot);
             itemSeen |= itemKeys.ContainsValue(grantKey);
@@ -106,7 +104,7 @@ public class EconomyTests
             game.Do("click btnReward");
         }
         Assert.Equal(20 - spins, game.Int("NumSpin"));
-        Assert.Equal(spins, game.Int("DailyQuest23"));
+        Assert.Equal(Math.Min(spins, 3), game.Int("DailyQuest23"));
         Assert.Equal(spins, game.Int("AchitimesRollLuckySpin"));
         Assert.Equal(0, game.Errors);
     }
@@ -197,5 +195,152 @@ public class EconomyTests
         shown = game.Do("click SpinNewSpaceShip", "show");
         Assert.Contains("You own Pirate King already!", shown);
         Assert.Equal(30 - spins, game.Int("CoutSpinS8"));
+    }
+
+    // ---------- cards ----------
+
+    [Fact]
+    public void CardBoughtWithGoldIsOwned()
+    {
+        using var game = new GameRun(("Gold", 25000), ("Level", 9));
+        var shown = game.Do("click btnCard", "wait 0.1", "click CardSheildTime", "show");
+        Assert.Equal("10000", Text(shown, "buyGold/cost"));
+        Assert.Equal("Locked", Text(shown, "CardSheildTime/locked"));
+        shown = game.Do("click buyGold", "show");
+        Assert.Equal(15000, game.Int("Gold"));
+        Assert.Equal(1, game.Int("CardSheildTime"));
+        Assert.Equal("Owned", Text(shown, "CardSheildTimeInfo/owned"));
+        Assert.Null(Text(shown, "buyCrystal/cost"));
+    }
+
+    [Fact]
+    public void CardsAskForStarsAndMoneyAndOnlyBuyButtonsBuy()
+    {
+        using var low = new GameRun(("Level", 7));
+        Assert.DoesNotContain("button CardSheildTime", low.Do("click btnCard", "wait 0.1", "show"));
+
+        using var game = new GameRun(("Level", 8), ("Gold", 50000));
+        var shown = game.Do("click btnCard", "wait 0.1", "show");
+        Assert.Equal("Owned", Text(shown, "owned"));
+        Assert.Equal(1, game.Int("ActiveCard"));
+        shown = game.Do("click CardDamage/mark", "click CardDamage", "click buyGold", "show");
+        Assert.Equal(0, game.Int("CardDamage"));
+        Assert.Equal("Requires 20 stars", Text(shown, "require"));
+        Assert.Contains("You need 20 stars", shown);
+        shown = game.Do("click btnOk", "click CardSheildTime", "click buyCrystal", "click btnOk", "show");
+        Assert.Equal("Crystal", Text(shown, "txtTab"));
+        Assert.Equal("Gold 50000  Crystal 0", Text(shown, "txtBalance"));
+        Assert.Contains("Coming soon!", game.Do("click DialogInapp/btnClose", "click CardMore", "show"));
+        Assert.Equal(50000, game.Int("Gold"));
+        Assert.Equal(0, game.Errors);
+    }
+
+    // ---------- in-app purchases ----------
+
+    [Fact]
+    public void UnpaidPurchasesFailAndGrantNothing()
+    {
+        using var game = new GameRun(("Level", 9), ("CurrentStartPack", 6), ("StartPack6", 1));
+        var shown = game.Do("click btnFirsttime", "click pack2", "show", "click btnOk", "click StartPackController/btnClose",
+            "click btnSpin", "click btnGoldSpin", "click btnOk", "click gold2000", "show");
+        Assert.Equal(2, Regex.Matches(shown, "txtMessage: Payment failed.").Count);
+        shown = game.Do("click btnOk", "click DialogInapp/btnClose", "click btnClose", "click btnCard", "wait 0.1",
+            "click CardPower", "click buyInapp", "show");
+        Assert.Contains("txtMessage: Payment failed.", shown);
+        foreach (var key in new[] { "StartPack2", "Gold", "CardPower", "PointVip", "Vip", "TotalCrystal" }) Assert.Equal(0, game.Int(key));
+        Assert.Equal(0, game.Errors);
+    }
+
+    static GameRun Paying(params (string, object)[] prefs)
+    {
+        var game = new GameRun(prefs);
+        game.SetStatic("UnityEngine.Purchasing.UnityPurchasing", "Pays", true);
+        return game;
+    }
+
+    [Fact]
+    public void PaidPurchaseGrantsItsProductAndVip()
+    {
+        using var game = Paying();
+        var shown = game.Do("click btnSpin", "click btnGoldSpin", "click btnOk", "click gold2000", "show");
+        Assert.Equal(2000, game.Int("Gold"));
+        Assert.Equal("Gold x2000", Text(shown, "txtReward"));
+        Assert.Equal("You got 1 VIP points!", Text(shown, "txtMessage"));
+        Assert.Equal(1, game.Int("PointVip"));
+        Assert.Equal(1, game.Int("Vip"));
+        Assert.Equal(1, game.Int("TimesPurchase"));
+    }
+
+    [Fact]
+    public void PaidItemsStartPacksCardsAndSalesGrantWhatTheyShow()
+    {
+        using var game = Paying(("CurrentStartPack", 6), ("StartPack6", 1), ("Level", 9));
+        var shown = game.Do("click btnFirsttime", "click pack2", "show");
+        Assert.Equal("Gold x3000 / Crystal x3 / Bomb x1 / Shield x1", Text(shown, "txtReward"));
+        Assert.Equal((1, 3000, 3, 1, 1), (game.Int("StartPack2"), game.Int("Gold"), game.Int("TotalCrystal"), game.Int("NumBoom"), game.Int("NumShield")));
+        Assert.Equal("Owned", Text(shown, "owned"));
+        shown = game.Do("click btnOk", "click StartPackController/btnClose", "click btnCard", "wait 0.1", "click CardPower", "click buyInapp", "show");
+        Assert.Equal(1, game.Int("CardPower"));
+        Assert.Contains("txtMessage: Done!", shown);
+
+        using var sale = Paying(("Pass3Days", 1), ("ItemSale", 16));
+        shown = sale.Do("click btnFirsttime", "click DialogSaleItem/btnBuy", "show");
+        Assert.Equal("Spaceship 9 unlocked", Text(shown, "txtReward"));
+        Assert.Equal(1, sale.Int("SpaceShipNew9"));
+        Assert.Equal(0, game.Errors + sale.Errors);
+    }
+
+    [Fact]
+    public void RestoreFindsNothingHereAndTheNextPurchaseKeepsItsVip()
+    {
+        using var game = Paying();
+        var shown = game.Do("click btnSpin", "click btnGoldSpin", "click btnOk", "click btnRestore", "show");
+        Assert.Equal("Restoring purchases failed.", Text(shown, "txtMessage"));
+        game.Do("click btnOk", "click gold2000");
+        Assert.Equal(1, game.Int("PointVip"));
+    }
+
+    // ---------- subscriptions ----------
+
+    static string Stamp(double days) { return DateTime.Now.AddDays(days).ToBinary().ToString(); }
+
+    [Fact]
+    public void SubscriptionGivesItsAwardAndTheFirstDailyOne()
+    {
+        using var game = Paying();
+        var shown = game.Do("click btnSubscription", "click buyGolden", "show");
+        Assert.Equal("Gold x7000 / Power Up x1 / Super Power x1", Text(shown, "txtReward"));
+        Assert.Equal((7000, 1, 1), (game.Int("Gold"), game.Int("NumPower"), game.Int("NumSuper")));
+        Assert.Equal((1, 1), (game.Int("Golden_Subscription"), game.Int("TotalDayInGoldSubscription")));
+        Assert.DoesNotContain("popup UiSubscription", shown);
+        Assert.Equal(0, game.Errors);
+    }
+
+    [Fact]
+    public void SubscriptionGivesADailyAwardOnLaterDaysUntilItEnds()
+    {
+        using var later = new GameRun(("Golden_Subscription", 1), ("GoldenSubscription", Stamp(28)),
+            ("TimeGetGoldenSubscription", Stamp(-1)), ("TotalDayInGoldSubscription", 2), ("NumPower", 4));
+        Assert.Equal((1000, 5, 1, 3), (later.Int("Gold"), later.Int("NumPower"), later.Int("NumSuper"), later.Int("TotalDayInGoldSubscription")));
+
+        using var sameDay = new GameRun(("Golden_Subscription", 1), ("GoldenSubscription", Stamp(28)), ("TimeGetGoldenSubscription", Stamp(0)));
+        Assert.Equal(0, sameDay.Int("Gold"));
+
+        using var ended = new GameRun(("Crystal_Subcription", 1), ("CrystalSubcription", Stamp(-0.1)),
+            ("TimeGetCrystalSubcription", Stamp(-1)), ("TotalDayInCrystalSubscription", 30));
+        Assert.Equal((0, 0, 30), (ended.Int("Crystal_Subcription"), ended.Int("TotalCrystal"), ended.Int("TotalDayInCrystalSubscription")));
+    }
+
+    // ---------- start packs ----------
+
+    [Fact]
+    public void StartPackPopupShowsPacksAndAnOwnedOneSaysSo()
+    {
+        using var game = new GameRun(("CurrentStartPack", 6), ("StartPack3", 1), ("StartPack5", 1));
+        var shown = game.Do("click btnFirsttime", "show");
+        Assert.Contains("popup StartPackController", shown);
+        Assert.Equal(3, Regex.Matches(shown, "text pack\\d/buy/price").Count);
+        Assert.Equal("Owned", Text(shown, "owned"));
+        Assert.Single(Regex.Matches(game.Do("click pack3", "click pack5", "show"), "You already have this pack."));
     }
 }
