@@ -272,7 +272,7 @@ public class EconomyTests
     }
 
     [Fact]
-    public void PaidItemsStartPacksCardsAndSalesGrantWhatTheyShow()
+    public void PaidStartPacksCardsAndSalesGrantWhatTheyShow()
     {
         using var game = Paying(("CurrentStartPack", 6), ("StartPack6", 1), ("Level", 9));
         var shown = game.Do("click btnFirsttime", "click pack2", "show");
