@@ -125,6 +125,11 @@ public class PvPGameManager :  GameManager
                 });
                 break;
             case PvPGameFlowEvent.StartGameFailed:
+                if (ItemManager.isPvpFullSkill)
+                {
+                    ItemManager.isPvpFullSkill = false;
+                    ItemManager.EnableSkinSuperLeague();
+                }
                 strMsg = LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_start_game_failed);
                 SingletonPopup<DialogConfirm>.Instance.Show(strMsg, null,
                 () =>

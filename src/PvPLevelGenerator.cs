@@ -180,6 +180,7 @@ public class PvPLevelGenerator : TSingleton<PvPLevelGenerator>
                 maxRange = minRange + 6;
                 break;
             case CPRange.Range_5:
+            case CPRange.Range_6:
                 // TH 5: 1-2 => [1,8) | 3-8 => [2,9) | 9-14 => [3,10) | 15-20 => [4,11)
                 // => start = (A/6)*7-6 | end = start + 7 với A nguyên dương chứa trong [1,20]
                 minRange = wave / 6 * 7 - 6;
@@ -243,9 +244,9 @@ public class PvPLevelGenerator : TSingleton<PvPLevelGenerator>
     // Đảm bảo kiểm soát giới hạn trong enum được khai báo
     private void ValideCPRange(ref CPRange cpRange)
     {
-        if ((int)cpRange > (int)CPRange.Range_5)
+        if ((int)cpRange > (int)CPRange.Range_6)
         {
-            cpRange = CPRange.Range_5;
+            cpRange = CPRange.Range_6;
         }
         else if ((int)cpRange < (int)CPRange.Range_1)
         {

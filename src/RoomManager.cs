@@ -57,6 +57,8 @@ public class RoomManager : PvPRoomMonoBehaviour
 
 	public GameObject betAmoutObj;
 
+    private CountDownClock waitJoinClock;
+
     /* ENGINE FUNCTION */
     /* ENGINE FUNCTION */
     void Awake()
@@ -97,8 +99,8 @@ public class RoomManager : PvPRoomMonoBehaviour
                 roomCodeUIGroup.SetActive(true);
                 noRoomCodeUIGroup.SetActive(false);
                 this.roomCode.text = TSingleton<PvPGameFlowHandler>.Instance.Config.password;
-                CountDownClock clock = CountDownClock.CreateClockInstance(false);
-                clock.StartCountdown(0, WAIT_JOIN_WITH_CODE_MINUTES, 0, OnCountdownTick, OnCountDownTimeOut);
+                waitJoinClock = CountDownClock.CreateClockInstance(false);
+                waitJoinClock.StartCountdown(0, WAIT_JOIN_WITH_CODE_MINUTES, 0, OnCountdownTick, OnCountDownTimeOut);
             }
         }
         // The league label uses the same combat-power range as the level data and bonus points, so
@@ -115,7 +117,12 @@ public class RoomManager : PvPRoomMonoBehaviour
     public void OnCountDownTimeOut()
     {
         // On timeout the player leaves and returns to the screen they came from, chat or the
-        // endless mode chooser.
+        // endless mode chooser; a full-skill room gives the skins back, as the other exits do.
+        if (ItemManager.isPvpFullSkill)
+        {
+            ItemManager.isPvpFullSkill = false;
+            ItemManager.EnableSkinSuperLeague();
+        }
         TSingleton<PvPGameFlowHandler>.Instance.LeaveRoom(() =>
         {
             if (ItemManager.fromChat)
@@ -196,6 +203,11 @@ public class RoomManager : PvPRoomMonoBehaviour
                 break;
 
             case PvPGameFlowEvent.AllPlayerJoinedRoomDone:
+                // The room is full: the join countdown ends here.
+                if (waitJoinClock != null)
+                {
+                    waitJoinClock.StopCountdown();
+                }
                 if (waitingOptText != null)
                 {
                     waitingOptText.SetActive(false);
@@ -341,11 +353,11 @@ public class RoomManager : PvPRoomMonoBehaviour
 
             if (maxPlayer == 4)
             {
-                // In a four-player room the first three entries are taken as the opponents.
+                // In a four-player room the three entries after the local player's are the opponents.
                 int[] optPoint = new int[listPlayerDatas.Length - 1];
                 for (int i = 0; i < optPoint.Length; i++)
                 {
-                    optPoint[i] = listPlayerDatas[i].pvpPoint;
+                    optPoint[i] = listPlayerDatas[i + 1].pvpPoint;
                 }
                 this.UpdateWinLosePoint(optPoint);
                 this.UpdateBetInfo();
@@ -447,7 +459,7 @@ public class RoomManager : PvPRoomMonoBehaviour
     }
 
     /// <summary>
-    /// Returns 0 for indexes with no case, such as 5 or above 6.
+    /// Returns 0 for indexes with no case: ships 9 and 10 have no skins.
     /// </summary>
     public static int GetSkillSpaceShip(int typeBullIndex)
     {
@@ -469,8 +481,14 @@ public class RoomManager : PvPRoomMonoBehaviour
             case 4:
                 result = ItemManager.indexSkinSpaceship5;
                 break;
+            case 5:
+                result = ItemManager.indexSkinSpaceship6;
+                break;
             case 6:
                 result = ItemManager.indexSkinSpaceship7;
+                break;
+            case 7:
+                result = ItemManager.indexSkinSpaceship8;
                 break;
         }
 

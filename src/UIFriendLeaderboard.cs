@@ -83,6 +83,8 @@ public class UIFriendLeaderboard : SingletonPopup<UIFriendLeaderboard>
         if (user.h < 2)
             user.h = 2;
                 
+        foreach (GameObject spaceship in listSpaceshipObject)
+            spaceship.SetActive(false);
         listSpaceshipObject[user.h].SetActive(true);
         // The stored limit is offset by 10 for display, so 0 shows as 10.
         txtLimit.text = (user.f + 10).ToString();

@@ -183,7 +183,8 @@ public class UIPVPRanking : MonoBehaviour
 		// GetLevelPvP can return.
 		txtPointUser.text = pvpOwnerRank.pvpPoint.ToString() + "/" + RoomManager.PointDatas[level];
 		
-		progressBarPoint.fillAmount = (float) pvpOwnerRank.pvpPoint / (float) RoomManager.PointDatas[level];
+		// At 0 points the level's threshold is 0 too: the bar is empty, not 0/0.
+		progressBarPoint.fillAmount = (float) pvpOwnerRank.pvpPoint / (float) Mathf.Max(1, RoomManager.PointDatas[level]);
 		
 		// Above 100000 points the bar is pinned full, whatever the point threshold is.
 		if (pvpOwnerRank.pvpPoint > 100000)

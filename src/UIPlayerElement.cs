@@ -57,7 +57,7 @@ public class UIPlayerElement : MonoBehaviour
 		{
 			if (data != null)
 			{
-				// Only the listed fields are copied into a new User before the popup is shown.
+				// The listed fields are copied into a new User before the popup is shown.
 				User user = new User();
 				user.a = data.user.a;
                 user.b = data.user.b;
@@ -75,6 +75,7 @@ public class UIPlayerElement : MonoBehaviour
                 user.listSpaceShip = data.user.listSpaceShip;
                 user.timeSpan = data.user.timeSpan;
                 user.vip = data.user.vip;
+                user.pvpPoint = data.user.pvpPoint;
 
         Debug.Log("Loading profile completed " + facebookId);
 

@@ -22,7 +22,7 @@ namespace AbiClientLib.Data
     public class UserProfile
     {
         public string a;
-        public int b, c, d, e, f, g, h;
+        public int b, c, d, e, f, g, h, pvpPoint;
         public string k;
         public string n;
         public string idCountry;
