@@ -130,8 +130,8 @@ public class PvPPlayerProfile : MonoBehaviour
     private void SetActiveStar(int pvpPoint)
     {
         int level = RoomManager.GetLevelPvP(pvpPoint);
-        // Cycles 1 to 3 stars inside each medal tier; level 5 shows 2 stars. Level 0 also gives 1
-        // star.
+        // Cycles 1 to 3 stars inside each medal tier; level 5 shows 2 stars. Level 0 (0 points)
+        // gives none, as on the ranking screen.
         int starCount = (level - 1) % 3 + 1;
         for (int i = 0; i < starCount; i++)
         {

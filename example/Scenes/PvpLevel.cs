@@ -2,7 +2,6 @@
 // UIGameplay, ...), kept small, and the wave prefabs the PvP levels name: "Level{L}-{W}", one
 // enemy ("Chicken" of the pool), and "DataBossMulti/LevelBoss{L}-{mode}", a boss.
 using UnityEngine;
-using UnityEngine.UI;
 using static Build;
 
 public static partial class Scenes
