@@ -4,7 +4,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// A message with OK and cancel. Each button hides the dialog, then runs the action it was handed
-/// for it (none for a plain message).
+/// for it (none for a plain message); where OK has none, it runs cancel's: a message that leads on,
+/// such as Show(text, null, leave).
 /// </summary>
 public class DialogConfirm : SingletonPopup<DialogConfirm>
 {
@@ -17,7 +18,7 @@ public class DialogConfirm : SingletonPopup<DialogConfirm>
 
     void Start()
     {
-        btnOk.onClick.AddListener(() => Hide(yesAction));
+        btnOk.onClick.AddListener(() => Hide(yesAction ?? noAction));
         btnCancel.onClick.AddListener(() => Hide(noAction));
     }
 

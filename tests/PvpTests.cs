@@ -106,7 +106,7 @@ public class PvpTests
         QuickPlay(game);
         Assert.Contains("The match could not start.", game.Do("peer quit Bob", "wait 1", "show"));
         Assert.Equal(5000, game.Int("Gold"));
-        Assert.Contains("scene EndLessChose", game.Do("click btnCancel", "show"));
+        Assert.Contains("scene EndLessChose", game.Do("click btnOk", "show"));
         game.Do("click btnQuickMatch1vs1", "click btnGold1000", "wait 1", "peer join Bob", "wait 9");
         string end = game.Do("peer quit Bob", "wait 3", "show");
         Assert.Contains("Row2/nickname: Disconnected", end);
@@ -167,7 +167,7 @@ public class PvpTests
         using (var game = Player(prefs))
         {
             QuickPlay(game, "btnCrystal7");
-            game.Do("peer quit Bob", "wait 1", "click btnCancel", "click btnQuickMatch1vs1", "click btnGold1000", "wait 1", "peer join Carl", "wait 8");
+            game.Do("peer quit Bob", "wait 1", "click btnOk", "click btnQuickMatch1vs1", "click btnGold1000", "wait 1", "peer join Carl", "wait 8");
             Assert.Contains("Alice: 0 points, ship 1 skin 2", game.Do("peer room Carl"));
             Assert.Equal(10, game.Int("TotalCrystal"));
         }
