@@ -41,6 +41,7 @@ public class PvpTests
         Assert.Contains("Row2/nickname: Defeated", end);
         Assert.Contains("Victory", end);
         Assert.Contains("winner Alice", end);
+        Assert.Contains("bosses ", end);
         Assert.Equal(4000 + 2000 + 13, game.Int("Gold"));
         Assert.Equal(30 + 26, game.Int("RankPoint"));
         Assert.Equal(1, game.Int("WinMulti2"));
@@ -149,6 +150,20 @@ public class PvpTests
         Assert.Contains("text Acoin: 90", all);
         Assert.DoesNotContain("Alice", game.Do("click tabFriend", "show"));
         Assert.Contains("text Level: 4", game.Do("click tabAll", "show"));
+        Assert.Equal(0, game.Errors);
+    }
+
+    [Fact]
+    public void StakesAreCheckedAgainstLevelFundsAndCombatPower()
+    {
+        using (var beginner = new GameRun(("Level", 4), ("Gold", 5000), ("NameUser", "Alice")))
+            Assert.Contains("Pass 4 campaign levels first!", beginner.Do("click btnMultiplayer", "click btnQuickMatch1vs1", "click btnGold1000", "show"));
+        using var game = Player(("Gold", 500), ("TotalCrystal", 4));
+        Assert.Contains("Not enough gold. Get more?", game.Do("click btnMultiplayer", "click btnQuickMatch1vs1", "click btnGold1000", "show"));
+        Assert.Contains("popup DialogInapp", game.Do("click btnOk", "show"));
+        string crystal = game.Do("click btnClose", "click btnQuickMatch1vs1", "click btnCrystal4", "show");
+        Assert.Contains("Recommended combat power: 150000. Play anyway?", crystal);
+        Assert.Contains("scene FindMatchMulti", game.Do("click btnOk", "wait 1", "show"));
         Assert.Equal(0, game.Errors);
     }
 

@@ -50,6 +50,7 @@ public static partial class Scenes
         Buttons(Add<UIInputName>("UIInputName", canvas, false), "btnOk");
         Buttons(Add<DialogConfirm>("DialogConfirm", canvas, false), "btnOk", "btnCancel");
         Buttons(Add<DialogInapp>("DialogInapp", canvas, false), "btnClose");
+        Wallet(canvas);
         Back(canvas, 1);
     }
 }
