@@ -19,7 +19,7 @@ public static partial class Scenes
         Add<CameraFollow>("Main Camera").tag = "MainCamera";
         Add<NameBossView>("NameBossView", canvas);
         game.timeController = Add<TimeController>("TimeController", canvas);
-        Wallet(canvas);
+        GoldBar(canvas);
         var ui = game.uiGameplayController = Add<UIGameplay>("UIGameplay", canvas);
         ui.dialogWin = Text("dialogWin", ui.transform, "Victory").gameObject;
         ui.dialogLose = Text("dialogLose", ui.transform, "Defeat").gameObject;

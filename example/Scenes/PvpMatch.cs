@@ -9,7 +9,7 @@ public static partial class Scenes
     static void PvpMatch(int players)
     {
         var canvas = Obj("Canvas").transform;
-        Back(canvas, 3).endGameSuccess = true;
+        PvpBack(canvas, 3).endGameSuccess = true;
         var game = Add<PvPGameManager>("PvPGameManager");
         game.multiPlayer = players == 2;
         game.fourPvP = players == 4;
@@ -24,7 +24,7 @@ public static partial class Scenes
             row.imgChange = Add<ImageChange>("imgChange", row.transform);
             row.imgChange.listSprite = new Sprite[40];
             row.shipIcon = Add<Image>("shipIcon", row.transform);
-            Texts(row, "nickname", "wave", "waveTime");
+            TextFields(row, "nickname", "wave", "waveTime");
             row.watingText = Text("watingText", row.transform, "Waiting...").gameObject;
             row.watingText.SetActive(false);
             row.lifes = new GameObject[3];

@@ -18,7 +18,7 @@ public static partial class Scenes
     }
 
     /// <summary>A scene's back button (EventBackButton of a type) and the reward panel it reads.</summary>
-    static EventBackButton Back(Transform canvas, int type)
+    static EventBackButton PvpBack(Transform canvas, int type)
     {
         RewardPanel(canvas);
         var back = Add<EventBackButton>("EventBackButton", canvas);
@@ -50,7 +50,7 @@ public static partial class Scenes
         Buttons(Add<UIInputName>("UIInputName", canvas, false), "btnOk");
         Buttons(Add<DialogConfirm>("DialogConfirm", canvas, false), "btnOk", "btnCancel");
         Buttons(Add<DialogInapp>("DialogInapp", canvas, false), "btnClose");
-        Wallet(canvas);
-        Back(canvas, 1);
+        GoldBar(canvas);
+        PvpBack(canvas, 1);
     }
 }

@@ -12,7 +12,7 @@ public static partial class Scenes
     {
         var popup = Add<UIFriendLeaderboard>("UIFriendLeaderboard", parent, false);
         popup.imgAvatar = Add<Image>("imgAvatar", popup.transform);
-        Texts(popup, "txtName", "txtEndless", "txtStar", "txtLimit", "txtPower", "txtCombat", "txtPvpPoint", "txtLevel", "txtVip");
+        TextFields(popup, "txtName", "txtEndless", "txtStar", "txtLimit", "txtPower", "txtCombat", "txtPvpPoint", "txtLevel", "txtVip");
         Buttons(popup, "btnClose", "btnLogin", "btnShare");
         popup.listSpaceshipObject = new List<GameObject>();
         for (int i = 1; i <= 10; i++) popup.listSpaceshipObject.Add(Text("ship" + i, popup.transform, "Ship " + i).gameObject);

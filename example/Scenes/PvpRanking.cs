@@ -8,7 +8,7 @@ using static Build;
 
 public static partial class Scenes
 {
-    static List<GameObject> Stars(string name, Transform parent)
+    static List<GameObject> StarObjects(string name, Transform parent)
     {
         var stars = new List<GameObject>();
         for (int i = 1; i <= 3; i++) stars.Add(Obj(name + i, parent));
@@ -18,13 +18,13 @@ public static partial class Scenes
     static void PvpRanking()
     {
         var canvas = Obj("Canvas").transform;
-        Back(canvas, 8);
+        PvpBack(canvas, 8);
         var ranking = Add<UIPVPRanking>("UIPVPRanking", canvas);
         Buttons(ranking, "btnGlobal", "btnRank");
         ranking.listSprRank = new List<Sprite>(new Sprite[6]);
         ranking.txtLoading = Text("txtLoading", ranking.transform, "Loading...").gameObject;
-        ranking.listStarUser = Stars("starUser", ranking.transform);
-        ranking.listStarUserNext = Stars("starUserNext", ranking.transform);
+        ranking.listStarUser = StarObjects("starUser", ranking.transform);
+        ranking.listStarUserNext = StarObjects("starUserNext", ranking.transform);
         ranking.listPlayer = new List<UIPlayerElement>();
         for (int i = 1; i <= 10; i++)
         {
@@ -32,7 +32,7 @@ public static partial class Scenes
             row.id = i;
             row.gameObject.AddComponent<ProfileBehaviour>();
             row.imgAvatar = Button("imgAvatar", row.transform).GetComponent<Image>();
-            Texts(row, "txtNumber", "txtName", "txtPointPVP");
+            TextFields(row, "txtNumber", "txtName", "txtPointPVP");
             row.imgRank = Add<Image>("imgRank", row.transform);
             row.imgStar = new List<Image> { Add<Image>("star1", row.transform), Add<Image>("star2", row.transform), Add<Image>("star3", row.transform) };
             ranking.listPlayer.Add(row);
@@ -46,13 +46,13 @@ public static partial class Scenes
         var row = Add<TopEvent>(name, list);
         row.top = top;
         row.Avatar = Add<Image>("Avatar", row.transform);
-        Texts(row, "Name", "Level", "Acoin");
+        TextFields(row, "Name", "Level", "Acoin");
     }
 
     static void Leaderboard()
     {
         var canvas = Obj("Canvas").transform;
-        Back(canvas, 1);
+        PvpBack(canvas, 1);
         var lists = Add<demo>("demo", canvas);
         lists.listAll = Obj("listAll", lists.transform);
         lists.listFriend = Obj("listFriend", lists.transform, false);

@@ -7,7 +7,7 @@ using static Build;
 public static partial class Scenes
 {
     /// <summary>An ImageChange on an Image, with that many sprites.</summary>
-    static ImageChange Change(string name, Transform parent, int sprites)
+    static ImageChange ChangingImage(string name, Transform parent, int sprites)
     {
         var change = Add<Image>(name, parent).gameObject.AddComponent<ImageChange>();
         change.listSprite = new Sprite[sprites];
@@ -15,16 +15,16 @@ public static partial class Scenes
     }
 
     /// <summary>Sets each named Text field of a component to a text of its own, under it.</summary>
-    static void Texts(Component owner, params string[] fields)
+    static void TextFields(Component owner, params string[] fields)
     {
         foreach (var f in fields) Set(owner, f, Text(f, owner.transform));
     }
 
     /// <summary>The gold and crystal the player has, on screen.</summary>
-    static GoldInapp Wallet(Transform canvas)
+    static GoldInapp GoldBar(Transform canvas)
     {
         var wallet = Add<GoldInapp>("GoldInapp", canvas);
-        Texts(wallet, "txtGold", "txtCrystal", "txtGoldUp");
+        TextFields(wallet, "txtGold", "txtCrystal", "txtGoldUp");
         wallet.txtGoldUp.gameObject.SetActive(false);
         return wallet;
     }
@@ -32,19 +32,19 @@ public static partial class Scenes
     static void PvpRoom(int players)
     {
         var canvas = Obj("Canvas").transform;
-        var back = Back(canvas, 5);
-        Wallet(canvas);
+        var back = PvpBack(canvas, 5);
+        GoldBar(canvas);
         var room = Add<RoomManager>("RoomManager", canvas);
         room.playerProfiles = new PvPPlayerProfile[players];
         for (int i = 0; i < players; i++)
         {
             var slot = room.playerProfiles[i] = Add<PvPPlayerProfile>("Player" + (i + 1), room.transform);
-            slot.rankLayout = Change("rankLayout", slot.transform, 5);
-            slot.medal = Change("medal", slot.transform, 5);
-            slot.stars = new[] { Change("star1", slot.transform, 1), Change("star2", slot.transform, 1), Change("star3", slot.transform, 1) };
-            slot.avata = Change("avata", slot.transform, 11);
+            slot.rankLayout = ChangingImage("rankLayout", slot.transform, 5);
+            slot.medal = ChangingImage("medal", slot.transform, 5);
+            slot.stars = new[] { ChangingImage("star1", slot.transform, 1), ChangingImage("star2", slot.transform, 1), ChangingImage("star3", slot.transform, 1) };
+            slot.avata = ChangingImage("avata", slot.transform, 11);
             slot.flagCountry = Add<Image>("flagCountry", slot.transform);
-            Texts(slot, "nickname", "cp", "win", "pvpPoint", "vip");
+            TextFields(slot, "nickname", "cp", "win", "pvpPoint", "vip");
         }
         room.waitingOptText = Text("waitingOptText", room.transform, "Finding opponents...").gameObject;
         room.roomCodeUIGroup = Obj("roomCodeUIGroup", room.transform);
@@ -52,7 +52,7 @@ public static partial class Scenes
         room.countDownText = Text("countDownText", room.roomCodeUIGroup.transform);
         room.betAmoutObj = Obj("betAmoutObj", room.transform, false);
         room.betAmount = Text("betAmount", room.betAmoutObj.transform);
-        room.betIcon = Change("betIcon", room.betAmoutObj.transform, 2);
+        room.betIcon = ChangingImage("betIcon", room.betAmoutObj.transform, 2);
         foreach (var name in new[] { "leaveButton", "leaveButton2" })
         {
             var leave = Button(name, room.transform);
