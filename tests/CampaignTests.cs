@@ -65,7 +65,7 @@ public class CampaignTests
     {
         using var game = new GameRun(("Gold", 100));
         string end = Play(game, "Level1", "hit Ufo(Clone) bull", "hit Ufo(Clone) bull", "hit Chicken(Clone) bull", "wait 6", "show");
-        Assert.Contains("text txtGold: 1000", end);
+        Assert.Contains("text ui/txtGold: 1000", end);
         Assert.Equal(1100, game.Int("Gold"));
         Assert.Equal(1, game.Int("PassCampaign1"));
         Assert.Equal(2, game.Int("Level"));
@@ -93,7 +93,7 @@ public class CampaignTests
             "hit Ufo(Clone) bull", "wait 1.2", "hit Player BullEnemy", "wait 0.3", "show");
         Assert.Contains("button btnRevive", offer);
         string end = game.Do("click btnSkip", "wait 1", "show");
-        Assert.Contains("text txtGold: 11", end);
+        Assert.Contains("text ui/txtGold: 11", end);
         Assert.Equal(11, game.Int("Gold"));
         Assert.Contains("event Campaign_NORMAL_Lose Level=1", Analytics(game));
         Assert.Contains("scene Home", game.Do("click btnHomeLose", "show"));

@@ -19,15 +19,27 @@ public static partial class Scenes
     static void Level()
     {
         Managers();
+        var game = Add<GameManager>("GameManager");
+        game.isCampaign = true;
+        var canvas = Obj("Canvas").transform;
+        LevelParts(game, canvas);
+        Add<EventBackButton>("EventBackButton", canvas).type = 3;
+        RewardPanel(canvas);
+    }
+
+    /// <summary>The parts of a level scene around its GameManager (campaign or PvP): the camera, the
+    /// pool, the player's ship and drones, LevelManager, and the HUD and end dialogs on the canvas.</summary>
+    static void LevelParts(GameManager game, Transform canvas)
+    {
         var cam = Obj("Main Camera");
         cam.tag = "MainCamera";
         cam.AddComponent<CameraFollow>();
         cam.AddComponent<Camera189>().cameraGameplay = cam.AddComponent<Camera>();
         Pools();
         Add<WeekyQuestManager>("WeekyQuestManager");
-        Add<GameManager>("GameManager").isCampaign = true;
 
         var player = Obj("Player");
+        game.player = player;
         player.tag = "Player";
         player.transform.position = new Vector3(0f, -3f, 0f);
         player.AddComponent<BoxCollider2D>();
@@ -51,7 +63,6 @@ public static partial class Scenes
         }
         Add<LevelManager>("LevelManager");
 
-        var canvas = Obj("Canvas").transform;
         var ui = Add<UIGameplay>("UIGameplay", canvas);
         ui.uiObj = Obj("uiObj", canvas);
         var hud = ui.uiObj.transform;
@@ -67,13 +78,24 @@ public static partial class Scenes
         quest.txtProgress = Text("txtQuestProgress", quest.transform);
         Add<GroupLife>("GroupLife", hud).lifes = new GameObject[3];
 
-        ui.dialogWin = EndDialog("dialogWin", canvas, true);
-        ui.btnNext = Button("btnNext", ui.dialogWin.transform);
-        ui.btnHomeWin = Button("btnHomeWin", ui.dialogWin.transform);
-        ui.btnReplayWin = Button("btnReplayWin", ui.dialogWin.transform);
-        ui.dialogLose = EndDialog("dialogLose", canvas, false);
-        Button("btnHomeLose", ui.dialogLose.transform).onClick.AddPersistentListener(ui.ClickHome);
-        Button("btnReplayLose", ui.dialogLose.transform).onClick.AddPersistentListener(ui.ClickReplayLose);
+        if (game.isCampaign)
+        {
+            ui.dialogWin = EndDialog("dialogWin", canvas, true);
+            ui.btnNext = Button("btnNext", ui.dialogWin.transform);
+            ui.btnHomeWin = Button("btnHomeWin", ui.dialogWin.transform);
+            ui.btnReplayWin = Button("btnReplayWin", ui.dialogWin.transform);
+            ui.dialogLose = EndDialog("dialogLose", canvas, false);
+            Button("btnHomeLose", ui.dialogLose.transform).onClick.AddPersistentListener(ui.ClickHome);
+            Button("btnReplayLose", ui.dialogLose.transform).onClick.AddPersistentListener(ui.ClickReplayLose);
+        }
+        else
+        {
+            // A match's result: the winner's or the loser's banner; the back key leaves.
+            ui.dialogWin = Text("dialogWin", canvas, "Victory").gameObject;
+            ui.dialogLose = Text("dialogLose", canvas, "Defeat").gameObject;
+            ui.dialogWin.SetActive(false);
+            ui.dialogLose.SetActive(false);
+        }
 
         var save = Add<UISaveMe>("dialogSaveMe", canvas, false);
         ui.dialogSaveMe = save.gameObject;
@@ -104,8 +126,6 @@ public static partial class Scenes
         gold.txtGold = Text("txtDoubleGold", gold.transform);
         Add<DropCrystalView>("DropCrystalView", canvas, false);
         Button("btnResume", Add<UIPause>("UIPause", canvas, false).transform);
-        Add<EventBackButton>("EventBackButton", canvas).type = 3;
-        RewardPanel(canvas);
     }
 
     /// <summary>The end screen of a campaign run: its texts come up on the ui panel.</summary>

@@ -11,7 +11,6 @@ public static partial class Scenes
     static partial void RegisterChat()
     {
         Engine.AddScene("ChatScene", ChatScene);
-        ChatEndLessChose();
     }
 
     static Button OnClick(string name, Transform parent, UnityAction call)

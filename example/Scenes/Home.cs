@@ -48,23 +48,6 @@ public static partial class Scenes
         }
     }
 
-    /// <summary>The profile popup (UIFriendLeaderboard) with its lists: 10 ships, 9 cards, 5 drones.</summary>
-    public static UIFriendLeaderboard ProfilePopup(Transform parent)
-    {
-        var profile = Add<UIFriendLeaderboard>("UIFriendLeaderboard", parent, false);
-        Buttons(profile, "btnClose", "btnLogin", "btnShare");
-        profile.listSpaceshipObject = new System.Collections.Generic.List<GameObject>(new GameObject[10]);
-        profile.spaceShip = new System.Collections.Generic.List<Image>(new Image[10]);
-        profile.skinSpaceShip = new System.Collections.Generic.List<SkinSpaceShip>();
-        for (int i = 0; i < 10; i++) profile.skinSpaceShip.Add(new SkinSpaceShip());
-        profile.borderCard = new System.Collections.Generic.List<Image>(new Image[9]);
-        profile.iconCard = new System.Collections.Generic.List<Image>(new Image[9]);
-        profile.activeIconCard = new System.Collections.Generic.List<Sprite>(new Sprite[9]);
-        profile.typeCard = new System.Collections.Generic.List<Sprite>(new Sprite[4]);
-        profile.miniShip = new System.Collections.Generic.List<Image>(new Image[5]);
-        return profile;
-    }
-
     /// <summary>The small sprite parts of Home: a profile panel's close button, a touch-dimmed button,
     /// a flag, a discount label, and the buy-item dialog with its inspector-wired buttons.</summary>
     static void SmallParts(Transform canvas)

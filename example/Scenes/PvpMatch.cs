@@ -1,5 +1,5 @@
 // The match scenes: "MultiPlayerGame" (2 players) and "4PlayerGame" (4): PvPGameManager with a HUD
-// row a player, the start countdown, the leader marker and the level parts (PvpLevel.cs).
+// row a player, the start countdown, the leader marker and the level parts (CampaignLevel.cs).
 using UnityEngine;
 using UnityEngine.UI;
 using static Build;
@@ -31,6 +31,7 @@ public static partial class Scenes
             for (int l = 0; l < 3; l++) row.lifes[l] = Text("life" + (l + 1), row.transform, "<3").gameObject;
         }
         game.leaderPlayerLayout = Text("leader", canvas, "Leader").transform;
+        GoldBar(canvas);
         LevelParts(game, canvas);
     }
 }

@@ -14,7 +14,7 @@ public static partial class Scenes
         Engine.AddScene("4PlayerGame", () => PvpMatch(4));
         Engine.AddScene("PvPRanking", PvpRanking);
         Engine.AddScene("NewLeaderBoard", Leaderboard);
-        LevelPrefabs();
+        WavePrefabs();
     }
 
     /// <summary>A scene's back button (EventBackButton of a type) and the reward panel it reads.</summary>
@@ -49,7 +49,6 @@ public static partial class Scenes
         Buttons(Add<UIDialogJoin>("UIDialogJoin", canvas, false), "btnJoin", "btnClose");
         Buttons(Add<UIInputName>("UIInputName", canvas, false), "btnOk");
         Buttons(Add<DialogConfirm>("DialogConfirm", canvas, false), "btnOk", "btnCancel");
-        Buttons(Add<DialogInapp>("DialogInapp", canvas, false), "btnClose");
         GoldBar(canvas);
         PvpBack(canvas, 1);
     }

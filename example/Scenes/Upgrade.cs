@@ -99,10 +99,7 @@ public static partial class Scenes
         var info = Add<PanelCPInfo>("PanelCPInfo", canvas, false);
         info.txtCP = Text("txtCP", info.transform);
         Add<DialogConfirm>("DialogConfirm", canvas, false);
-        var shop = Add<DialogInapp>("DialogInapp", canvas, false);
-        shop.tabs = new GameObject[4];
         Buttons(info, "btnClose");
-        Buttons(shop, "btnClose");
         Add<EventBackButton>("EventBackButton", canvas).type = 2;
         RewardPanel(canvas);
     }

@@ -449,7 +449,7 @@ namespace UnityEngine
 
         /// <summary>
         /// Gives each still-null serialized reference field of the game's components a blank
-        /// placeholder: a scene object of the field's name with that component, else the scene's
+        /// placeholder: an object of the field's name below the component with that component, else the scene's
         /// object of that (game) component type, else a new object named after the field under the
         /// component's object; blank assets for Sprite and the like; empty arrays, lists and strings.
         /// </summary>
@@ -514,13 +514,10 @@ namespace UnityEngine
                 var g = NewPlaceholder(owner, name, asset);
                 return t == typeof(GameObject) ? (Object)g : g.transform;
             }
-            if (!asset)
-            {
-                foreach (var g in Live())
-                    if (g.name == name && g.GetComponent(t) != null) return g.GetComponent(t);
-                if (!IsEngineType(t))
-                    foreach (var o in FindAll(t, true)) return o;
-            }
+            foreach (var g in owner.transform.Walk(true))
+                if (g.name == name && g.GetComponent(t) != null) return g.GetComponent(t);
+            if (!asset && !IsEngineType(t))
+                foreach (var o in FindAll(t, true)) return o;
             var ng = NewPlaceholder(owner, name, asset);
             var comp = ng.AddComponent(t);
             if (!IsEngineType(t)) queue.Enqueue(comp);
