@@ -93,14 +93,18 @@ public class HangarTests
     }
 
     [Fact]
-    public void TryNowLoadsTheTryLevelWithThatDrone()
+    public void TryNowPlaysTheTryLevelWithThatDroneAndComesBack()
     {
-        using var game = new GameRun();
-        string shown = game.Do("click btnUpgrade", "click tabMiniShip", "click btnMiniShip3", "click btnTryNow", "show");
+        using var game = new GameRun(("SkinActive1", 2));
+        string shown = game.Do("click btnUpgrade", "click tabMiniShip", "click btnMiniShip3", "click btnTryNow", "wait 1.5", "show");
         Assert.Contains("scene Loading", shown);
+        Assert.Contains("Drone3/label: drone 3", shown);
         Assert.Equal(0, game.Get("GameManager", "levelScene"));
-        Assert.Equal(3, game.Get("ItemManager", "miniShipTryNow"));
-        Assert.True(game.Get("DialogItemManager", "check"));
+        game.Do("hit Chicken(Clone) bull", "hit Ufo(Clone) bull", "hit Ufo(Clone) bull", "wait 2",
+            "hit Hairy(Clone) bull", "hit Stone(Clone) bull", "hit Stone(Clone) bull", "hit Stone(Clone) bull", "wait 30");
+        Assert.Contains("scene Upgrade", game.Do("show"));
+        Assert.Equal(2, game.Get("ItemManager", "indexSkinSpaceship1"));
+        Assert.Equal(0, game.Errors);
     }
 
     [Fact]
