@@ -105,7 +105,7 @@ public static partial class Scenes
 
         var special = Add<UIEndSpecialMode>("dialogSpecialResult", canvas, false);
         ui.dialogSpecialResult = special.gameObject;
-        foreach (var f in new[] { "txtTitle", "txtMission", "txtTime", "txtAward" }) Set(special, f, Text(f, special.transform));
+        TextFields(special, "txtTitle", "txtMission", "txtTime", "txtAward");
         Buttons(special, "btnHome", "btnNext", "btnReplay");
         special.lightDead = Obj("lightDead", special.transform, false);
         special.lightStar = Obj("lightStar", special.transform, false);

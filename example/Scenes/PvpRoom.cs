@@ -14,11 +14,6 @@ public static partial class Scenes
         return change;
     }
 
-    /// <summary>Sets each named Text field of a component to a text of its own, under it.</summary>
-    static void TextFields(Component owner, params string[] fields)
-    {
-        foreach (var f in fields) Set(owner, f, Text(f, owner.transform));
-    }
 
     /// <summary>The gold and crystal the player has, on screen.</summary>
     static GoldInapp GoldBar(Transform canvas)
