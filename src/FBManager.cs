@@ -36,6 +36,6 @@ public class FBManager : SingletonGame<FBManager>
     /// <summary>Shares the code of the room the player waits in, and its stake.</summary>
     public void shareMessage(int roomCode, int bet)
     {
-        Singleton<Share>.Instance.ShareScreenshotWithText("Join my room in Alien Shooter! Room code " + roomCode + ", stake " + bet + ".");
+        Singleton<Share>.Instance.ShareScreenshotWithText("Join my room! Room code " + roomCode + ", stake " + bet + ".");
     }
 }
