@@ -564,10 +564,7 @@ public class UIChooseLevel : MonoBehaviour
     private void ClickHelpEndless()
     {
         Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK, false);
-        string url = GAMESTATE.Url[GameManager.levelScene - 1];
-        // Always uses entry 80, replacing the per-scene URL read just before it, which must still
-        // be a valid index.
-        url = GAMESTATE.Url[80];
+        string url = GAMESTATE.Url[80];
         if (url == String.Empty)
         {
             return;

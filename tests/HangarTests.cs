@@ -104,6 +104,7 @@ public class HangarTests
             "hit Hairy(Clone) bull", "hit Stone(Clone) bull", "hit Stone(Clone) bull", "hit Stone(Clone) bull", "wait 30");
         Assert.Contains("scene Upgrade", game.Do("show"));
         Assert.Equal(2, game.Get("ItemManager", "indexSkinSpaceship1"));
+        game.Do("key Escape", "click btnSingleplayer", "click btnEndless", "click btnHelpEndless");
         Assert.Equal(0, game.Errors);
     }
 
