@@ -95,6 +95,7 @@ public class UIMiniShip : MonoBehaviour
     {
         Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK, false);
         GameManager.levelScene = 0;
+        GameManager.difficultLevelCampaign = 0;
         ItemManager.startShip = 0;
         ItemManager.shipTryNow = 0;
         // Stored as drone id 1..5, not the panel index.

@@ -93,9 +93,11 @@ public class HangarTests
     }
 
     [Fact]
-    public void TryNowPlaysTheTryLevelWithThatDroneAndComesBack()
+    public void TryNowAfterAHardLevelPlaysTheTryLevelWithThatDroneAndComesBack()
     {
-        using var game = new GameRun(("SkinActive1", 2));
+        using var game = new GameRun(("SkinActive1", 2), ("Level", 3), ("PassCampaign1", 1));
+        game.Do("click btnSingleplayer", "click Level1", "wait 1.5", "hit Player BullEnemy", "wait 0.5", "click btnSkip", "wait 3", "click btnHomeLose");
+        int gold = game.Int("Gold");
         string shown = game.Do("click btnUpgrade", "click tabMiniShip", "click btnMiniShip3", "click btnTryNow", "wait 1.5", "show");
         Assert.Contains("scene Loading", shown);
         Assert.Contains("Drone3/label: drone 3", shown);
@@ -104,6 +106,7 @@ public class HangarTests
             "hit Hairy(Clone) bull", "hit Stone(Clone) bull", "hit Stone(Clone) bull", "hit Stone(Clone) bull", "wait 30");
         Assert.Contains("scene Upgrade", game.Do("show"));
         Assert.Equal(2, game.Get("ItemManager", "indexSkinSpaceship1"));
+        Assert.Equal(gold, game.Int("Gold"));
         game.Do("key Escape", "click btnSingleplayer", "click btnEndless", "click btnHelpEndless");
         Assert.Equal(0, game.Errors);
     }
