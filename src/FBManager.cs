@@ -5,8 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// The game's side of Facebook: the log-in, the app and purchase events, and the room-code
-/// message. The SDK here has no log-in and no event log: a session is only ever the one the SDK
-/// already holds, and the events are written to the console.
+/// message. The events are written to the console.
 /// </summary>
 public class FBManager : SingletonGame<FBManager>
 {
@@ -15,11 +14,14 @@ public class FBManager : SingletonGame<FBManager>
         get { return FB.IsLoggedIn; }
     }
 
-    /// <summary>Answers whether the player is logged in; with a session, its user becomes the game's user.</summary>
+    /// <summary>Logs in and answers whether the player is logged in; the session's user becomes the game's user.</summary>
     public void OnLoginClick(Action<bool> callback = null)
     {
-        if (FB.IsLoggedIn) GAMESTATE.user_id = AccessToken.CurrentAccessToken.UserId;
-        if (callback != null) callback(FB.IsLoggedIn);
+        FB.LogInWithReadPermissions(new List<string> { "public_profile", "user_friends" }, result =>
+        {
+            if (FB.IsLoggedIn) GAMESTATE.user_id = result.AccessToken.UserId;
+            if (callback != null) callback(FB.IsLoggedIn);
+        });
     }
 
     public void PutEventFB(string eventName, float value, Dictionary<string, object> parameters = null)

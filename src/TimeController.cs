@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The run's clock: timebonus counts the seconds played, shown in txtTime; in PvP txtTime shows
-/// the match time left instead.
+/// the match time left instead. An endless run longer than the best one is the new best.
 /// </summary>
 public class TimeController : Singleton<TimeController>
 {
@@ -26,6 +26,10 @@ public class TimeController : Singleton<TimeController>
             if (!showRemainTime)
             {
                 txtTime.text = timebonus.ToString();
+            }
+            if (GameManager.Instance.GetGameMode() == GamePlayMode.Endless && timebonus > Singleton<ItemManager>.Instance.GetBestTimeEndless())
+            {
+                Singleton<ItemManager>.Instance.SetBestTimeEndless(timebonus);
             }
         }
     }

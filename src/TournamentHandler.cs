@@ -24,7 +24,7 @@ public class TournamentHandler
     public void Init(string id, string fbId, string name, LeagueType league)
     {
         userId = id;
-        TournamentServer.Join(id, fbId, name, (int)league);
+        TournamentServer.Join(id, name, (int)league);
         if (clock != null)
         {
             clock.StopCountdown();

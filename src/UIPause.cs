@@ -4,15 +4,21 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The pause popup (UIGameplay.btnPause opens it): while it is open, time, sound and the game
-/// stand still; btnResume closes it.
+/// stand still; btnResume closes it, btnHome leaves for Home, saving an endless run to go on with.
 /// </summary>
 public class UIPause : SingletonPopup<UIPause>
 {
     public Button btnResume;
+    public Button btnHome;
 
     void Start()
     {
         btnResume.onClick.AddListener(() => Hide());
+        btnHome.onClick.AddListener(() =>
+        {
+            GameManager.Instance.SaveEndless();
+            Hide(() => Singleton<WaitScene>.Instance.LoadScene("Home"));
+        });
     }
 
     void OnEnable()

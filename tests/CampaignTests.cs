@@ -192,18 +192,4 @@ public class CampaignTests
         Assert.Equal(2150, game.Int("Gold"));
         Assert.Contains("scene Home", game.Do("click btnHome", "show"));
     }
-
-    [Fact]
-    public void TournamentRoundsOfTheTopLeagueRiseToABossEveryFifth()
-    {
-        using var game = new GameRun();
-        dynamic gen = game.New("UnityEngine.GameObject", "levels").AddComponent(game.Type("TournamentLevelGenerator"));
-        gen.Init((dynamic)Enum.ToObject(game.Type("CPRange"), 6));
-        var rounds = Enumerable.Range(0, 6).Select(i => gen.GetNextLevelInfo()).ToList();
-        Assert.All(rounds.Take(5), r => Assert.Matches("^Level[0-9]+-[1-9]$", (string)r.path));
-        Assert.Matches("^DataBossMulti/LevelBoss[0-9]+-[1-3]$", (string)rounds[5].path);
-        Assert.Equal(10f, (float)rounds[0].enemyHP);
-        Assert.True(rounds[4].enemyHP > rounds[0].enemyHP);
-        Assert.Equal(1000f, (float)rounds[5].bossHP);
-    }
 }

@@ -11,6 +11,9 @@ public static partial class Scenes
     {
         Engine.AddScene("ChoseLevel", ChoseLevel);
         Engine.AddScene("Loading", Level);
+        Engine.AddScene("Endless", () => EndlessLevel(false));
+        Engine.AddScene("Tournament", TournamentLobby);
+        Engine.AddScene("TournamentLeague", () => EndlessLevel(true));
         LevelPrefabs();
     }
 

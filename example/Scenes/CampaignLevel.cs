@@ -29,7 +29,7 @@ public static partial class Scenes
 
     /// <summary>The parts of a level scene around its GameManager (campaign or PvP): the camera, the
     /// pool, the player's ship and drones, LevelManager, and the HUD and end dialogs on the canvas.</summary>
-    static void LevelParts(GameManager game, Transform canvas)
+    static UIGameplay LevelParts(GameManager game, Transform canvas)
     {
         var cam = Obj("Main Camera");
         cam.tag = "MainCamera";
@@ -76,9 +76,11 @@ public static partial class Scenes
         var quest = Add<UIQuestProgress>("uiQuest", hud, false);
         quest.listSprQuest = new List<Sprite>(new Sprite[10]);
         quest.txtProgress = Text("txtQuestProgress", quest.transform);
-        Add<GroupLife>("GroupLife", hud).lifes = new GameObject[3];
+        var lives = Add<GroupLife>("GroupLife", hud);
+        lives.lifes = new GameObject[3];
+        for (int l = 0; l < 3; l++) lives.lifes[l] = Text("life" + (l + 1), lives.transform, "<3").gameObject;
 
-        if (game.isCampaign)
+        if (game.isCampaign || game.endless)
         {
             ui.dialogWin = EndDialog("dialogWin", canvas, true);
             ui.btnNext = Button("btnNext", ui.dialogWin.transform);
@@ -125,7 +127,8 @@ public static partial class Scenes
         var gold = Add<GoldDoubleView>("uiDoubleGold", canvas, false);
         gold.txtGold = Text("txtDoubleGold", gold.transform);
         Add<DropCrystalView>("DropCrystalView", canvas, false);
-        Button("btnResume", Add<UIPause>("UIPause", canvas, false).transform);
+        Buttons(Add<UIPause>("UIPause", canvas, false), "btnResume", "btnHome");
+        return ui;
     }
 
     /// <summary>The end screen of a campaign run: its texts come up on the ui panel.</summary>

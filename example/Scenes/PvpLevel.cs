@@ -14,10 +14,11 @@ public static partial class Scenes
                     var spawn = Add<SpawnEnemy>("Wave");
                     var chicken = Add<Enemy>("Chicken", spawn.transform);
                     chicken.hp = 1;
+                    chicken.pointForDie = 10;
                     chicken.transform.position = new Vector3(0f, 3f, 0f);
                     return spawn.gameObject;
                 });
-        for (int level = 4; level <= 116; level += 4)
+        for (int level = 4; level <= 120; level += 4)
             for (int mode = 1; mode <= 3; mode++)
                 Engine.AddPrefab("DataBossMulti/LevelBoss" + level + "-" + mode, () =>
                 {

@@ -1,6 +1,6 @@
 // Stand-in for the tournament server: one tournament after another on the run's clock, each open
 // for play, then paying its rewards, then waiting for the next one. It keeps the players who
-// joined in this run and each one's best result per tournament, and answers from them.
+// joined in this run, takes their results and writes each one to the console.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -8,24 +8,13 @@ namespace Tournament
 {
     public enum TourPhase { OnGoing, OnRewarding, Coming }
 
-    public class TourEntry
-    {
-        public string id;
-        public string fbId;
-        public string name;
-        public int league;
-        public int wave;
-        public string time;
-    }
-
     public static class TournamentServer
     {
         public const float PlaySeconds = 600f;
         public const float RewardSeconds = 120f;
         public const float ComingSeconds = 60f;
 
-        static readonly Dictionary<string, TourEntry> players = new Dictionary<string, TourEntry>();
-        static readonly Dictionary<int, Dictionary<string, TourEntry>> results = new Dictionary<int, Dictionary<string, TourEntry>>();
+        static readonly Dictionary<string, string> players = new Dictionary<string, string>();
 
         /// <summary>The current tournament's number, its phase and the seconds that phase has left.</summary>
         public static int Current(out TourPhase phase, out float secondsLeft)
@@ -52,19 +41,16 @@ namespace Tournament
             return tour;
         }
 
-        public static void Join(string id, string fbId, string name, int league)
+        public static void Join(string id, string name, int league)
         {
-            players[id] = new TourEntry { id = id, fbId = fbId, name = name, league = league };
+            players[id] = name + " (league " + league + ")";
         }
 
-        /// <summary>Records a joined player's match in the current tournament, keeping the best wave; false for one who never joined.</summary>
+        /// <summary>Takes a joined player's match in the current tournament; false for one who never joined.</summary>
         public static bool Submit(string id, int wave, string time)
         {
-            if (id == null || !players.TryGetValue(id, out TourEntry player)) return false;
-            int tour = Current(out _, out _);
-            if (!results.TryGetValue(tour, out var entries)) results[tour] = entries = new Dictionary<string, TourEntry>();
-            if (!entries.TryGetValue(id, out TourEntry best) || best.wave < wave)
-                entries[id] = new TourEntry { id = id, fbId = player.fbId, name = player.name, league = player.league, wave = wave, time = time };
+            if (id == null || !players.TryGetValue(id, out string player)) return false;
+            Debug.Log("Tournament " + Current(out _, out _) + ": " + player + " reached wave " + wave + " in " + time);
             return true;
         }
     }

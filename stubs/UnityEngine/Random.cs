@@ -7,8 +7,8 @@ namespace UnityEngine
 
         public static void InitState(int seed) { rng = new System.Random(seed); }
 
-        /// <summary>An int from min up to max, max excluded (min when max is not above it).</summary>
-        public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
+        /// <summary>An int from min up to max, max excluded (min when the two are equal, the bounds swapped when max is below min).</summary>
+        public static int Range(int min, int max) { return max == min ? min : max < min ? rng.Next(max, min) : rng.Next(min, max); }
 
         /// <summary>A float from min to max, both included.</summary>
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
