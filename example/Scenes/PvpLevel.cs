@@ -1,5 +1,5 @@
 // The wave prefabs the PvP levels name: "Level{L}-{W}", one enemy ("Chicken" of the pool), and
-// "DataBossMulti/LevelBoss{L}-{mode}", a boss.
+// "DataBossMulti/LevelBoss{L}-{mode}", a boss, each showing as a label.
 using UnityEngine;
 using static Build;
 
@@ -29,6 +29,7 @@ public static partial class Scenes
                     boss.gameObject.AddComponent<BossMove>();
                     boss.gameObject.AddComponent<UbhSpaceship>();
                     boss.gameObject.AddComponent<BoxCollider2D>();
+                    Label(boss.gameObject, "Boss");
                     return spawn.gameObject;
                 });
     }
