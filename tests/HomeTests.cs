@@ -58,4 +58,41 @@ public class HomeTests
         game.Do("click btnOk");
         Assert.True((bool)game.Get("UnityEngine.Engine", "QuitRequested"));
     }
+
+    [Fact]
+    public void VipAndDailyTaskGoBackToHome()
+    {
+        using var game = new GameRun();
+        Assert.Contains("scene Vip", game.Do("click btnVip", "show"));
+        Assert.Contains("scene Home", game.Do("key Escape", "show"));
+        Assert.Contains("scene DailyTask", game.Do("click btnDailyTask", "show"));
+        Assert.Contains("scene Home", game.Do("key Escape", "show"));
+        Assert.Equal(0, game.Errors);
+    }
+
+    [Fact]
+    public void InviteStaysOnHomeAndPlayOpensTheLevels()
+    {
+        using var game = new GameRun();
+        Assert.Contains("scene Home", game.Do("click btnInvite", "show"));
+        Assert.Contains("scene ChoseLevel", game.Do("click btnPlay", "show"));
+        Assert.Equal(0, game.Errors);
+    }
+
+    [Fact]
+    public void SettingsTogglesSwitchTheTouchControlAndCheckingTouchFollows()
+    {
+        using var game = new GameRun();
+        dynamic touch = game.Static("UnityEngine.Object", "FindObjectOfType", game.Type("CheckingTouch"));
+        Assert.False(touch.boxButton.enabled);
+        game.Do("click btnSetting", "click toggleDrag", "click togglePositionDrag");
+        Assert.True(touch.boxButton.enabled);
+        Assert.Equal(1f, touch.clButton.color.a);
+        Assert.Equal(1, game.Int("IsTouch"));
+        Assert.Equal(1, game.Int("IsBottom"));
+        game.Do("click toggleDrag");
+        Assert.Equal(0.3f, touch.clButton.color.a);
+        using var saved = new GameRun(("IsTouch", 1));
+        Assert.Contains("toggle toggleDrag (on)", saved.Do("click btnSetting", "show"));
+    }
 }

@@ -35,6 +35,13 @@ public static partial class Scenes
         return reward;
     }
 
+    /// <summary>"Vip" and "DailyTask", whose scripts are not here: the back button to Home, with the reward panel it reads.</summary>
+    static void BackToHome()
+    {
+        Add<EventBackButton>("EventBackButton").type = 1;
+        RewardPanel(null);
+    }
+
     /// <summary>The daily gift of days 1..28: 1000 gold a day, 10 crystal each seventh day.</summary>
     static void DailyGift(Transform canvas)
     {
@@ -67,6 +74,18 @@ public static partial class Scenes
         Button("btnNo", buy.transform).onClick.AddPersistentListener(buy.OnClickNo);
     }
 
+    /// <summary>The settings popup: its close button and the two touch toggles, wired in the inspector to ItemManager.</summary>
+    static void SettingPopup(Transform canvas)
+    {
+        var setting = Add<UISetting>("UISetting", canvas, false);
+        setting.btnClose = Button("btnClose", setting.transform);
+        var items = Object.FindObjectOfType<ItemManager>(true);
+        setting.toggleDrag = Add<Toggle>("toggleDrag", setting.transform);
+        setting.toggleDrag.onValueChanged.AddPersistentListener(items.ChangeDrag);
+        setting.togglePositionDrag = Add<Toggle>("togglePositionDrag", setting.transform);
+        setting.togglePositionDrag.onValueChanged.AddPersistentListener(items.ChangePositionDrag);
+    }
+
     static void Home()
     {
         Managers();
@@ -77,12 +96,15 @@ public static partial class Scenes
         home.btnBestSale.gameObject.SetActive(false);
         home.iconShip = Add<Image>("iconShip", home.btnFirsttime.transform).gameObject;
         home.listSprShip = new System.Collections.Generic.List<Sprite>(new Sprite[6]);
-        Add<ButtonHomeController>("ButtonHomeController", canvas);
+        var buttons = Add<ButtonHomeController>("ButtonHomeController", canvas);
+        Button("btnPlay", buttons.transform).onClick.AddPersistentListener(buttons.StartGame);
+        Button("btnInvite", buttons.transform).onClick.AddPersistentListener(buttons.InviteFB);
         Add<EventBackButton>("EventBackButton", canvas).type = 0;
         RewardPanel(canvas);
         DailyGift(canvas);
         ProfilePopup(canvas);
         SmallParts(canvas);
+        SettingPopup(canvas);
         SpinPopup(canvas);
         StartPackPopup(canvas);
     }

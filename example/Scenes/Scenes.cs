@@ -14,6 +14,8 @@ public static partial class Scenes
     public static void Register()
     {
         Engine.AddScene("Home", Home);
+        Engine.AddScene("Vip", BackToHome);
+        Engine.AddScene("DailyTask", BackToHome);
         RegisterCampaign();
         RegisterUpgrade();
         RegisterEconomy();
