@@ -42,6 +42,17 @@ public class EconomyTests
         Assert.Equal(0, game.Errors);
     }
 
+    [Fact]
+    public void TheLightBehindTheWheelTurnsAtItsSpeed()
+    {
+        using var game = new GameRun();
+        game.Do("click btnSpin");
+        dynamic light = ((dynamic)game.Static("UnityEngine.GameObject", "Find", "lightSpin")).transform;
+        float before = light.localEulerAngles.z;
+        game.Do("wait 2");
+        Assert.Equal(before + 30f * 2, light.localEulerAngles.z, 2);
+    }
+
     static int GoldWon(GameRun game)
     {
         var m = Regex.Match(game.Do("show"), "txtReward: Gold x(\\d+)");

@@ -18,6 +18,8 @@ public static partial class Scenes
         spin.panelChest = Obj("panelChest", spin.transform, false);
         Buttons(spin, "btnTabSpin", "btnTabChest", "btnClose");
         var panel = spin.panelSpin.transform;
+        // The light behind the wheel, which RollObject keeps turning while the spin tab is open.
+        Add<RollObject>("lightSpin", panel).speedRoll = 30f;
         spin.bgSpin = Obj("bgSpin", panel).transform;
         for (int i = 0; i < WheelSlots.Length; i++)
         {
