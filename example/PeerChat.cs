@@ -12,6 +12,8 @@
 //   peer take NAME                takes NAME's last challenge: answers it where it came, joins its room
 //   peer inbox                    prints what it received
 //   peer leave                    disconnects
+// Its player's game makes or joins the challenge's room as PeerPvp.cs's players do, and plays the
+// match there under its name (peer die NAME, ...).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -63,7 +65,7 @@ class ChatPeer : IChatClientListener
     readonly List<string> heard = new List<string>();
     readonly Dictionary<string, string> users = new Dictionary<string, string>();
     readonly Dictionary<string, KeyValuePair<string, PWMData>> challenges = new Dictionary<string, KeyValuePair<string, PWMData>>();
-    PhotonPeer game;
+    PvpPeer game;
 
     public ChatPeer(string name)
     {
@@ -122,7 +124,7 @@ class ChatPeer : IChatClientListener
         var properties = new Hashtable();
         properties[PvPConst.KEY_ROOM_FILTER] = "";
         properties[PvPConst.KEY_ROOM_PASSWORD] = data.roomCode;
-        Room().CreateRoom(data.roomCode, new RoomOptions { MaxPlayers = 2, CustomRoomProperties = properties, CustomRoomPropertiesForLobby = new[] { PvPConst.KEY_ROOM_FILTER, PvPConst.KEY_ROOM_PASSWORD } });
+        Room().Join(data.roomCode, new RoomOptions { MaxPlayers = 2, CustomRoomProperties = properties, CustomRoomPropertiesForLobby = new[] { PvPConst.KEY_ROOM_FILTER, PvPConst.KEY_ROOM_PASSWORD } });
         return "raised a challenge of " + bet + " " + data.betType + " in room " + data.roomCode;
     }
 
@@ -132,18 +134,20 @@ class ChatPeer : IChatClientListener
         var message = new MessageData(MessageCmd.JointPWM, challenge.Value.ToJson()).ToMessage();
         if (challenge.Key == null) client.SendPrivateMessage(users[name], message);
         else client.PublishMessage(challenge.Key, message);
-        return "took the challenge of " + name + (Room().JoinRoom(challenge.Value.roomCode) ? " and joined room " : ": there is no room ") + challenge.Value.roomCode;
+        return "took the challenge of " + name + " and " + Room().Join(challenge.Value.roomCode);
     }
 
-    PhotonPeer Room()
+    /// <summary>Its player's game, out of the room of any earlier challenge.</summary>
+    PvpPeer Room()
     {
-        game?.Disconnect();
-        return game = PhotonServer.Connect(me.SenderID, me.Nickname, PvPConst.version);
+        game = Peer.Pvp(me.Nickname);
+        game.Quit();
+        return game;
     }
 
     public void Leave()
     {
-        game?.Disconnect();
+        game?.Quit();
         client.Disconnect();
         client.Service();
     }

@@ -1,8 +1,9 @@
 // The PvP verbs of "peer": other players as clients of the Photon stand-in, each under its name
 // (its user id), going through a match as another copy of the game would: it joins with its player
 // record (property "g"), marks its game loaded (property "d") once the master's level data has come
-// and its game scene would be in (3 s later), and reports what its player does. POINTS are its
-// rank points and SHIP its best ship (3 if not given).
+// and its game scene would be in (3 s later), and reports what its player does; as the master of a
+// room it made (a chat challenge's), it closes the full room and sends the level data. POINTS are
+// its rank points and SHIP its best ship (3 if not given).
 //   peer join NAME [POINTS [SHIP]]        connects and joins an open room at random
 //   peer code NAME CODE [POINTS [SHIP]]   connects and joins the room of that code
 //   peer wave NAME WAVE [SECONDS]         reports its wave and the seconds spent in it
@@ -42,13 +43,16 @@ public static partial class Peer
     {
         var a = args.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
         if (a.Length == 0 || a.Length < from) { output.WriteLine("peer: a player's name first"); return; }
-        if (!pvpPeers.TryGetValue(a[0], out var peer))
-        {
-            if (from == 0) { output.WriteLine("peer: no player " + a[0] + " (peer join NAME)"); return; }
-            peer = pvpPeers[a[0]] = PvpPeer.Make(a[0]);
-        }
+        if (from == 0 && !pvpPeers.ContainsKey(a[0])) { output.WriteLine("peer: no player " + a[0] + " (peer join NAME)"); return; }
+        var peer = Pvp(a[0]);
         if (from > 0 && a.Length > from) peer.Set(int.Parse(a[from]), a.Length > from + 1 ? int.Parse(a[from + 1]) : 3);
         output.WriteLine("peer " + a[0] + ": " + run(peer, a));
+    }
+
+    /// <summary>The game of the player of that name, made if new; the chat peer's challenges play through it too.</summary>
+    internal static PvpPeer Pvp(string name)
+    {
+        return pvpPeers.TryGetValue(name, out var peer) ? peer : pvpPeers[name] = PvpPeer.Make(name);
     }
 }
 
@@ -74,10 +78,11 @@ class PvpPeer : MonoBehaviour
         this.ship = ship;
     }
 
-    public string Join(string code)
+    /// <summary>Joins a room at random or by its code; with options, makes the room of that code, as CreateRoomWithCode does.</summary>
+    public string Join(string code, RoomOptions create = null)
     {
         if (client.Room != null) return "already in room " + client.Room.Name;
-        bool joined = code != null ? client.JoinRoom(code)
+        bool joined = create != null ? client.CreateRoom(code, create) : code != null ? client.JoinRoom(code)
             : client.JoinRandomRoom(new Hashtable { [PvPConst.KEY_ROOM_PASSWORD] = string.Empty }, 0);
         if (!joined) return "found no room to join";
         client.Events.Clear();
@@ -91,6 +96,7 @@ class PvpPeer : MonoBehaviour
     /// <summary>Its game scene is in 3 s after the level data came: on ship 1, it marks itself loaded.</summary>
     void Update()
     {
+        if (client.Room != null && loadedAt < 0f) Master();
         if (client.Room == null || loadedAt >= 0f || !client.Events.Exists(e => e.Key == PvPGameFlowHandler.LEVEL_DATA_EVENT)) return;
         if (levelAt < 0f) levelAt = Time.realtimeSinceStartup;
         if (Time.realtimeSinceStartup - levelAt < PvPConst.DELAY_BEFORE_START_LOADING_GAME + 0.5f) return;
@@ -98,6 +104,19 @@ class PvpPeer : MonoBehaviour
         data.ownedShip = 1;
         Publish();
         client.SetPlayerProperties(new Hashtable { [PvPConst.KEY_LOAD_COMPLETED] = true });
+    }
+
+    /// <summary>As the room's master, once the room is full with every record in: closes it and sends the level data (its combat power is in band 1).</summary>
+    void Master()
+    {
+        var room = client.Room;
+        if (!client.Player.IsMasterClient || room.PlayerCount < room.MaxPlayers || client.Events.Exists(e => e.Key == PvPGameFlowHandler.LEVEL_DATA_EVENT)
+            || Array.Exists(client.PlayerList, p => p.CustomProperties[PvPConst.KEY_PLAYER_DATA] == null)) return;
+        room.IsOpen = room.IsVisible = false;
+        var level = new PvPLevelGenerator();
+        level.CreateLevelData(CPRange.Range_1);
+        client.RaiseEvent(PvPGameFlowHandler.LEVEL_DATA_EVENT, level.ToJsonString());
+        client.Events.Add(new KeyValuePair<byte, object>(PvPGameFlowHandler.LEVEL_DATA_EVENT, level.ToJsonString()));
     }
 
     public string Wave(int wave, int seconds)

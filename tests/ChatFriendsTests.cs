@@ -86,6 +86,22 @@ public class ChatFriendsTests
         var config = game.Get("PvPGameFlowHandler", "Instance").Config;
         Assert.Equal(code, config.password);
         Assert.Equal(1000, config.bet);
+        Assert.Contains("scene MultiPlayerGame", game.Do("wait 10", "show"));
+        Assert.Equal(4000, game.Int("Gold"));
+    }
+
+    [Fact]
+    public void ChallengeTakenByThePeerStartsTheMatchForBoth()
+    {
+        using var game = Ann(("Level", 5), ("Gold", 5000));
+        game.Do("click WorldChannel/btnPWM", "click btn1000Gold", "wait 1");
+        Assert.Matches("took the challenge of Ann and joined room \\d+ \\(2/2\\)", game.Do("peer take Ann"));
+        Assert.Contains("scene MultiPlayerGame", game.Do("wait 10", "show"));
+        string room = game.Do("peer room Bob");
+        Assert.Matches("Ann: .*, loaded", room);
+        Assert.Matches("Bob: .*, loaded", room);
+        Assert.Equal(4000, game.Int("Gold"));
+        Assert.Equal(0, game.Errors);
     }
 
     [Fact]
