@@ -113,9 +113,8 @@ public class BuyCardManager : MonoBehaviour
 	
 	void OnMouseUpAsButton ()
 	{
-		// Ignores taps on a display-only copy, and while any popup is open so a purchase cannot
-		// start behind a dialog.
-		if (notBuy || PopupManager.Instance.popupStacks.Count > 0)
+		// Ignores taps while any popup is open so a purchase cannot start behind a dialog.
+		if (PopupManager.Instance.popupStacks.Count > 0)
 			return;
 
 		Singleton<SoundManager>.Instance.PlaySoundUI (GAMESTATE.SOUND_CLICK);

@@ -91,6 +91,7 @@ public class Rentmanager: MonoBehaviour {
 	public void Out_date()
 	{
 		Debug.Log("Out_Date");
+		PlayerPrefs.SetInt(_current_minirent._reference, 0);
 		PlayerPrefs.SetInt("LimitPower" + _current_minirent.index, PlayerPrefs.GetInt("RentLimitPower"));
 		PlayerPrefs.SetInt("PowerUpShip" + _current_minirent.index, PlayerPrefs.GetInt("RentPowerUpShip"));
 		_is_count_time = false;

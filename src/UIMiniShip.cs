@@ -304,9 +304,8 @@ public class UIMiniShip : MonoBehaviour
         }
         else
         {
-            // Drones unlock in order: no unlock while "Require unlock" shows.
-            btnUnlockTicket.gameObject.SetActive(!requireUnlockObj.activeSelf);
-            btnUnlockPiece.gameObject.SetActive(!requireUnlockObj.activeSelf);
+            btnUnlockTicket.gameObject.SetActive(true);
+            btnUnlockPiece.gameObject.SetActive(true);
             uiUnlock.SetActive(false);
 
             txtUnlockTicket.text = requireUnlock[UIUpgradeShip.instance.currentIndexMini].ToString();

@@ -223,7 +223,8 @@ public class EconomyTests
         var shown = game.Do("click btnCard", "wait 0.1", "show");
         Assert.Equal("Owned", Text(shown, "owned"));
         Assert.Equal(1, game.Int("ActiveCard"));
-        shown = game.Do("click CardDamage/mark", "click CardDamage", "click buyGold", "show");
+        Assert.Contains("no button named CardDamage/mark", game.Do("click CardDamage/mark"));
+        shown = game.Do("click CardDamage", "click buyGold", "show");
         Assert.Equal(0, game.Int("CardDamage"));
         Assert.Equal("Requires 20 stars", Text(shown, "require"));
         Assert.Contains("You need 20 stars", shown);

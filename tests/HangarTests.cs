@@ -55,15 +55,15 @@ public class HangarTests
     }
 
     [Fact]
-    public void ShortUnlockOpensTheShopOnItsTabAndTheOrderHolds()
+    public void ShortUnlockOpensTheShopOnItsTabAndPiecesUnlockAnyDrone()
     {
         using var game = new GameRun(("Gold", 1000), ("TicketMiniship", Code(10)), ("Piece", Code(50)));
         string shown = game.Do("click btnUpgrade", "click tabMiniShip", "click btnUnlockTicket", "show");
         Assert.Contains("text txtMessage: Not enough gold. Get more?", shown);
         Assert.Contains("text txtTab: Gold", game.Do("click btnOk", "show"));
         game.Do("click DialogInapp/btnClose", "click btnNext", "click btnNext");
-        Assert.Contains("no button named btnUnlockPiece", game.Do("click btnUnlockPiece"));
-        Assert.Equal(0, game.Int("MiniShip3"));
+        game.Do("click btnUnlockPiece");
+        Assert.Equal(1, game.Int("MiniShip3"));
         game.Do("click btnBack", "click btnBack", "click btnUnlockPiece", "click btnNext", "click btnUnlockTicket");
         Assert.Contains("text txtMessage: Not enough drone tickets to unlock this drone. Get more?", game.Do("show"));
         Assert.Contains("text txtTab: Drone Tickets", game.Do("click btnOk", "show"));
@@ -112,7 +112,7 @@ public class HangarTests
     }
 
     [Fact]
-    public void RentRaisesTheShipForItsTimeThenPutsItBack()
+    public void RentRaisesTheShipForItsTimeThenPutsItBackAndTheOfferReturns()
     {
         using var game = new GameRun(("PowerUpShip1", 2), ("LimitPower1", 1));
         game.Do("click btnUpgrade");
@@ -129,7 +129,7 @@ public class HangarTests
         Assert.Equal(0, game.Int("IS_RENT"));
         Assert.Equal(2, game.Int("PowerUpShip1"));
         Assert.Equal(1, game.Int("LimitPower1"));
-        Assert.DoesNotContain("btnRent", game.Do("click btnUpgrade", "show"));
+        Assert.Contains("button btnRent", game.Do("click btnUpgrade", "show"));
         Assert.Equal(0, game.Errors);
     }
 

@@ -90,7 +90,7 @@ public static partial class Scenes
             manager.changeList[i] = icon.gameObject.AddComponent<ImageChange>();
             manager.changeList[i].listSprite = new Sprite[4];
             manager.listSelect[i] = Obj("selected", icon.transform, false);
-            var mark = SpriteButton<BuyCardManager>("mark", icon.transform);
+            var mark = Add<BuyCardManager>("mark", icon.transform);
             mark.idCard = c.id;
             mark.typeCard = 1;
             mark.notBuy = true;
