@@ -1021,12 +1021,15 @@ public class GameManager : PvPGameMonoBehaviour
                     }
 
                     // Campaign loss gold is paid per cleared wave. Example: level 5 lost at wave 7
-                    // gives (10 + 5) * 6 = 90. The subscription bonus below changes only the
-                    // reported goldMake, not the granted amount.
+                    // gives (10 + 5) * 6 = 90, and 108 under the golden subscription.
                     int toGive = (10 + levelScene) * (LevelManager.Instance.GetWave() - 1);
                     if (PlayerPrefs.GetInt("x2Gold") == 1)
                     {
                         toGive = 2 * toGive;
+                    }
+                    if (PlayerPrefs.GetInt("Golden_Subscription") == 1)
+                    {
+                        toGive = (int)(toGive * 1.2f);
                     }
                     if (!relifeInlevel)
                     {
@@ -1039,11 +1042,6 @@ public class GameManager : PvPGameMonoBehaviour
 
                     goldMake = toGive;
 
-
-                    if (PlayerPrefs.GetInt("Golden_Subscription") == 1)
-                    {
-                        goldMake = (int)(goldMake * 1.2f);
-                    }
 
                     DailyTaskManager.UpdateData(goldMake, 0, 0, 0);
                     Singleton<AnalysticManager>.Instance.LoseCamPaign((LevelCaimpaign)difficultLevelCampaign, GameManager.levelScene);

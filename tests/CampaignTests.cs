@@ -86,15 +86,15 @@ public class CampaignTests
     }
 
     [Fact]
-    public void LossAfterTheReviveOfferPaysTheClearedWaves()
+    public void LossAfterTheReviveOfferPaysTheClearedWavesUnderTheSubscriptionAsShown()
     {
-        using var game = new GameRun();
+        using var game = new GameRun(("Golden_Subscription", 1));
         string offer = game.Do("click btnSingleplayer", "click Level1", "wait 1.5", "hit Chicken(Clone) bull", "hit Ufo(Clone) bull",
             "hit Ufo(Clone) bull", "wait 1.2", "hit Player BullEnemy", "wait 0.3", "show");
         Assert.Contains("button btnRevive", offer);
         string end = game.Do("click btnSkip", "wait 1", "show");
-        Assert.Contains("text ui/txtGold: 11", end);
-        Assert.Equal(11, game.Int("Gold"));
+        Assert.Contains("text ui/txtGold: 13", end);
+        Assert.Equal(13, game.Int("Gold"));
         Assert.Contains("event Campaign_NORMAL_Lose Level=1", Analytics(game));
         Assert.Contains("scene Home", game.Do("click btnHomeLose", "show"));
     }
