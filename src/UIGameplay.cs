@@ -7,8 +7,9 @@ using UnityEngine.UI;
 /// The gameplay screen: the HUD (uiObj, with btnPause opening UIPause), the score, the weekly
 /// quest's progress (while a quest is open, as its items drop only then), the ship
 /// recommendation, the end dialogs and the ways out of a level: home, the next level (the next
-/// special mission, else back to the level map, which opens a newly passed campaign's next level)
-/// and replay.
+/// special mission where the map opens it, else back to the level map, which opens a newly passed
+/// campaign's next level) and replay. After a PvP match, replay looks for another match at the same
+/// stake, and the other ways out leave the room for the PvP menu.
 /// </summary>
 public class UIGameplay : MonoBehaviour
 {
@@ -83,7 +84,7 @@ public class UIGameplay : MonoBehaviour
 
     public void ClickNextLevel()
     {
-        if (ItemManager.isSpecialMode && ItemManager.levelSpecial < 10)
+        if (ItemManager.isSpecialMode && ItemManager.levelSpecial < 10 && (PlayerPrefs.GetInt("Level", 0) - 1) / 6 > ItemManager.levelSpecial)
         {
             ItemManager.levelSpecial++;
             Leave(SceneManager.GetActiveScene().name);
@@ -96,12 +97,30 @@ public class UIGameplay : MonoBehaviour
 
     public void ClickReplayLose()
     {
+        if (GameManager.Instance.multiPlayer || GameManager.Instance.fourPvP)
+        {
+            // As the waiting room offers it: another match, while the player can cover the bet.
+            PvPGameConfig config = PvPGameFlowHandler.Instance.Config;
+            if ((config.betType == BetType.Gold && Singleton<GoldInapp>.Instance.CheckGold(config.bet)) ||
+                    (config.betType == BetType.Crystal && Singleton<GoldInapp>.Instance.CheckCrystal(config.bet)))
+            {
+                PvPGameFlowHandler.Instance.QuickPlayOther();
+                return;
+            }
+        }
         Leave(SceneManager.GetActiveScene().name);
     }
 
     void Leave(string scene)
     {
         Time.timeScale = 1f;
-        Singleton<WaitScene>.Instance.LoadScene(scene);
+        if (GameManager.Instance.multiPlayer || GameManager.Instance.fourPvP)
+        {
+            PvPGameFlowHandler.Instance.LeaveRoom(() => Singleton<WaitScene>.Instance.LoadScene("EndLessChose"));
+        }
+        else
+        {
+            Singleton<WaitScene>.Instance.LoadScene(scene);
+        }
     }
 }

@@ -178,7 +178,7 @@ public class CampaignTests
     }
 
     [Fact]
-    public void SpecialMissionFirstWinGrantsItsPrizeOnceEvenWhenAStoneFallsAway()
+    public void SpecialMissionFirstWinGrantsItsPrizeOnceEvenWhenAStoneFallsAwayAndNextKeepsTheLock()
     {
         using var game = new GameRun(("Level", 7));
         string end = game.Do("click btnSingleplayer", "click Special1", "wait 1.5", "hit Chicken(Clone) bull", "hit Chicken(Clone) bull",
@@ -190,7 +190,8 @@ public class CampaignTests
         game.Do("click btnReplay", "wait 1.5", "hit Chicken(Clone) bull", "hit Chicken(Clone) bull", "hit Ufo(Clone) bull",
             "hit Ufo(Clone) bull", "hit Ufo(Clone) bull", "wait 1.2", "hit Hairy(Clone) bull", "hit Hairy(Clone) bull", "wait 15");
         Assert.Equal(2150, game.Int("Gold"));
-        Assert.Contains("scene Home", game.Do("click btnHome", "show"));
+        Assert.Contains("scene ChoseLevel", game.Do("click btnNext", "wait 1", "show"));
+        Assert.Equal(2150, game.Int("Gold"));
     }
 
     [Fact]

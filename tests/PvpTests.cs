@@ -49,6 +49,19 @@ public class PvpTests
     }
 
     [Fact]
+    public void ReplayFindsAnotherMatchAtTheStakeAndNextLeavesTheRoom()
+    {
+        using var game = Player(("Gold", 5000));
+        QuickPlay(game);
+        game.Do("wait 6", "peer die Bob", "peer die Bob", "peer die Bob", "wait 3", "click btnReplayWin", "wait 1",
+            "peer join Carl", "wait 9.5", "peer die Carl", "peer die Carl", "peer die Carl", "wait 3");
+        Assert.Equal(5000 - 1000 + 2000 - 1000 + 2000, game.Int("Gold"));
+        Assert.Contains("scene EndLessChose", game.Do("click btnNext", "show"));
+        Assert.DoesNotContain("Alice:", game.Do("peer room Carl"));
+        Assert.Equal(0, game.Errors);
+    }
+
+    [Fact]
     public void QuickPlayLostTakesRankPointsDownToZero()
     {
         using var game = Player(("Gold", 5000), ("RankPoint", 10));
