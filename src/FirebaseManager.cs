@@ -7,8 +7,8 @@ using UnityEngine;
 /// </summary>
 public class FirebaseManager : Singleton<FirebaseManager>
 {
-    /// <summary>Whether the leaderboard screen waits for the top 30 before it opens.</summary>
-    public static bool GEttop30;
+    /// <summary>Whether the leaderboard screen waits for the top 30 before it opens: it does.</summary>
+    public static bool GEttop30 = true;
 
     /// <summary>Fills GAMESTATE.EV with the running event's top 30 by event coins.</summary>
     public void Gettop30scorebylive(Action<bool> callback)

@@ -8,5 +8,5 @@ public class GameContext : TSingleton<GameContext>
     public float lastSpawShipTime;
 
     /// <summary>The global leaderboard comes from the game server (AbiClientLib) rather than Firebase.</summary>
-    public bool usingAbiServerForGlobalLeaderboard;
+    public bool usingAbiServerForGlobalLeaderboard = true;
 }

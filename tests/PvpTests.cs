@@ -155,14 +155,15 @@ public class PvpTests
     }
 
     [Fact]
-    public void LeaderboardTabsShowTheirLists()
+    public void LeaderboardShowsTheServersBoardAndTheTabsTheirLists()
     {
-        using var game = Player(("LevelEvent", 4), ("coinEvent", 90));
-        string all = game.Do("click btnLeader", "show");
-        Assert.Contains("text Name: Alice", all);
-        Assert.Contains("text Acoin: 90", all);
+        using var game = Player(("LevelEvent", 4), ("coinEvent", 90), ("RankPoint", 30));
+        string all = game.Do("peer rank Bob 120", "peer rank Carl 700", "click btnLeader", "show");
+        Assert.Contains("text Top1/Name: Carl\ntext Top1/Level: 5\ntext Top1/Acoin: 700\ntext Top2/Name: Bob", all);
+        Assert.Contains("text Top3/Name: Alice\ntext Top3/Level: 1\ntext Top3/Acoin: 30\ntext TopMe/Name: Alice", all);
+        Assert.Contains("text TopMe/Acoin: 90", all);
         Assert.DoesNotContain("Alice", game.Do("click tabFriend", "show"));
-        Assert.Contains("text Level: 4", game.Do("click tabAll", "show"));
+        Assert.Contains("text TopMe/Level: 4", game.Do("click tabAll", "show"));
         Assert.Equal(0, game.Errors);
     }
 
