@@ -83,12 +83,7 @@ public static partial class Scenes
         if (game.isCampaign || game.endless)
         {
             ui.dialogWin = EndDialog("dialogWin", canvas, true);
-            ui.btnNext = Button("btnNext", ui.dialogWin.transform);
-            ui.btnHomeWin = Button("btnHomeWin", ui.dialogWin.transform);
-            ui.btnReplayWin = Button("btnReplayWin", ui.dialogWin.transform);
             ui.dialogLose = EndDialog("dialogLose", canvas, false);
-            Button("btnHomeLose", ui.dialogLose.transform).onClick.AddPersistentListener(ui.ClickHome);
-            Button("btnReplayLose", ui.dialogLose.transform).onClick.AddPersistentListener(ui.ClickReplayLose);
         }
         else
         {
@@ -98,6 +93,11 @@ public static partial class Scenes
             ui.dialogWin.SetActive(false);
             ui.dialogLose.SetActive(false);
         }
+        ui.btnNext = Button("btnNext", ui.dialogWin.transform);
+        ui.btnHomeWin = Button("btnHomeWin", ui.dialogWin.transform);
+        ui.btnReplayWin = Button("btnReplayWin", ui.dialogWin.transform);
+        Button("btnHomeLose", ui.dialogLose.transform).onClick.AddPersistentListener(ui.ClickHome);
+        Button("btnReplayLose", ui.dialogLose.transform).onClick.AddPersistentListener(ui.ClickReplayLose);
 
         var save = Add<UISaveMe>("dialogSaveMe", canvas, false);
         ui.dialogSaveMe = save.gameObject;
