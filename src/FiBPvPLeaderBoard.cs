@@ -25,15 +25,14 @@ public class FiBPvPLeaderBoard
 
     /// <summary>
     /// Answers the top of the board (all players, or those of the user's badge) and its lowest
-    /// points. With update the user's record is sent first.
+    /// points. The request sends the user's record, as every leaderboard request does.
     /// </summary>
     public void ReadPvPLeaderboard(PvPRankUser user, bool globalTab, bool update, Action<PvPRankUser[], int> onRead)
     {
-        if (update)
+        Singleton<RequestMananger>.Instance.QueryPvPLeaderboardBehaviour.RequestLeaderboard(globalTab, user, (scores, rank) =>
         {
-            Singleton<RequestMananger>.Instance.UpdatePvPLeaderboardBehaviour.UpdateUserData(user, null);
-        }
-        PvPRankUser[] topUsers = GameServer.Top(globalTab, user.badge).ToArray();
-        onRead(topUsers, topUsers.Length == 0 ? 0 : topUsers.Min(u => u.pvpPoint));
+            PvPRankUser[] topUsers = scores.Select(s => new PvPRankUser { userId = s.userId, nickname = s.nickname, pvpPoint = s.pvpPoint, stars = s.stars }).ToArray();
+            onRead(topUsers, topUsers.Length == 0 ? 0 : topUsers.Min(u => u.pvpPoint));
+        });
     }
 }

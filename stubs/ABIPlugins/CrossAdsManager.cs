@@ -1,6 +1,6 @@
 // Stand-in for the maker's cross-promotion ads (ABIPlugins.CrossAdsManager) and the remote config
 // that comes with them. No cross ad is ever available here, so the floating ad is never shown.
-// Config is the library's local default (the download never comes here); a host may set another.
+// Config holds values chosen for this build (the download never comes here); a host may set another.
 using System;
 
 namespace ABIPlugins
@@ -8,7 +8,7 @@ namespace ABIPlugins
     [Serializable]
     public class CrossAdsConfig
     {
-        /// <summary>Ascending combat-power bounds of the PvP leagues.</summary>
+        /// <summary>Ascending combat-power bounds of the PvP leagues, chosen for this build.</summary>
         public float[] combatPowerPvPRanges = { 20000f, 50000f, 100000f, 150000f, 200000f };
         public int bonusShipLimitMax = 3;
     }

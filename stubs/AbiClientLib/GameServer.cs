@@ -1,7 +1,7 @@
 // Stand-in for the maker's game server behind AbiClientLib, kept in this process for the run.
 // It holds what was submitted: the score records the game sends with each leaderboard request
-// or that any client sends through UpdatePvPLeaderboardBehaviour.UpdateUserData, the profiles
-// and balancer bands another client (a test, a second player) submits below.
+// or that any client sends through UpdatePvPLeaderboardBehaviour.UpdateUserData, and the profiles
+// another client (a test, a second player) submits below.
 using System.Collections.Generic;
 using System.Linq;
 using AbiClientLib.Data;
@@ -14,14 +14,9 @@ namespace AbiClientLib
 
         internal static readonly Dictionary<string, PvPRankUser> scores = new Dictionary<string, PvPRankUser>();
         internal static readonly Dictionary<string, UserProfile> profiles = new Dictionary<string, UserProfile>();
-        internal static readonly Dictionary<int, int[]> balanceBands = new Dictionary<int, int[]>();
 
         /// <summary>Keeps a player's profile under its Facebook id (k).</summary>
         public static void SubmitProfile(UserProfile profile) { profiles[profile.k] = profile; }
-
-        /// <summary>Sets the balancer's bands for a mode (1: 1vs1, 3: 1vs3): room i takes a combat
-        /// power up to maxCp[i].</summary>
-        public static void SetBalanceBands(int mode, params int[] maxCp) { balanceBands[mode] = maxCp; }
 
         /// <summary>The top page of the board, by points: every record, or those of one badge.</summary>
         public static List<PvPRankUser> Top(bool globalTab, PvPBadge badge)

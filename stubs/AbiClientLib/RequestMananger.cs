@@ -29,11 +29,10 @@ namespace AbiClientLib
 
     public class PvPBalanceTrafficBehaviour
     {
-        /// <summary>Answers the room of the mode's first band that holds cp, or -1 where none does.</summary>
+        /// <summary>The server balances no traffic: it names no room (-1), so the game picks one by its own rule.</summary>
         public void Request(int cp, int mode, string userId, Action<int> callback)
         {
-            int[] bands;
-            callback(GameServer.balanceBands.TryGetValue(mode, out bands) ? Array.FindIndex(bands, max => cp <= max) : -1);
+            callback(-1);
         }
     }
 

@@ -69,13 +69,6 @@ public static class PhotonNetwork
         return true;
     }
 
-    public static void Disconnect()
-    {
-        if (!connected) return;
-        client.Disconnect();
-        Post(() => SendMonoMessage("OnDisconnectedFromPhoton", null));
-    }
-
     public static bool JoinRandomRoom(Hashtable expectedCustomRoomProperties, byte expectedMaxPlayers)
     {
         return connected && client.JoinRandomRoom(expectedCustomRoomProperties, expectedMaxPlayers);

@@ -113,11 +113,6 @@ public class PhotonPeer
         if (Player != null) Player.SetCustomProperties(properties);
     }
 
-    public void SetRoomProperties(Hashtable properties)
-    {
-        if (Room != null) Room.SetCustomProperties(properties);
-    }
-
     /// <summary>Sends an event to the other players of the room.</summary>
     public void RaiseEvent(byte eventCode, object eventContent)
     {
@@ -137,12 +132,6 @@ public class PhotonPeer
         if (room.players.Count == 0) PhotonServer.Rooms.Remove(room);
         foreach (PhotonPlayer other in room.players.ToArray()) other.peer.Notify("OnPhotonPlayerDisconnected", left);
         Notify("OnLeftRoom", null);
-    }
-
-    public void Disconnect()
-    {
-        LeaveRoom();
-        Connected = false;
     }
 
     void Join(Room room)
@@ -243,11 +232,6 @@ public class PhotonPlayer
     public string NickName
     {
         get { return peer.NickName; }
-    }
-
-    public bool IsLocal
-    {
-        get { return peer.isLocal; }
     }
 
     public bool IsMasterClient

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's assets (Sprite, Texture2D, AudioClip, TextAsset, Material, Font)
+// Stand-in for the Unity engine's assets (Sprite, Texture2D, AudioClip, TextAsset)
 // and Resources.Load: text assets are read from Resources/<path>.json or .txt beside the program;
 // a prefab path gives the prefab the host built under it; any other asset is blank.
 using System;
@@ -8,16 +8,11 @@ namespace UnityEngine
 {
     public class Texture : Object
     {
-        public virtual int width { get; set; } = 1;
-        public virtual int height { get; set; } = 1;
     }
 
     public class Texture2D : Texture
     {
         internal Texture2D() { }
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
-        public void Apply() { }
     }
 
     public sealed class Sprite : Object
@@ -25,7 +20,6 @@ namespace UnityEngine
         internal Sprite() { }
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(rect.width / 100f, rect.height / 100f, 0)); } }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
@@ -44,19 +38,8 @@ namespace UnityEngine
         public TextAsset() { }
         public TextAsset(string text) { this.text = text; }
         public string text { get; private set; } = "";
-        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
         public override string ToString() { return text; }
     }
-
-    public class Material : Object
-    {
-        internal Material() { }
-        public Color color { get; set; } = Color.white;
-    }
-
-    public class Font : Object { }
-
-    public class RuntimeAnimatorController : Object { }
 
     public static class Resources
     {
@@ -88,9 +71,5 @@ namespace UnityEngine
             blank.name = Path.GetFileName(path);
             return blank;
         }
-
-        public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
-
-        public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Complete(); return op; }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's coroutine types: Coroutine and the yield instructions
-// (WaitForSeconds, WaitForSecondsRealtime, WaitForEndOfFrame, WaitUntil, WaitWhile, AsyncOperation).
+// (WaitForSeconds, WaitForEndOfFrame, WaitUntil).
 // A plain stand-in, not the engine: only what the game's scripts call.
 using System;
 using System.Collections;
@@ -35,20 +35,17 @@ namespace UnityEngine
             atEndOfFrame = y is WaitForEndOfFrame;
             resumeFrame = Time.frameCount + 1;
             if (y is WaitForSeconds w) resumeAt = Time.time + w.seconds;
-            else if (y is WaitForSecondsRealtime r) resumeAt = Time.realtimeSinceStartup + r.waitTime;
         }
 
         internal bool Ready()
         {
             if (atEndOfFrame) return true;
-            if (Time.frameCount < resumeFrame && !(waitFor is Coroutine) && !(waitFor is AsyncOperation)) return false;
+            if (Time.frameCount < resumeFrame && !(waitFor is Coroutine)) return false;
             switch (waitFor)
             {
                 case WaitForSeconds _: return Time.time + 1e-4f >= resumeAt;
-                case WaitForSecondsRealtime _: return Time.realtimeSinceStartup + 1e-4f >= resumeAt;
                 case CustomYieldInstruction c: return !c.keepWaiting;
                 case Coroutine c: return c.done;
-                case AsyncOperation a: return a.isDone;
                 default: return true;
             }
         }
@@ -62,8 +59,6 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -72,34 +67,10 @@ namespace UnityEngine
         public void Reset() { }
     }
 
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        public float waitTime { get; set; }
-        readonly float until;
-        public WaitForSecondsRealtime(float time) { waitTime = time; until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting { get { return Time.realtimeSinceStartup + 1e-4f < until; } }
-    }
-
     public sealed class WaitUntil : CustomYieldInstruction
     {
         readonly Func<bool> predicate;
         public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
         public override bool keepWaiting { get { return !predicate(); } }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
-    }
-
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; } = true;
-        public event Action<AsyncOperation> completed;
-        internal void Complete() { isDone = true; completed?.Invoke(this); }
     }
 }

@@ -84,9 +84,6 @@ namespace UnityEngine
             return c;
         }
 
-        /// <summary>A blank asset (Sprite, Texture2D, AudioClip, ...) under a name.</summary>
-        public static T Asset<T>(string name) where T : Object { return (T)BlankAsset(typeof(T), name); }
-
         /// <summary>The objects of the open scene and the kept ones, in creation order.</summary>
         public static IEnumerable<GameObject> Objects() { return Live(); }
 
@@ -98,25 +95,6 @@ namespace UnityEngine
         {
             int frames = Math.Max(1, (int)Math.Round(seconds / FrameSeconds));
             for (int i = 0; i < frames && !QuitRequested; i++) RunFrame();
-        }
-
-        /// <summary>Ends every object and forgets all state, as a new start of the program.</summary>
-        public static void Reset()
-        {
-            foreach (var g in live.ToArray()) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
-            live.Clear();
-            sceneBuilders.Clear();
-            prefabBuilders.Clear();
-            prefabs.Clear();
-            coroutines.Clear();
-            invokes.Clear();
-            pendingDestroy.Clear();
-            Errors.Clear();
-            pendingScene = null;
-            ActiveScene = "";
-            QuitRequested = false;
-            Time.Reset();
-            Input.Reset();
         }
 
         // ---------- the frame ----------
@@ -367,8 +345,6 @@ namespace UnityEngine
 
         /// <summary>SceneManager.LoadScene: the scene opens at the end of the frame.</summary>
         internal static void RequestScene(string name) { pendingScene = name; }
-
-        internal static bool HasScene(string name) { return sceneBuilders.ContainsKey(name); }
 
         static void DoLoadScene(string name)
         {
@@ -735,11 +711,6 @@ namespace UnityEngine
         internal static void CancelInvokes(MonoBehaviour owner, string method)
         {
             invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Any(i => i.owner == owner && (method == null || i.method == method));
         }
 
         static void RunInvokes()

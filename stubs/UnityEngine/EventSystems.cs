@@ -13,22 +13,13 @@ namespace UnityEngine.EventSystems
     {
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public Vector2 position { get; set; }
-        public GameObject pointerPress { get; set; }
     }
 
     public class EventSystem : Behaviour
     {
         public static EventSystem current { get { return Object.FindObjectOfType<EventSystem>(); } }
-        public bool IsPointerOverGameObject() { return false; }
-        public GameObject currentSelectedGameObject { get; set; }
-        public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
     }
 
     public interface IEventSystemHandler { }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
-    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
-    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
 }

@@ -32,15 +32,12 @@ namespace UnityEngine.Events
         }
 
         public void RemoveAllListeners() { runtime.Clear(); }
-
-        public int GetPersistentEventCount() { return persistent.Count; }
     }
 
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { runtime.Add(call); }
-        public void RemoveListener(UnityAction call) { runtime.Remove(call); }
         public void AddPersistentListener(UnityAction call) { persistent.Add(call); }
         public void Invoke() { foreach (UnityAction d in Listeners()) d(); }
     }
@@ -54,13 +51,5 @@ namespace UnityEngine.Events
         /// <summary>An inspector listener that takes no argument, as Unity allows.</summary>
         public void AddPersistentListener(UnityAction call) { persistent.Add(call); }
         public void Invoke(T0 arg0) { foreach (var d in Listeners()) if (d is UnityAction<T0> a) a(arg0); else ((UnityAction)d)(); }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> call) { runtime.Add(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { runtime.Remove(call); }
-        public void Invoke(T0 arg0, T1 arg1) { foreach (UnityAction<T0, T1> d in Listeners()) d(arg0, arg1); }
     }
 }

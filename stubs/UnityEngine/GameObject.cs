@@ -29,12 +29,6 @@ namespace UnityEngine
             Engine.Register(this);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (var t in components)
-                if (!typeof(Transform).IsAssignableFrom(t)) AddComponent(t);
-        }
-
         public Transform transform { get { return tr; } }
         public GameObject gameObject { get { return this; } }
         public int layer { get; set; }
@@ -89,12 +83,6 @@ namespace UnityEngine
             return null;
         }
 
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
@@ -109,16 +97,6 @@ namespace UnityEngine
         {
             var all = GetComponentsInChildren<T>(includeInactive);
             return all.Length > 0 ? all[0] : default(T);
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            foreach (var g in tr.Walk(false))
-            {
-                var c = g.GetComponent(type);
-                if (c != null) return c;
-            }
-            return null;
         }
 
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
@@ -140,17 +118,6 @@ namespace UnityEngine
             }
             return default(T);
         }
-
-        public T[] GetComponentsInParent<T>()
-        {
-            var list = new List<T>();
-            for (Transform t = tr; t != null; t = t.parent) list.AddRange(t.go.GetComponents<T>());
-            return list.ToArray();
-        }
-
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
@@ -178,8 +145,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             var list = new List<GameObject>();
@@ -196,23 +161,14 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.transform; } }
         public override string name { get { return go != null ? go.name : base.name; } set { if (go != null) go.name = value; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
 
         public bool CompareTag(string tag) { return go.CompareTag(tag); }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public Component GetComponent(Type type) { return go.GetComponent(type); }
         public Component GetComponent(string type) { return go.GetComponent(type); }
-        public bool TryGetComponent<T>(out T component) { return go.TryGetComponent(out component); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-        public T[] GetComponentsInParent<T>() { return go.GetComponentsInParent<T>(); }
-        public void SendMessage(string methodName) { go.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
     }
 
     public class Behaviour : Component
@@ -239,29 +195,15 @@ namespace UnityEngine
     {
         internal bool awoken, started, enableCalled;
 
-        public bool useGUILayout { get; set; }
-
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            var routine = Engine.Call(this, methodName, value) as IEnumerator;
-            return routine == null ? null : Engine.StartCoroutine(this, routine, methodName);
-        }
-
-        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.Runs(routine)); }
         public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
-        public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.method == methodName); }
         public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
 
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
         public void CancelInvoke() { Engine.CancelInvokes(this, null); }
         public void CancelInvoke(string methodName) { Engine.CancelInvokes(this, methodName); }
-        public bool IsInvoking() { return Engine.IsInvoking(this, null); }
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 
         public static void print(object message) { Debug.Log(message); }
     }

@@ -13,12 +13,6 @@ namespace UnityEngine
         };
 
         public static string ToJson(object obj) { return obj == null ? "" : JsonConvert.SerializeObject(obj, settings); }
-        public static string ToJson(object obj, bool prettyPrint)
-        {
-            return obj == null ? "" : JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, settings);
-        }
         public static T FromJson<T>(string json) { return JsonConvert.DeserializeObject<T>(json, settings); }
-        public static object FromJson(string json, Type type) { return JsonConvert.DeserializeObject(json, type, settings); }
-        public static void FromJsonOverwrite(string json, object objectToOverwrite) { JsonConvert.PopulateObject(json, objectToOverwrite, settings); }
     }
 }

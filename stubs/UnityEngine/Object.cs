@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideAndDontSave = 61, DontSave = 52 }
-
     public class Object
     {
         static int nextId;
@@ -15,9 +13,6 @@ namespace UnityEngine
         string objectName = "";
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
-        public HideFlags hideFlags { get; set; }
-
-        public int GetInstanceID() { return instanceId; }
 
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 
@@ -43,21 +38,6 @@ namespace UnityEngine
 
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Engine.Clone(original, null, false, null, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Engine.Clone(original, parent, false, null, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Engine.Clone(original, parent, worldPositionStays, null, null);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Engine.Clone(original, null, true, position, rotation);
@@ -66,16 +46,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
             return (T)Engine.Clone(original, parent, true, position, rotation);
-        }
-
-        public static Object Instantiate(Object original)
-        {
-            return Engine.Clone(original, null, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Engine.Clone(original, null, true, position, rotation);
         }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
@@ -87,8 +57,6 @@ namespace UnityEngine
         }
 
         public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
-
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyImmediate(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -116,11 +84,6 @@ namespace UnityEngine
             var list = new List<T>();
             foreach (var o in Engine.FindAll(typeof(T), false)) list.Add((T)o);
             return list.ToArray();
-        }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return new List<Object>(Engine.FindAll(type, false)).ToArray();
         }
 
         internal Object CloneAsset()

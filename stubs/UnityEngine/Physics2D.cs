@@ -6,23 +6,20 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode2D { Force, Impulse }
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
+    public enum ForceMode2D { Impulse }
+    public enum RigidbodyType2D { Dynamic, Static }
 
     public struct LayerMask
     {
         public int value;
         public static implicit operator int(LayerMask m) { return m.value; }
         public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
-        public static int GetMask(params string[] names) { return ~0; }
-        public static int NameToLayer(string name) { return 0; }
     }
 
     public class Collider2D : Behaviour
     {
         public bool isTrigger { get; set; }
         public Vector2 offset { get; set; }
-        public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
         internal virtual Vector2 Extents { get { return new Vector2(0.5f, 0.5f); } }
 
         public Bounds bounds
@@ -34,8 +31,6 @@ namespace UnityEngine
                 return new Bounds((Vector2)transform.position + offset, new Vector3(e.x * 2f * Mathf.Abs(s.x), e.y * 2f * Mathf.Abs(s.y), 0f));
             }
         }
-
-        public bool OverlapPoint(Vector2 point) { return bounds.Contains(point); }
     }
 
     public class BoxCollider2D : Collider2D
@@ -50,8 +45,6 @@ namespace UnityEngine
         internal override Vector2 Extents { get { return new Vector2(radius, radius); } }
     }
 
-    public class PolygonCollider2D : Collider2D { }
-
     public class CapsuleCollider2D : Collider2D
     {
         public Vector2 size { get; set; } = Vector2.one;
@@ -61,28 +54,21 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider { get; set; }
-        public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
     public class Rigidbody2D : Component
     {
         public Vector2 velocity { get; set; }
-        public float angularVelocity { get; set; }
         public float gravityScale { get; set; } = 1f;
         public float mass { get; set; } = 1f;
-        public bool isKinematic { get { return bodyType == RigidbodyType2D.Kinematic; } set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; } }
         public RigidbodyType2D bodyType { get; set; }
         public bool simulated { get; set; } = true;
-
-        public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
 
         public void AddForce(Vector2 force, ForceMode2D mode)
         {
             velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
         }
-
-        public void MovePosition(Vector2 position) { transform.position = position; }
     }
 
     public struct RaycastHit2D
@@ -132,24 +118,10 @@ namespace UnityEngine
             return best;
         }
 
-        public static RaycastHit2D CircleCast(Vector2 origin, float radius, Vector2 direction, float distance)
-        {
-            return CircleCast(origin, radius, direction, distance, ~0);
-        }
-
-        public static RaycastHit2D CircleCast(Vector2 origin, float radius, Vector2 direction)
-        {
-            return CircleCast(origin, radius, direction, float.PositiveInfinity, ~0);
-        }
-
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
             return CircleCast(origin, 0f, direction, distance, layerMask);
         }
-
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) { return Raycast(origin, direction, distance, ~0); }
-
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return Raycast(origin, direction, float.PositiveInfinity, ~0); }
 
         static bool Slab(float o, float d, float min, float max, out float t0, out float t1)
         {

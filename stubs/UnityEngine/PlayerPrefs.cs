@@ -51,13 +51,11 @@ namespace UnityEngine
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { return Store.TryGetValue(key, out var v) && v is int i ? i : defaultValue; }
         public static void SetInt(string key, int value) { Store[key] = value; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
         public static float GetFloat(string key, float defaultValue) { return Store.TryGetValue(key, out var v) && v is float f ? f : defaultValue; }
         public static void SetFloat(string key, float value) { Store[key] = value; }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return Store.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
         public static void SetString(string key, string value) { Store[key] = value; }
-        public static bool HasKey(string key) { return Store.ContainsKey(key); }
         public static void DeleteKey(string key) { Store.Remove(key); }
         public static void DeleteAll() { Store.Clear(); }
     }

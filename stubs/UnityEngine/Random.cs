@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         static System.Random rng = new System.Random();
 
-        public static void InitState(int seed) { rng = new System.Random(seed); }
-
         /// <summary>An int from min up to max, max excluded (min when the two are equal, the bounds swapped when max is below min).</summary>
         public static int Range(int min, int max) { return max == min ? min : max < min ? rng.Next(max, min) : rng.Next(min, max); }
 

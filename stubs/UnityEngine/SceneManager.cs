@@ -5,13 +5,11 @@ using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get { return -1; } }
-        public bool isLoaded { get { return true; } }
         public int handle { get; internal set; }
     }
 
@@ -23,23 +21,8 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(string sceneName) { Engine.RequestScene(sceneName); }
 
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { Engine.RequestScene(sceneName); }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName)
-        {
-            var op = new AsyncOperation();
-            Engine.RequestScene(sceneName);
-            sceneLoadedOnce = op;
-            return op;
-        }
-
-        static AsyncOperation sceneLoadedOnce;
-
         internal static void RaiseLoaded()
         {
-            var op = sceneLoadedOnce;
-            sceneLoadedOnce = null;
-            op?.Complete();
             sceneLoaded?.Invoke(GetActiveScene(), LoadSceneMode.Single);
         }
     }

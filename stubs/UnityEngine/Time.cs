@@ -9,11 +9,9 @@ namespace UnityEngine
         public static float time { get { return (float)scaled; } }
         public static float unscaledTime { get { return (float)unscaled; } }
         public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return time; } }
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedTime { get { return time; } }
         public static int frameCount { get; private set; }
         public static float timeScale { get { return scale; } set { scale = value < 0f ? 0f : value; } }
 
@@ -24,14 +22,6 @@ namespace UnityEngine
             unscaled += seconds;
             deltaTime = seconds * scale;
             scaled += deltaTime;
-        }
-
-        internal static void Reset()
-        {
-            scale = 1f;
-            scaled = unscaled = 0;
-            deltaTime = unscaledDeltaTime = 0f;
-            frameCount = 0;
         }
     }
 }

@@ -97,8 +97,6 @@ namespace UnityEngine
         }
 
         public Vector3 up { get { return rotation * Vector3.up; } set { rotation = FromTo(Vector3.up, value); } }
-        public Vector3 right { get { return rotation * Vector3.right; } set { rotation = FromTo(Vector3.right, value); } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         static Quaternion FromTo(Vector3 from, Vector3 to)
         {
@@ -121,8 +119,6 @@ namespace UnityEngine
 
         static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-
         public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 
         public void Translate(Vector3 translation, Space relativeTo)
@@ -130,26 +126,9 @@ namespace UnityEngine
             position += relativeTo == Space.World ? translation : rotation * translation;
         }
 
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-
-        public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            var q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) localRot = localRot * q;
-            else rotation = q * rotation;
-        }
-
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-
-        public void LookAt(Transform target) { up = target.position - position; }
-
         public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
         public void SetAsLastSibling() { if (parentTr != null) SetSiblingIndex(parentTr.children.Count - 1); }
-
-        public int GetSiblingIndex() { return parentTr == null ? 0 : parentTr.children.IndexOf(this); }
 
         public void SetSiblingIndex(int index)
         {
@@ -157,18 +136,6 @@ namespace UnityEngine
             var list = parentTr.children;
             list.Remove(this);
             list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
-        }
-
-        public void DetachChildren()
-        {
-            foreach (var c in children.ToArray()) c.SetParent(null);
-        }
-
-        public bool IsChildOf(Transform p)
-        {
-            for (var t = this; t != null; t = t.parentTr)
-                if (t == p) return true;
-            return false;
         }
 
         /// <summary>Finds a child by name, or by a path "A/B" below this transform, active or not.</summary>
@@ -186,8 +153,6 @@ namespace UnityEngine
             }
             return t;
         }
-
-        public Transform FindChild(string n) { return Find(n); }
 
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
@@ -230,24 +195,6 @@ namespace UnityEngine
             set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
         }
 
-        public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 offsetMin { get; set; }
-        public Vector2 offsetMax { get; set; }
-
-        public Rect rect
-        {
-            get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); }
-        }
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            sizeDelta = axis == Axis.Horizontal ? new Vector2(size, sizeDelta.y) : new Vector2(sizeDelta.x, size);
-        }
-
-        public enum Axis { Horizontal, Vertical }
     }
 }
