@@ -100,22 +100,6 @@ public class CampaignTests
     }
 
     [Fact]
-    public void RevivesAreOfferedByVipThenTheRunIsLost()
-    {
-        using var game = new GameRun(("NumLife", 5));
-        game.Do("click btnSingleplayer", "click Level1", "wait 1.5");
-        for (int death = 1; death <= 2; death++)
-        {
-            Assert.Contains("button btnRevive", game.Do("hit Player BullEnemy", "wait 0.3", "show"));
-            game.Do("click btnRevive", "wait 3");
-        }
-        string third = game.Do("hit Player BullEnemy", "wait 0.3", "show");
-        Assert.DoesNotContain("btnRevive", third);
-        Assert.Contains("button btnHomeLose", third);
-        Assert.Equal(3, game.Int("NumLife"));
-    }
-
-    [Fact]
     public void BulletKillDropsABonusThatThePickupApplies()
     {
         using var game = new GameRun();

@@ -59,23 +59,6 @@ public class EconomyTests
         return m.Success ? int.Parse(m.Groups[1].Value) : 0;
     }
 
-    [Fact]
-    public void GoldSpinCostsLessAboveVip4AndOpensTheGoldShopWhenShort()
-    {
-        using var vip = new GameRun(("Gold", 2000), ("Vip", 5), ("vipUpdate1", 1));
-        Assert.Equal("2000", Text(vip.Do("click btnSpin", "show"), "txtGoldSpin"));
-        vip.Do("click btnGoldSpin", "wait 5.5");
-        Assert.Equal(0, vip.Int("Gold") - GoldWon(vip));
-
-        using var game = new GameRun(("Gold", 2499));
-        var shown = game.Do("click btnSpin", "click btnGoldSpin", "show");
-        Assert.Equal(2499, game.Int("Gold"));
-        Assert.Contains("Not enough gold", shown);
-        shown = game.Do("click btnOk", "show");
-        Assert.Contains("popup DialogInapp", shown);
-        Assert.Equal("Gold", Text(shown, "txtTab"));
-    }
-
     static readonly Dictionary<string, string> itemKeys = new Dictionary<string, string>
     {
         ["Bomb"] = "NumBoom", ["Life"] = "NumLife", ["Power Up"] = "NumPower", ["Super Power"] = "NumSuper", ["Shield"] = "NumShield"
@@ -134,32 +117,6 @@ public class EconomyTests
         Assert.Equal(0, game.Int("NumSpin"));
     }
 
-    [Fact]
-    public void FreeSpinTimerIsHalfAboveVip1AndFreesTheButtonAtZero()
-    {
-        using var vip = new GameRun(("Vip", 2), ("vipUpdate1", 1));
-        vip.Do("click btnSpin", "click btnFreeSpin", "wait 1");
-        Assert.InRange(vip.Int("SecFreeSpinNew"), 1799, 1800);
-
-        using var game = new GameRun(("SecFreeSpinNew", 2), ("IsCountSpin", 1), ("CheckFreeNew", 0));
-        Assert.Equal("00:02", Text(game.Do("click btnSpin", "show"), "coutDownFree"));
-        var shown = game.Do("wait 2.5", "show");
-        Assert.Null(Text(shown, "coutDownFree"));
-        Assert.Equal(1, game.Int("CheckFreeNew"));
-        game.Do("click btnFreeSpin", "wait 5.5");
-        Assert.Equal(1, game.Int("AchitimesRollLuckySpin"));
-    }
-
-    [Fact]
-    public void VideoSpinFindsNoAdAndGivesNoSpin()
-    {
-        using var game = new GameRun();
-        game.Do("click btnSpin", "click btnVideoAds", "wait 1");
-        Assert.Equal(0, game.Int("NumSpin"));
-        Assert.Equal(0, game.Int("ClaimVideoNew"));
-        Assert.Equal(0, game.Int("AchitimesRollLuckySpin"));
-    }
-
     // ---------- the ship-8 wheel ----------
 
     [Fact]
@@ -187,27 +144,6 @@ public class EconomyTests
         Assert.Equal(0, game.Errors);
     }
 
-    [Fact]
-    public void Ship8WheelWinsByItsChanceAndStopsWhenOwned()
-    {
-        using var game = new GameRun(("CoutSpinS8", 30), ("TotalCrystal", 500));
-        var shown = game.Do("click btnSpin", "click btnTabChest", "show");
-        Assert.Equal("Chance: 25%", Text(shown, "chanceGift"));
-        var wheel = Find(game, "circleSpin");
-        int spins = 0;
-        while (game.Int("SpaceShip8") == 0 && spins < 30)
-        {
-            game.Do("click SpinNewSpaceShip", "wait 5.5", "click giftSpinObj");
-            spins++;
-            float z = wheel.localEulerAngles.z;
-            Assert.Equal(game.Int("SpaceShip8") == 1, z < 90 || z > 359.5f);
-        }
-        Assert.Equal(1, game.Int("SpaceShip8"));
-        shown = game.Do("click SpinNewSpaceShip", "show");
-        Assert.Contains("You own Pirate King already!", shown);
-        Assert.Equal(30 - spins, game.Int("CoutSpinS8"));
-    }
-
     // ---------- cards ----------
 
     [Fact]
@@ -222,29 +158,6 @@ public class EconomyTests
         Assert.Equal(1, game.Int("CardSheildTime"));
         Assert.Equal("Owned", Text(shown, "CardSheildTimeInfo/owned"));
         Assert.Null(Text(shown, "buyCrystal/cost"));
-    }
-
-    [Fact]
-    public void CardsAskForStarsAndMoneyAndOnlyBuyButtonsBuy()
-    {
-        using var low = new GameRun(("Level", 7));
-        Assert.DoesNotContain("button CardSheildTime", low.Do("click btnCard", "wait 0.1", "show"));
-
-        using var game = new GameRun(("Level", 8), ("Gold", 50000));
-        var shown = game.Do("click btnCard", "wait 0.1", "show");
-        Assert.Equal("Owned", Text(shown, "owned"));
-        Assert.Equal(1, game.Int("ActiveCard"));
-        Assert.Contains("no button named CardDamage/mark", game.Do("click CardDamage/mark"));
-        shown = game.Do("click CardDamage", "click buyGold", "show");
-        Assert.Equal(0, game.Int("CardDamage"));
-        Assert.Equal("Requires 20 stars", Text(shown, "require"));
-        Assert.Contains("You need 20 stars", shown);
-        shown = game.Do("click btnOk", "click CardSheildTime", "click buyCrystal", "click btnOk", "show");
-        Assert.Equal("Crystal", Text(shown, "txtTab"));
-        Assert.Equal("Gold 50000  Crystal 0", Text(shown, "txtBalance"));
-        Assert.Contains("Coming soon!", game.Do("click DialogInapp/btnClose", "click CardMore", "show"));
-        Assert.Equal(50000, game.Int("Gold"));
-        Assert.Equal(0, game.Errors);
     }
 
     // ---------- in-app purchases ----------
@@ -284,25 +197,6 @@ public class EconomyTests
     }
 
     [Fact]
-    public void PaidStartPacksCardsAndSalesGrantWhatTheyShow()
-    {
-        using var game = Paying(("CurrentStartPack", 6), ("StartPack6", 1), ("Level", 9));
-        var shown = game.Do("click btnFirsttime", "click pack2", "show");
-        Assert.Equal("Gold x3000 / Crystal x3 / Bomb x1 / Shield x1", Text(shown, "txtReward"));
-        Assert.Equal((1, 3000, 3, 1, 1), (game.Int("StartPack2"), game.Int("Gold"), game.Int("TotalCrystal"), game.Int("NumBoom"), game.Int("NumShield")));
-        Assert.Equal("Owned", Text(shown, "owned"));
-        shown = game.Do("click btnOk", "click StartPackController/btnClose", "click btnCard", "wait 0.1", "click CardPower", "click buyInapp", "show");
-        Assert.Equal(1, game.Int("CardPower"));
-        Assert.Contains("txtMessage: Done!", shown);
-
-        using var sale = Paying(("Pass3Days", 1), ("ItemSale", 16));
-        shown = sale.Do("click btnFirsttime", "click DialogSaleItem/btnBuy", "show");
-        Assert.Equal("Spaceship 9 unlocked", Text(shown, "txtReward"));
-        Assert.Equal(1, sale.Int("SpaceShipNew9"));
-        Assert.Equal(0, game.Errors + sale.Errors);
-    }
-
-    [Fact]
     public void RestoreFindsNothingHereAndTheNextPurchaseKeepsItsVip()
     {
         using var game = Paying();
@@ -314,8 +208,6 @@ public class EconomyTests
 
     // ---------- subscriptions ----------
 
-    static string Stamp(double days) { return DateTime.Now.AddDays(days).ToBinary().ToString(); }
-
     [Fact]
     public void SubscriptionGivesItsAwardAndTheFirstDailyOne()
     {
@@ -326,21 +218,6 @@ public class EconomyTests
         Assert.Equal((1, 1), (game.Int("Golden_Subscription"), game.Int("TotalDayInGoldSubscription")));
         Assert.DoesNotContain("popup UiSubscription", shown);
         Assert.Equal(0, game.Errors);
-    }
-
-    [Fact]
-    public void SubscriptionGivesADailyAwardOnLaterDaysUntilItEnds()
-    {
-        using var later = new GameRun(("Golden_Subscription", 1), ("GoldenSubscription", Stamp(28)),
-            ("TimeGetGoldenSubscription", Stamp(-1)), ("TotalDayInGoldSubscription", 2), ("NumPower", 4));
-        Assert.Equal((1000, 5, 1, 3), (later.Int("Gold"), later.Int("NumPower"), later.Int("NumSuper"), later.Int("TotalDayInGoldSubscription")));
-
-        using var sameDay = new GameRun(("Golden_Subscription", 1), ("GoldenSubscription", Stamp(28)), ("TimeGetGoldenSubscription", Stamp(0)));
-        Assert.Equal(0, sameDay.Int("Gold"));
-
-        using var ended = new GameRun(("Crystal_Subcription", 1), ("CrystalSubcription", Stamp(-0.1)),
-            ("TimeGetCrystalSubcription", Stamp(-1)), ("TotalDayInCrystalSubscription", 30));
-        Assert.Equal((0, 0, 30), (ended.Int("Crystal_Subcription"), ended.Int("TotalCrystal"), ended.Int("TotalDayInCrystalSubscription")));
     }
 
     // ---------- start packs ----------

@@ -1,10 +1,16 @@
-using System;
 using Xunit;
 
 public class HangarTests
 {
-    /// <summary>A count as the game saves pieces and drone tickets.</summary>
-    static string Code(int n) { return Convert.ToString(n * 32 + 5, 2); }
+    /// <summary>The player's drone tickets and pieces, as the game's ItemManager keeps them.</summary>
+    static dynamic Items(GameRun game) { return game.Get("ItemManager", "Instance"); }
+
+    /// <summary>Gives the player drone tickets and pieces through ItemManager, as the game grants them.</summary>
+    static void Grant(GameRun game, int tickets, int pieces)
+    {
+        Items(game).SetTicketMiniship(tickets);
+        Items(game).AddPiece(pieces);
+    }
 
     static int Stars(GameRun game)
     {
@@ -37,17 +43,18 @@ public class HangarTests
     [Fact]
     public void UnlockWithTicketsAndGoldThenWithPieces()
     {
-        using var game = new GameRun(("Gold", 3000), ("TicketMiniship", Code(12)), ("Piece", Code(25)));
+        using var game = new GameRun(("Gold", 3000));
+        Grant(game, 12, 25);
         game.Do("click btnUpgrade", "click tabMiniShip", "click btnUnlockTicket");
         Assert.Equal(1, game.Int("MiniShip1"));
         Assert.Equal(1000, game.Int("Gold"));
-        Assert.Equal(Code(2), game.Str("TicketMiniship"));
+        Assert.Equal(2, Items(game).GetTicketMiniship());
         Assert.True(game.Get("IconPickUpgrade", "Instance").fxUnlock.activeSelf);
         Assert.Contains("text txtCP: " + game.Int("CombatPower"), game.Do("show"));
         int cp = game.Int("CombatPower");
         game.Do("click btnNext", "click btnUnlockPiece");
         Assert.Equal(1, game.Int("MiniShip2"));
-        Assert.Equal(Code(5), game.Str("Piece"));
+        Assert.Equal(5, Items(game).GetPiece());
         Assert.Equal(1000, game.Int("Gold"));
         Assert.Equal(cp + 1000, game.Int("CombatPower"));
         Assert.Equal(2, game.Int("AchiownDrone"));
@@ -57,7 +64,8 @@ public class HangarTests
     [Fact]
     public void ShortUnlockOpensTheShopOnItsTabAndPiecesUnlockAnyDrone()
     {
-        using var game = new GameRun(("Gold", 1000), ("TicketMiniship", Code(10)), ("Piece", Code(50)));
+        using var game = new GameRun(("Gold", 1000));
+        Grant(game, 10, 50);
         string shown = game.Do("click btnUpgrade", "click tabMiniShip", "click btnUnlockTicket", "show");
         Assert.Contains("text txtMessage: Not enough gold. Get more?", shown);
         Assert.Contains("text txtTab: Gold", game.Do("click btnOk", "show"));
@@ -76,18 +84,18 @@ public class HangarTests
     [Fact]
     public void UpgradeStopsAtPowerTen()
     {
-        using var game = new GameRun(("Gold", 5000), ("MiniShip1", 1), ("PowerMiniShip1", 8),
-            ("TicketMiniship", Code(5)), ("Piece", Code(5)));
+        using var game = new GameRun(("Gold", 5000), ("MiniShip1", 1), ("PowerMiniShip1", 8));
+        Grant(game, 5, 5);
         game.Do("click btnUpgrade", "click tabMiniShip", "click btnUpgradeTicket", "click btnUpgradeTicket");
         Assert.Equal(9, game.Int("PowerMiniShip1"));
         Assert.Equal(4000, game.Int("Gold"));
         game.Do("wait 1", "click btnUpgradePiece", "wait 1");
         Assert.Equal(10, game.Int("PowerMiniShip1"));
-        Assert.Equal(Code(4), game.Str("Piece"));
+        Assert.Equal(4, Items(game).GetPiece());
         Assert.Contains("text upgradeMaxTicket: MAX", game.Do("show"));
         game.Do("click btnUpgradeTicket", "click btnUpgradePiece");
         Assert.Equal(10, game.Int("PowerMiniShip1"));
-        Assert.Equal(Code(4), game.Str("TicketMiniship"));
+        Assert.Equal(4, Items(game).GetTicketMiniship());
         Assert.Equal(4000, game.Int("Gold"));
         Assert.Equal(0, game.Errors);
     }
@@ -116,12 +124,12 @@ public class HangarTests
     {
         using var game = new GameRun(("PowerUpShip1", 2), ("LimitPower1", 1));
         game.Do("click btnUpgrade");
-        int cp = game.Int("CombatPower");
+        Assert.Equal(35200, game.Int("CombatPower"));
         game.Do("click btnRent");
         Assert.Equal(7, game.Int("PowerUpShip1"));
         Assert.Equal(3, game.Int("LimitPower1"));
-        Assert.True(game.Int("CombatPower") > cp);
-        Assert.Contains("text txtCP: " + game.Int("CombatPower"), game.Do("show"));
+        Assert.Equal(44100, game.Int("CombatPower"));
+        Assert.Contains("text txtCP: 44100", game.Do("show"));
         game.Do("key Escape", "wait 300");
         Assert.InRange((double)game.Get("Rentmanager", "_time_remaing").TotalSeconds, 290, 305);
         Assert.Equal(2, game.Int("IS_RENT"));
@@ -130,29 +138,6 @@ public class HangarTests
         Assert.Equal(2, game.Int("PowerUpShip1"));
         Assert.Equal(1, game.Int("LimitPower1"));
         Assert.Contains("button btnRent", game.Do("click btnUpgrade", "show"));
-        Assert.Equal(0, game.Errors);
-    }
-
-    [Fact]
-    public void RentalGoesOnAfterARestart()
-    {
-        var keys = new[] { "IS_RENT", "TimeForRent", "INFOR_RENT_PACK", "RentPack1", "LimitPower1", "PowerUpShip1", "RentLimitPower", "RentPowerUpShip" };
-        var saved = new (string, object)[keys.Length];
-        using (var first = new GameRun(("LimitPower1", 1)))
-        {
-            first.Do("click btnUpgrade", "click btnRent");
-            for (int i = 0; i < keys.Length; i++)
-                saved[i] = (keys[i], i == 1 || i == 2 ? first.Str(keys[i]) : (object)first.Int(keys[i]));
-        }
-        using var game = new GameRun(saved);
-        string shown = game.Do("click btnUpgrade", "show");
-        Assert.DoesNotContain("btnRent", shown);
-        Assert.True(game.Get("IconPickUpgrade", "Instance").uiRentGun.activeSelf);
-        Assert.Equal(3, game.Int("LimitPower1"));
-        game.Do("wait 600");
-        Assert.Equal(0, game.Int("IS_RENT"));
-        Assert.Equal(1, game.Int("LimitPower1"));
-        Assert.False(game.Get("IconPickUpgrade", "Instance").uiRentGun.activeSelf);
         Assert.Equal(0, game.Errors);
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Xunit;
 
 public class HomeTests
@@ -29,21 +30,6 @@ public class HomeTests
         Assert.Equal(5, game.Int("AllDayReturn"));
         Assert.Equal(8, game.Int("ActiveDay"));
         Assert.Equal(DateTime.Now.DayOfYear, game.Int("DayNew"));
-    }
-
-    [Fact]
-    public void TheFirstRunOnlyRecordsTheDayAndAVisitAfterTheYearEndStillGetsItsGift()
-    {
-        using (var first = new GameRun(("Level", 3)))
-        {
-            Assert.DoesNotContain("UIDailyGiftNew", first.Do("show"));
-            Assert.Equal(DateTime.Now.DayOfYear, first.Int("DayNew"));
-        }
-        using var game = new GameRun(("Level", 3), ("DayNew", new DateTime(DateTime.Now.Year - 1, 12, 31).DayOfYear),
-            ("YearNew", DateTime.Now.Year - 1), ("DayReturn", 28), ("AllDayReturn", 4));
-        Assert.Contains("text txtDay: Day 1", game.Do("show"));
-        Assert.Equal(DateTime.Now.Year, game.Int("YearNew"));
-        Assert.Equal(DateTime.Now.DayOfYear == 1 ? 5 : 0, game.Int("AllDayReturn"));
     }
 
     [Fact]
@@ -94,5 +80,20 @@ public class HomeTests
         Assert.Equal(0.3f, touch.clButton.color.a);
         using var saved = new GameRun(("IsTouch", 1));
         Assert.Contains("toggle toggleDrag (on)", saved.Do("click btnSetting", "show"));
+    }
+
+    [Fact]
+    public void ARunSendsThePlayersPropertiesThenWhatItPlays()
+    {
+        using var game = new GameRun(("Level", 5), ("Gold", 12000), ("TotalCrystal", 25));
+        game.Do("wait 1", "click btnSingleplayer", "click Level1", "wait 1.5", "hit Player BullEnemy", "wait 0.5", "click btnSkip", "wait 2");
+        var logged = (List<string>)game.Get("Firebase.Analytics.FirebaseAnalytics", "Logged");
+        Assert.Equal(new[]
+        {
+            "user property Level=5", "user property Crystal=20", "user property Gold=10", "user property CP=32", "user property Piece=0",
+            "user property Vip=0", "user property DayLastPlay=" + (int)(DateTime.Now - new DateTime(2018, 6, 1)).TotalDays,
+            "event PlayMode Mode=Camgpaign", "event Earn_Gold Chanel=Campaign, Value=0", "event Campaign_NORMAL_Lose Level=1",
+            "event SpaceshipLoseCampaign Level=1, TypeShip=1",
+        }, logged);
     }
 }

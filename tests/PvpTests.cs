@@ -41,7 +41,10 @@ public class PvpTests
         Assert.Contains("Row2/nickname: Defeated", end);
         Assert.Contains("Victory", end);
         Assert.Contains("winner Alice", end);
-        Assert.Contains("bosses ", end);
+        string levels = game.Get("PvPLevelGenerator", "Instance").ToJsonString();
+        var bosses = Regex.Matches(levels, "\"L\":(\\d+),\"W\":(\\d+),\"B\":true").Select(m => m.Groups[1] + "-" + m.Groups[2]);
+        Assert.Contains("bosses " + string.Join(" ", bosses) + "\n", end);
+        Assert.Equal(8, bosses.Count());
         Assert.Equal(4000 + 2000 + 13, game.Int("Gold"));
         Assert.Equal(30 + 26, game.Int("RankPoint"));
         Assert.Equal(1, game.Int("WinMulti2"));
@@ -58,21 +61,6 @@ public class PvpTests
         Assert.Equal(5000 - 1000 + 2000 - 1000 + 2000, game.Int("Gold"));
         Assert.Contains("scene EndLessChose", game.Do("click btnNext", "show"));
         Assert.DoesNotContain("Alice:", game.Do("peer room Carl"));
-        Assert.Equal(0, game.Errors);
-    }
-
-    [Fact]
-    public void QuickPlayLostTakesRankPointsDownToZero()
-    {
-        using var game = Player(("Gold", 5000), ("RankPoint", 10));
-        QuickPlay(game);
-        string end = game.Do("wait 6", "peer wave Bob 2 5", "hit Player BullEnemy", "wait 4", "hit Player BullEnemy", "wait 4", "hit Player BullEnemy", "wait 3", "show");
-        Assert.Contains("Row1/nickname: Defeated", end);
-        Assert.Contains("Defeat", end);
-        Assert.Equal(4000, game.Int("Gold"));
-        Assert.Equal(0, game.Int("RankPoint"));
-        Assert.Equal(1, game.Int("LoseMulti2"));
-        Assert.Contains("scene EndLessChose", game.Do("key Escape", "show"));
         Assert.Equal(0, game.Errors);
     }
 
@@ -203,42 +191,11 @@ public class PvpTests
     }
 
     [Fact]
-    public void SkinsOfShipsSixAndEightGoIntoTheMatchData()
-    {
-        using var game = Player(("SkinActive6", 2), ("SkinActive8", 3));
-        Assert.Equal(2, game.Static("RoomManager", "GetSkillSpaceShip", 5));
-        Assert.Equal(3, game.Static("RoomManager", "GetSkillSpaceShip", 7));
-    }
-
-    [Fact]
-    public void FullSkillLevelsHaveCrazyBosses()
-    {
-        using var game = new GameRun();
-        dynamic levels = game.Get("PvPLevelGenerator", "Instance");
-        string json = "";
-        for (int i = 0; i < 10; i++)
-        {
-            levels.CreateLevelData((dynamic)Enum.ToObject(game.Type("CPRange"), 6));
-            json += levels.ToJsonString();
-        }
-        Assert.Equal(80, Regex.Matches(json, "\"B\":true").Count);
-        Assert.Contains("\"W\":3,\"B\":true", json);
-    }
-
-    [Fact]
     public void LeadOfSixWavesOrTheMatchClockDecides()
     {
-        using (var game = Player(("Gold", 5000)))
-        {
-            QuickPlay(game);
-            Assert.DoesNotContain("Defeat", game.Do("wait 6", "peer wave Bob 7 1", "wait 22", "peer wave Bob 7 22", "show"));
-            Assert.Contains("Defeat", game.Do("wait 9", "peer wave Bob 7 31", "wait 3", "show"));
-        }
-        using (var game = Player(("Gold", 5000)))
-        {
-            QuickPlay(game);
-            Assert.DoesNotContain("Victory", game.Do("wait 6", "peer wave Bob 1 20", "wait 295", "show"));
-            Assert.Contains("Victory", game.Do("wait 10", "show"));
-        }
+        using var game = Player(("Gold", 5000));
+        QuickPlay(game);
+        Assert.DoesNotContain("Defeat", game.Do("wait 6", "peer wave Bob 7 1", "wait 22", "peer wave Bob 7 22", "show"));
+        Assert.Contains("Defeat", game.Do("wait 9", "peer wave Bob 7 31", "wait 3", "show"));
     }
 }

@@ -42,7 +42,8 @@ public static partial class Scenes
         RewardPanel(null);
     }
 
-    /// <summary>The daily gift of days 1..28: 1000 gold a day, 10 crystal each seventh day.</summary>
+    /// <summary>The daily gift of days 1..28: 1000 gold a day, 10 drone tickets on the second day of
+    /// each week and 10 crystal on the seventh.</summary>
     static void DailyGift(Transform canvas)
     {
         var gift = Add<UIDailyGiftNew>("UIDailyGiftNew", canvas, false);
@@ -50,8 +51,8 @@ public static partial class Scenes
         gift.giftAmount = new int[28];
         for (int day = 1; day <= 28; day++)
         {
-            gift.giftId[day - 1] = day % 7 == 0 ? 2 : 1;
-            gift.giftAmount[day - 1] = day % 7 == 0 ? 10 : 1000;
+            gift.giftId[day - 1] = day % 7 == 0 ? 2 : day % 7 == 2 ? 34 : 1;
+            gift.giftAmount[day - 1] = day % 7 == 0 || day % 7 == 2 ? 10 : 1000;
         }
     }
 
