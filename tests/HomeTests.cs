@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using Xunit;
 
 public class HomeTests
@@ -86,8 +87,14 @@ public class HomeTests
     public void ARunSendsThePlayersPropertiesThenWhatItPlays()
     {
         using var game = new GameRun(("Level", 5), ("Gold", 12000), ("TotalCrystal", 25));
-        game.Do("wait 1", "click btnSingleplayer", "click Level1", "wait 1.5", "hit Player BullEnemy", "wait 0.5", "click btnSkip", "wait 2");
         var logged = (List<string>)game.Get("Firebase.Analytics.FirebaseAnalytics", "Logged");
+        // The properties follow Firebase's dependency check, whose answer comes back on another thread.
+        for (int i = 0; i < 500 && logged.Count < 7; i++)
+        {
+            Thread.Sleep(10);
+            game.Do("wait 0.02");
+        }
+        game.Do("click btnSingleplayer", "click Level1", "wait 1.5", "hit Player BullEnemy", "wait 0.5", "click btnSkip", "wait 2");
         Assert.Equal(new[]
         {
             "user property Level=5", "user property Crystal=20", "user property Gold=10", "user property CP=32", "user property Piece=0",
