@@ -26,7 +26,13 @@ public class LevelItem : MonoBehaviour
 
     bool IsOpen()
     {
-        return special ? (PlayerPrefs.GetInt("Level", 0) - 1) / 6 >= level : level <= PlayerPrefs.GetInt("Level", 1);
+        return special ? IsSpecialOpen(level) : level <= PlayerPrefs.GetInt("Level", 1);
+    }
+
+    /// <summary>Whether special mission n is open: one opens every 6 campaign levels passed.</summary>
+    public static bool IsSpecialOpen(int n)
+    {
+        return (PlayerPrefs.GetInt("Level", 0) - 1) / 6 >= n;
     }
 
     public void ClickLevel()

@@ -84,7 +84,7 @@ public class UIGameplay : MonoBehaviour
 
     public void ClickNextLevel()
     {
-        if (ItemManager.isSpecialMode && ItemManager.levelSpecial < 10 && (PlayerPrefs.GetInt("Level", 0) - 1) / 6 > ItemManager.levelSpecial)
+        if (ItemManager.isSpecialMode && ItemManager.levelSpecial < 10 && LevelItem.IsSpecialOpen(ItemManager.levelSpecial + 1))
         {
             ItemManager.levelSpecial++;
             Leave(SceneManager.GetActiveScene().name);
