@@ -44,7 +44,7 @@ public class EndlessTests
     }
 
     [Fact]
-    public void TournamentNeedsALogInThenItsRoundsRunUntilItEndsAndTheResultIsSent()
+    public void TournamentNeedsALogInThenItsRoundsRunUntilItEndsAndTheResultIsSentWithNoEndlessRecordOnItsEndDialog()
     {
         using var game = new GameRun(("Level", 11));
         Assert.Contains("popup PopupLoginFB", game.Do("click btnSingleplayer", "click btnTournament", "show"));
@@ -55,6 +55,9 @@ public class EndlessTests
         Assert.Contains("scene TournamentLeague", round);
         Assert.Contains("text label: Chicken", round);
         Assert.Contains("text txtScore: 10", game.Do("hit Chicken(Clone) bull", "show"));
+        string dialog = game.Do("wait 2", "hit Player BullEnemy", "wait 4", "hit Player BullEnemy", "wait 4", "hit Player BullEnemy", "wait 1", "click btnSkip", "wait 1", "show");
+        Assert.Contains("text txtGold: 0", dialog);
+        Assert.DoesNotContain("txtHighWave", dialog);
         string end = game.Do("wait 600", "show");
         Assert.Contains("text txtMessage: Tournament end!", end);
         Assert.Equal(2, game.Int("HighWaveTournament"));

@@ -2,7 +2,8 @@
 // endless waves ("Level{L}-{W}" and the boss waves, PvpLevel.cs) until the lives are gone; the end
 // dialog shows the high wave and the wallet.
 // "Tournament": the tournament's lobby: its state and clock from TournamentHandler, btnPlay opening
-// "TournamentLeague", the tournament's run (the endless scene with GameManager.isTournament set).
+// "TournamentLeague", the tournament's run (the endless scene with GameManager.isTournament set;
+// its end dialog has no endless high wave).
 using UnityEngine;
 using UnityEngine.UI;
 using static Build;

@@ -114,9 +114,13 @@ public static partial class Scenes
         special.sprShip = new List<Sprite>(new Sprite[10]);
 
         ui.dialogEndless = Obj("dialogEndless", canvas, false);
-        var roll = Add<RollNumber>("RollNumber", ui.dialogEndless.transform);
-        roll.highWave = true;
-        roll.mesh = Text("txtHighWave", roll.transform);
+        // The endless record ("HighWave") shows on the endless end dialog; the tournament's has none.
+        if (!game.isTournament)
+        {
+            var roll = Add<RollNumber>("RollNumber", ui.dialogEndless.transform);
+            roll.highWave = true;
+            roll.mesh = Text("txtHighWave", roll.transform);
+        }
         ui.dialogOutOfTime = Obj("dialogOutOfTime", canvas, false);
         ui.fxWin = Obj("fxWin", canvas, false);
         ui.fxLose = Obj("fxLose", canvas, false);
