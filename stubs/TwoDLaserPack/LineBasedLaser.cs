@@ -1,21 +1,13 @@
-// Stand-in for 2D Laser Pack's line laser (TwoDLaserPack.LineBasedLaser): nothing is drawn; it
-// holds the number of active sub-lines and the arc's y range that the game sets, for the host to show.
+// Stand-in for 2D Laser Pack's line laser (TwoDLaserPack.LineBasedLaser): nothing is drawn, so
+// the number of active sub-lines and the arc's y range that the game sets have nowhere to go.
 using UnityEngine;
 
 namespace TwoDLaserPack
 {
     public class LineBasedLaser : MonoBehaviour
     {
-        public int activeSubLines { get; private set; }
-        public float arcYMin { get; private set; }
-        public float arcYMax { get; private set; }
+        public void ActiveSubList(int count) { }
 
-        public void ActiveSubList(int count) { activeSubLines = count; }
-
-        public void SetArcY(float min, float max)
-        {
-            arcYMin = min;
-            arcYMax = max;
-        }
+        public void SetArcY(float min, float max) { }
     }
 }

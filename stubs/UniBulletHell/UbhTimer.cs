@@ -1,5 +1,5 @@
-// Stand-in for Uni Bullet Hell's timer (global UbhTimer), the clock its bullets move by: Pause
-// stops it and Resume starts it again.
+// Stand-in for Uni Bullet Hell's timer (global UbhTimer), the clock its bullets move by. The
+// bullet patterns are not here, so Pause and Resume have no clock to stop.
 using UnityEngine;
 
 public class UbhTimer : MonoBehaviour
@@ -16,9 +16,7 @@ public class UbhTimer : MonoBehaviour
         }
     }
 
-    public bool pausing { get; private set; }
+    public void Pause() { }
 
-    public void Pause() { pausing = true; }
-
-    public void Resume() { pausing = false; }
+    public void Resume() { }
 }

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's Application, Screen and Input. The device is an Android phone
 // that can reach the (stand-in) services; keys are pressed by the host's typed input.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -16,12 +15,8 @@ namespace UnityEngine
         public static string identifier { get { return "com.game.spaceshooter"; } }
         public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
 
-        /// <summary>The pages the game asked to open, in order.</summary>
-        public static readonly List<string> OpenedUrls = new List<string>();
-
         public static void OpenURL(string url)
         {
-            OpenedUrls.Add(url);
             Debug.Log("OpenURL " + url);
         }
 

@@ -40,7 +40,6 @@ namespace UnityEngine
         static string pendingScene;
 
         internal static string ActiveScene = "";
-        internal static int SceneHandle;
 
         // ---------- the host's handle ----------
 
@@ -353,7 +352,6 @@ namespace UnityEngine
             foreach (var p in pendingDestroy.ToArray())
                 if (p.Key.destroyed) pendingDestroy.Remove(p);
             ActiveScene = name;
-            SceneHandle++;
             created = new List<GameObject>();
             building = true;
             try

@@ -7,7 +7,6 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum ForceMode2D { Impulse }
-    public enum RigidbodyType2D { Dynamic, Static }
 
     public struct LayerMask
     {
@@ -19,7 +18,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger { get; set; }
-        public Vector2 offset { get; set; }
         internal virtual Vector2 Extents { get { return new Vector2(0.5f, 0.5f); } }
 
         public Bounds bounds
@@ -28,7 +26,7 @@ namespace UnityEngine
             {
                 var s = transform.lossyScale;
                 var e = Extents;
-                return new Bounds((Vector2)transform.position + offset, new Vector3(e.x * 2f * Mathf.Abs(s.x), e.y * 2f * Mathf.Abs(s.y), 0f));
+                return new Bounds((Vector2)transform.position, new Vector3(e.x * 2f * Mathf.Abs(s.x), e.y * 2f * Mathf.Abs(s.y), 0f));
             }
         }
     }
@@ -51,23 +49,13 @@ namespace UnityEngine
         internal override Vector2 Extents { get { return size * 0.5f; } }
     }
 
-    public class Collision2D
-    {
-        public Collider2D collider { get; set; }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
-    }
-
     public class Rigidbody2D : Component
     {
         public Vector2 velocity { get; set; }
-        public float gravityScale { get; set; } = 1f;
-        public float mass { get; set; } = 1f;
-        public RigidbodyType2D bodyType { get; set; }
-        public bool simulated { get; set; } = true;
 
         public void AddForce(Vector2 force, ForceMode2D mode)
         {
-            velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
+            velocity += mode == ForceMode2D.Impulse ? force : force * Time.fixedDeltaTime;
         }
     }
 
@@ -88,8 +76,7 @@ namespace UnityEngine
         {
             foreach (var rb in Object.FindObjectsOfType<Rigidbody2D>())
             {
-                if (!rb.simulated || rb.bodyType != RigidbodyType2D.Dynamic) continue;
-                rb.velocity += gravity * rb.gravityScale * dt;
+                rb.velocity += gravity * dt;
                 rb.transform.position += (Vector3)(rb.velocity * dt);
             }
         }

@@ -100,12 +100,9 @@ namespace UnityEngine
         /// <summary>A clip plays for its length (a second here), or on and on when it loops.</summary>
         public bool isPlaying { get { return playing && clip != null && (loop || Time.unscaledTime < startedAt + clip.length); } }
 
-        /// <summary>The clip last started with PlayOneShot.</summary>
-        public AudioClip LastOneShot { get; private set; }
-
         public void Play() { playing = clip != null; startedAt = Time.unscaledTime; }
         public void Stop() { playing = false; }
-        public void PlayOneShot(AudioClip c) { LastOneShot = c; }
+        public void PlayOneShot(AudioClip c) { }
     }
 
     public class AudioListener : Behaviour

@@ -10,14 +10,13 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int handle { get; internal set; }
     }
 
     public static class SceneManager
     {
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
-        public static Scene GetActiveScene() { return new Scene { name = Engine.ActiveScene, handle = Engine.SceneHandle }; }
+        public static Scene GetActiveScene() { return new Scene { name = Engine.ActiveScene }; }
 
         public static void LoadScene(string sceneName) { Engine.RequestScene(sceneName); }
 

@@ -74,7 +74,6 @@ namespace UnityEngine.UI
         bool on;
         ToggleGroup toggleGroup;
         public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
-        public Graphic graphic { get; set; }
 
         public ToggleGroup group
         {
@@ -101,12 +100,11 @@ namespace UnityEngine.UI
             if (on == value) return;
             on = value;
             if (toggleGroup != null && toggleGroup.isActiveAndEnabled && IsActive()
-                && (on || (!toggleGroup.AnyTogglesOn() && !toggleGroup.allowSwitchOff)))
+                && (on || !toggleGroup.AnyTogglesOn()))
             {
                 on = true;
                 toggleGroup.NotifyToggleOn(this, notify);
             }
-            if (graphic != null) graphic.enabled = on;
             if (notify) onValueChanged.Invoke(on);
         }
 
@@ -119,7 +117,6 @@ namespace UnityEngine.UI
     public class ToggleGroup : Behaviour
     {
         readonly List<Toggle> toggles = new List<Toggle>();
-        public bool allowSwitchOff { get; set; }
 
         internal void Register(Toggle t) { if (!toggles.Contains(t)) toggles.Add(t); }
         internal void Unregister(Toggle t) { toggles.Remove(t); }
@@ -145,9 +142,7 @@ namespace UnityEngine.UI
         string value = "";
         public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
-        public Text textComponent { get; set; }
         public int characterLimit { get; set; }
-        public bool isFocused { get; private set; }
 
         public string text
         {
@@ -158,7 +153,6 @@ namespace UnityEngine.UI
                 if (characterLimit > 0 && v.Length > characterLimit) v = v.Substring(0, characterLimit);
                 if (this.value == v) return;
                 this.value = v;
-                if (textComponent != null) textComponent.text = v;
                 onValueChanged.Invoke(v);
             }
         }
@@ -166,9 +160,7 @@ namespace UnityEngine.UI
         /// <summary>What the host does for typed text: the text is entered, then the edit ends.</summary>
         public void Enter(string typed)
         {
-            isFocused = true;
             text = typed;
-            isFocused = false;
             onEndEdit.Invoke(value);
         }
     }
