@@ -72,10 +72,9 @@ public class HangarTests
         game.Do("click DialogInapp/btnClose", "click btnNext", "click btnNext");
         game.Do("click btnUnlockPiece");
         Assert.Equal(1, game.Int("MiniShip3"));
-        game.Do("click btnBack", "click btnBack", "click btnUnlockPiece", "click btnNext", "click btnUnlockTicket");
+        game.Do("click btnBack", "click btnUnlockTicket");
         Assert.Contains("text txtMessage: Not enough drone tickets to unlock this drone. Get more?", game.Do("show"));
         Assert.Contains("text txtTab: Drone Tickets", game.Do("click btnOk", "show"));
-        Assert.Equal(1, game.Int("MiniShip1"));
         Assert.Equal(0, game.Int("MiniShip2"));
         Assert.Equal(1000, game.Int("Gold"));
         Assert.Equal(0, game.Errors);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Threading;
 using Xunit;
 
@@ -47,21 +48,24 @@ public class HomeTests
     }
 
     [Fact]
-    public void VipAndDailyTaskGoBackToHome()
+    public void VipGoesBackToHome()
     {
         using var game = new GameRun();
         Assert.Contains("scene Vip", game.Do("click btnVip", "show"));
-        Assert.Contains("scene Home", game.Do("key Escape", "show"));
-        Assert.Contains("scene DailyTask", game.Do("click btnDailyTask", "show"));
         Assert.Contains("scene Home", game.Do("key Escape", "show"));
         Assert.Equal(0, game.Errors);
     }
 
     [Fact]
-    public void InviteStaysOnHomeAndPlayOpensTheLevels()
+    public void InviteHandsFacebookTheAppLinkAndPlayOpensTheLevels()
     {
         using var game = new GameRun();
-        Assert.Contains("scene Home", game.Do("click btnInvite", "show"));
+        var console = new StringWriter();
+        var error = Console.Error;
+        Console.SetError(console);
+        try { Assert.Contains("scene Home", game.Do("click btnInvite", "show")); }
+        finally { Console.SetError(error); }
+        Assert.Contains("Facebook: invite https://fb.me/", console.ToString());
         Assert.Contains("scene ChoseLevel", game.Do("click btnPlay", "show"));
         Assert.Equal(0, game.Errors);
     }

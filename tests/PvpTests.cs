@@ -191,7 +191,7 @@ public class PvpTests
     }
 
     [Fact]
-    public void LeadOfSixWavesOrTheMatchClockDecides()
+    public void ALeadOfSixWavesDefeatsOnceBothHavePlayedThirtySeconds()
     {
         using var game = Player(("Gold", 5000));
         QuickPlay(game);
