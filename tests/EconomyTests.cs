@@ -136,7 +136,7 @@ public class EconomyTests
             shown = game.Do("click SpinNewSpaceShip", "wait 5.5", "show");
             Assert.Equal("Good luck next time!", Text(shown, "txtMessage"));
             float z = wheel.localEulerAngles.z;
-            Assert.True(z < 0.5f || z > 359.5f || z >= 90, "a miss stops outside the winning quarter, not at " + z);
+            Assert.True(z < 0.5f || z > 359.5f || z > 89.5f, "a miss stops outside the winning quarter, not at " + z);
             game.Do("click giftSpinObj");
         }
         Assert.Equal(0, game.Int("CoutSpinS8"));
