@@ -427,9 +427,11 @@ public class Enemy : MonoBehaviour
 		if (randomTimeShot != 0) {
 			float earlyTimeToShot = Random.Range (-randomTimeShot, randomTimeShot);
 			this.randomTimeShot = earlyTimeToShot;
+		} else {
+			this.randomTimeShot = 0;
 		}
 		if (timeLoop + randomTimeShot < 2f && randomTimeShot != 0) {
-			timeLoop = 2f - randomTimeShot;
+			this.timeLoop = 2f - randomTimeShot;
 		}
 	}
 
@@ -524,6 +526,7 @@ public class Enemy : MonoBehaviour
 		}
 
 		if (hp <= 0) {
+			SpawnQuest ();
 			SpawnMiniship ();
 
 			if (GameManager.Instance.endless || GameManager.Instance.isEvent || GameManager.Instance.isTournament) {

@@ -597,7 +597,7 @@ public class GameManager : PvPGameMonoBehaviour
                     if (GameManager.levelScene != 20)
                     {
                         goldMake = 10 * eventCoinPerWave[GameManager.levelScene - 1];
-                        PlayerPrefs.SetInt("Level" + GAMESTATE.nameEvent, GameManager.levelScene + 1);
+                        PlayerPrefs.SetInt("Level" + GAMESTATE.nameEvent, Mathf.Max(PlayerPrefs.GetInt("Level" + GAMESTATE.nameEvent, 0), GameManager.levelScene + 1));
                     }
                     else
                     {
@@ -1328,6 +1328,7 @@ public class GameManager : PvPGameMonoBehaviour
         if (!checkDelay)
         {
             Invoke("ShowVictoryMulti", 2f);
+            checkDelay = true;
         }
     }
 
@@ -1401,6 +1402,7 @@ public class GameManager : PvPGameMonoBehaviour
         {
             UbhTimer.Instance.Pause();
             Invoke("ShowFailMulti", 2f);
+            checkDelay = true;
         }
     }
 

@@ -46,6 +46,12 @@ public class ItemQuestController : MonoBehaviour
     {
         isDone = false;
         isMoveToPlayer = false;
+        // Start runs on the first spawn only; an item spawned again from the pool jumps afresh.
+        if (rBody != null)
+        {
+            rBody.velocity = Vector2.zero;
+            Start();
+        }
     }
 
     void OnTriggerStay2D(Collider2D col)

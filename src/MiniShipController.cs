@@ -192,8 +192,8 @@ public class MiniShipController : MonoBehaviour {
 				waitFire = new WaitForSeconds (0.1f);
 				break;
 			case 4:
-				// This 1 s only times the first laser burst. FireMiniShip4 replaces it after each
-				// burst.
+				// This 1 s only times the first laser burst. FireMiniShip4 replaces it as each
+				// burst starts, so the next one waits for this one to end.
 				shootDelay = 1f;
 				damage = dmgBulletMini4[this.levelPower];
 				// The beam widens 0.03 per level, from 0.2 at level 0 to 0.5 at level 10. The same
@@ -617,16 +617,16 @@ public class MiniShipController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Laser cycle: 1 s warm-up, beam on for waitFire (2.5 s), then a longer rest of 5 - level/10 s
-	/// (4 s at level 10).
+	/// Laser cycle: 1 s warm-up, beam on for waitFire (2.5 s); the next cycle starts 5 - level/10 s
+	/// after this one began (4 s at level 10).
 	/// </summary>
 	private IEnumerator FireMiniShip4 () {
+		shootDelay = 5 - levelPower / 10f;
 		yield return new WaitForSeconds (1f);
 		SoundManager.Instance.PlaySoundFx (GAMESTATE.SOUND_MINI_4);
 		laserObj.SetActive (true);
 		StartCoroutine (DmgFireMiniShip4 ());
 		yield return waitFire;
-		shootDelay = 5 - levelPower / 10f;
 		laserObj.SetActive (false);
 	}
 

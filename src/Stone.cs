@@ -522,7 +522,6 @@ public class Stone : MonoBehaviour
                 }
             }
         }
-        SpawnFxExplose();
         if (chicken)
         {
             AchivermentManager.coutChickenKill++;
@@ -534,6 +533,7 @@ public class Stone : MonoBehaviour
             Singleton<SoundManager>.Instance.PlaySoundFx(GAMESTATE.SOUND_STONE_EXPLOSE);
         }
         Destroy();
+        SpawnFxExplose();
     }
     void SpawnFxExplose()
     {

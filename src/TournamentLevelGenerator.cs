@@ -205,9 +205,9 @@ public class TournamentLevelGenerator : MonoBehaviour
 		{
 			num = UnityEngine.Random.Range(TournamentLevelGenerator.MIN_CAMPAIGN_LEVEL, TournamentLevelGenerator.FIRST_WAVE_RANDOM_LEVEL + 1);
 		}
-		// Normal waves reject levels divisible by 4 and boss waves require them, so redraw until
-		// the kind matches.
-		while (bossLevel ? (!this.IsBossLevel(num)) : this.IsBossLevel(num))
+		// Normal waves reject levels divisible by 4 and boss waves require them, bar the ignored
+		// boss levels, so redraw until the kind matches.
+		while (bossLevel ? (!this.IsBossLevel(num) || this.IsBossIgnoreLevel(num)) : this.IsBossLevel(num))
 		{
 			if (this.IsFirtEasyLevels())
 			{

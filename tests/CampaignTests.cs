@@ -138,6 +138,18 @@ public class CampaignTests
     }
 
     [Fact]
+    public void LaserDroneBurstsOneBeamAtATimeEachTickingEveryFifthOfASecond()
+    {
+        using var game = new GameRun(("Level", 4), ("MiniShip4", 1));
+        Play(game, "Level4", "wait 50", "hit Boss bull");
+        Assert.Contains("text Drone4/label: drone 4", game.Do("hit BonusMini(Clone) Player", "show"));
+        dynamic boss = ((dynamic)game.Static("UnityEngine.GameObject", "Find", "Boss")).GetComponent(game.Type("Enemy"));
+        float hp = boss.hp;
+        game.Do("wait 5.5");
+        Assert.Equal(hp - 13, (float)boss.hp);
+    }
+
+    [Fact]
     public void ShipNineBulletTakesAShareOfTheBossHpRaisedByTheDamageCard()
     {
         using var game = new GameRun(("Level", 48), ("PowerUpShip1", 4), ("SpaceShipNew9", 1), ("CardDamage", 2));
@@ -147,6 +159,18 @@ public class CampaignTests
         game.Do("hit Boss bull");
         dynamic boss = ((dynamic)game.Static("UnityEngine.GameObject", "Find", "Boss")).GetComponent(game.Type("Enemy"));
         Assert.Equal(260f - 260f * 0.05f * 1.15f, (float)boss.hp, 2);
+    }
+
+    [Fact]
+    public void QuestItemDropsFromAKillAndJumpsUpEachTimeItLeavesThePool()
+    {
+        using var game = new GameRun(("Level", 4), ("CurrentWeek", 1), ("TimeWeekyQuest", FromNow(72)));
+        game.SetStatic("ItemManager", "dropRateQuest", 300);
+        game.Do("click btnSingleplayer", "click Level4", "wait 1.5", "hit Chicken(Clone) bull", "wait 3", "hit Ufo(Clone) bull", "hit Ufo(Clone) bull", "wait 0.1");
+        dynamic item = game.Static("UnityEngine.Object", "FindObjectOfType", game.Type("ItemQuestController"));
+        Assert.True(item.GetComponent(game.Type("UnityEngine.Rigidbody2D")).velocity.y > 0f);
+        Assert.Contains("text txtQuestProgress: 1/3", game.Do("hit BonusQuest(Clone) Player", "wait 1", "show"));
+        Assert.Equal(0, game.Errors);
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Xunit;
 
@@ -41,6 +42,17 @@ public class EndlessTests
         Assert.DoesNotContain("life3", resumed);
         Assert.Equal(3, (int)game.Get("LevelManager", "Instance").GetWave());
         Assert.Equal(0, game.Int("SaveGame"));
+    }
+
+    [Fact]
+    public void TournamentBossRoundsOfTheTopBandNeverDrawAnIgnoredBossLevel()
+    {
+        using var game = new GameRun();
+        dynamic generator = game.New("UnityEngine.GameObject", "generator").AddComponent(game.Type("TournamentLevelGenerator"));
+        generator.Init((dynamic)Enum.ToObject(game.Type("CPRange"), 5));
+        var bosses = Enumerable.Range(0, 500).Select(i => (string)generator.GetNextLevelInfo().path).Where(p => p.StartsWith("DataBossMulti")).ToList();
+        Assert.Equal(99, bosses.Count);
+        Assert.DoesNotContain(bosses, p => p.Contains("Boss80-") || p.Contains("Boss104-") || p.Contains("Boss108-"));
     }
 
     [Fact]
