@@ -131,6 +131,8 @@ public class EconomyTests
         Assert.Contains("Not enough gold", shown);
         game.Do("click btnCancel");
         var wheel = Find(game, "circleSpin");
+        // Draws of misses at 250 then 160: added to the first stop, the second would end at 50, in the winning quarter.
+        game.SetStatic("UnityEngine.Random", "rng", new Random(21));
         for (int i = 0; i < 2; i++)
         {
             shown = game.Do("click SpinNewSpaceShip", "wait 5.5", "show");
