@@ -28,6 +28,8 @@ public class RandomBonusManager
     public ShipType GetRandomShip(int currentShip)
     {
         mSortedShipList = GetSortedOwnedShipList();
+        mOwnedShipList.Clear();
+        mTotalPercent = 0;
         float totalNotOwnedShipPercent = GetTotalNotOwnedShipPercent(ref mOwnedShipList);
 
         // The order matters. mOwnedShipList starts holding owned ships other than the highest,
@@ -51,9 +53,12 @@ public class RandomBonusManager
         if (turnSpaceShip < 2)
             turnSpaceShip = 2;
 
+        // RandomShip returns -1 if nothing matched: no ship drops.
+        if (_index == -1)
+            return ShipType.NoThing;
+
         Debug.Log(GAMESTATE.turnDropSpaceShip[_index - 1] + "SpaceShip    " + _index);
 
-        // RandomShip returns -1 if nothing matched, and that gives index -2 here.
         if (GAMESTATE.turnDropSpaceShip[_index - 1] >= turnSpaceShip)
         {
             Debug.Log("SpaceShip" + _index + " quá lượt rơi ");
@@ -155,8 +160,6 @@ public class RandomBonusManager
             }
             else
             {
-                // mTotalPercent is never reset, so it keeps growing each time GetRandomShip runs
-                // on the same instance.
                 mTotalPercent += ownedShipList[i].percentBonus;
             }
         }
