@@ -30,19 +30,19 @@ public class RollNumber : MonoBehaviour
 		tmp = begin;
 		if (hightScore)
 		{
-			// Despite the flag, the counter still animates after the high score or wave is shown,
-			// because roll set to false keeps it running.
-			roll = false;
+			// The high score or wave is shown as it is; roll set to true keeps the counter still.
+			roll = true;
 			mesh.text = PlayerPrefs.GetInt("HighScore" + GameManager.levelScene, 0) + string.Empty;
 		}
 		if (highWave)
 		{
-			roll = false;
+			roll = true;
 			mesh.text = PlayerPrefs.GetInt("HighWave", 1) + string.Empty;
 		}
 	}
 	public void SetRoll()
 	{
+		sec = 0f;
 		roll = false;
 		begin = 0;
 		tmp = begin;
@@ -78,6 +78,7 @@ public class RollNumber : MonoBehaviour
 	public void UpdateHighScore()
 	{
 		mesh.text = PlayerPrefs.GetInt("HighScore" + GameManager.levelScene, 0) + string.Empty;
+		fadeCout = 5;
 		Fade();
 	}
 	public void UpdateHighWave()
@@ -85,8 +86,7 @@ public class RollNumber : MonoBehaviour
 
 	}
 	/// <summary>
-	/// Blinks the children off and on every 0.15 s. fadeCout is never reset, so it runs five times
-	/// the first time only.
+	/// Blinks the children off and on every 0.15 s, five times from each UpdateHighScore.
 	/// </summary>
 	private void Fade()
 	{
