@@ -684,8 +684,7 @@ public class ItemManager : Singleton<ItemManager>
     //Play Day
     public void SetDayPlayed()
     {
-        // Writes back the value it just read, so DayPlayed never changes here.
-        int dayPlayed = GetDayPlayed();
+        int dayPlayed = GetDayPlayed() + 1;
         PlayerPrefs.SetInt("DayPlayed", dayPlayed);
     }
 
