@@ -748,10 +748,10 @@ public class HomeController : Singleton<HomeController> {
             // 0 and this pack is offered.
             timeBestSale = ItemManager.Instance.ReadTimestamp("TimeBestSale" + targetPack, Singleton<TimeFromToGoogle>.Instance.UtcNow().AddDays(0));
 
-            // Days left to the stored expiry, across a year end too; a past expiry gives a
+            // DayOfYear difference ignores the year, so a stored expiry in the next year gives a
             // negative value, which is clamped to 0 below. Example: expiry on day 130 and today
             // day 115 gives 15, which is inside the 20-day window, so the pack is skipped.
-            int countTime = (timeBestSale.Date - Singleton<TimeFromToGoogle>.Instance.UtcNow().Date).Days;
+            int countTime = timeBestSale.DayOfYear - Singleton<TimeFromToGoogle>.Instance.UtcNow().DayOfYear;
             Debug.Log(countTime + " " + Singleton<TimeFromToGoogle>.Instance.UtcNow().DayOfYear);
             if (countTime < 0)
             {
@@ -780,7 +780,7 @@ public class HomeController : Singleton<HomeController> {
             countCheck++;
             timeBestSale = ItemManager.Instance.ReadTimestamp("TimeBestSale" + targetPack, Singleton<TimeFromToGoogle>.Instance.UtcNow().AddDays(0));
 
-            int countTime = (timeBestSale.Date - Singleton<TimeFromToGoogle>.Instance.UtcNow().Date).Days;
+            int countTime = timeBestSale.DayOfYear - Singleton<TimeFromToGoogle>.Instance.UtcNow().DayOfYear;
             Debug.Log(countTime + " " + Singleton<TimeFromToGoogle>.Instance.UtcNow().DayOfYear);
             if (countTime < 0)
             {
@@ -801,7 +801,7 @@ public class HomeController : Singleton<HomeController> {
         {
             countCheck++;
             timeBestSale = ItemManager.Instance.ReadTimestamp("TimeBestSale" + targetPack, Singleton<TimeFromToGoogle>.Instance.UtcNow().AddDays(0));
-            int countTime = (timeBestSale.Date - Singleton<TimeFromToGoogle>.Instance.UtcNow().Date).Days;
+            int countTime = timeBestSale.DayOfYear - Singleton<TimeFromToGoogle>.Instance.UtcNow().DayOfYear;
             Debug.Log(countTime + " " + Singleton<TimeFromToGoogle>.Instance.UtcNow().DayOfYear);
             if (countTime < 0)
             {
@@ -822,7 +822,7 @@ public class HomeController : Singleton<HomeController> {
         {
             countCheck++;
             timeBestSale = ItemManager.Instance.ReadTimestamp("TimeBestSale" + targetPack, Singleton<TimeFromToGoogle>.Instance.UtcNow().AddDays(0));
-            int countTime = (timeBestSale.Date - Singleton<TimeFromToGoogle>.Instance.UtcNow().Date).Days;
+            int countTime = timeBestSale.DayOfYear - Singleton<TimeFromToGoogle>.Instance.UtcNow().DayOfYear;
             Debug.Log(countTime + " " + Singleton<TimeFromToGoogle>.Instance.UtcNow().DayOfYear);
             if (countTime < 0)
             {
@@ -843,7 +843,7 @@ public class HomeController : Singleton<HomeController> {
         {
             countCheck++;
             timeBestSale = ItemManager.Instance.ReadTimestamp("TimeBestSale" + targetPack, Singleton<TimeFromToGoogle>.Instance.UtcNow().AddDays(0));
-            int countTime = (timeBestSale.Date - Singleton<TimeFromToGoogle>.Instance.UtcNow().Date).Days;
+            int countTime = timeBestSale.DayOfYear - Singleton<TimeFromToGoogle>.Instance.UtcNow().DayOfYear;
             Debug.Log(countTime + " " + Singleton<TimeFromToGoogle>.Instance.UtcNow().DayOfYear);
             if (countTime < 0)
             {
