@@ -171,9 +171,9 @@ public class UIPVPRanking : MonoBehaviour
 
 		//init level
 		pvpOwnerRankNext = new PvPRankUser();
-		// The preview is always the next level. At the last level of a tier it rolls into the next
-		// badge: level 3 leads to level 4, one star on the next sprite.
-		int levelNext = level + 1;
+		// The preview is the next level, or the top level itself once reached. At the last level of
+		// a tier it rolls into the next badge: level 3 leads to level 4, one star on the next sprite.
+		int levelNext = Mathf.Min(level + 1, RoomManager.PointDatas.Length - 1);
 		int levelBageNext = (levelNext - 1) / 3;
 		pvpOwnerRankNext.stars = ((levelNext - 1) % 3) + 1;
 		pvpOwnerRankNext.badge = (PvPBadge) levelBageNext;

@@ -139,6 +139,8 @@ public class PvpTests
         Assert.Contains("txtPvpPoint: 120", bob);
         Assert.Contains("ship3: Ship 3", bob);
         Assert.DoesNotContain("Ship 6", bob);
+        game.SetInt("RankPoint", 100000);
+        Assert.Contains("txtRankUser: Rank: 1", game.Do("click UIFriendLeaderboard/btnClose", "key Escape", "click btnPVPRanking", "show"));
         Assert.Equal(0, game.Errors);
     }
 

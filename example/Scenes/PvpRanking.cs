@@ -21,7 +21,7 @@ public static partial class Scenes
         PvpBack(canvas, 8);
         var ranking = Add<UIPVPRanking>("UIPVPRanking", canvas);
         Buttons(ranking, "btnGlobal", "btnRank");
-        ranking.listSprRank = new List<Sprite>(new Sprite[6]);
+        ranking.listSprRank = new List<Sprite>(new Sprite[5]);
         ranking.txtLoading = Text("txtLoading", ranking.transform, "Loading...").gameObject;
         ranking.listStarUser = StarObjects("starUser", ranking.transform);
         ranking.listStarUserNext = StarObjects("starUserNext", ranking.transform);
