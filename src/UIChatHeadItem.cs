@@ -16,8 +16,8 @@ public class UIChatHeadItem : UIChatUser
     public FriendNotification notification;
 
     /// <summary>
-    /// Set by SetToggleState so the next toggle callback is treated as a programmatic change and
-    /// does not fire a chat click; cleared after that one callback.
+    /// Set by SetToggleState when it changes the toggle, so the callback that change raises is
+    /// treated as programmatic and does not fire a chat click; cleared after that one callback.
     /// </summary>
     bool ForceToggleState = false;
 
@@ -167,7 +167,7 @@ public class UIChatHeadItem : UIChatUser
     /// once.
     /// </summary>
     public void SetToggleState(bool isOn) {
-        ForceToggleState = true;
+        ForceToggleState = toggle.isOn != isOn;
         toggle.isOn = isOn;
     }
 }

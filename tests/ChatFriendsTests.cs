@@ -55,6 +55,8 @@ public class ChatFriendsTests
         Assert.Contains("1/chatMessage: hey", game.Do("show"));
         game.Do("click ChatHeads/0/btnDelete");
         Assert.DoesNotContain("Bob", game.Do("show"));
+        game.Do("peer say yo", "click WorldChannel/content/1/avartar", "click WorldChannel/content/1/avartar", "click WorldChannel/tab", "click ChatHeads/1/toggle");
+        Assert.Contains("toggle PrivateChannel(Clone)/tab (on)", game.Do("show"));
         Assert.Equal(0, game.Errors);
     }
 
