@@ -131,11 +131,12 @@ public class PvPPlayerProfile : MonoBehaviour
     {
         int level = RoomManager.GetLevelPvP(pvpPoint);
         // Cycles 1 to 3 stars inside each medal tier; level 5 shows 2 stars. Level 0 (0 points)
-        // gives none, as on the ranking screen.
+        // gives none, as on the ranking screen. The stars past the count are hidden.
         int starCount = (level - 1) % 3 + 1;
-        for (int i = 0; i < starCount; i++)
+        for (int i = 0; i < this.stars.Length; i++)
         {
             this.stars[i].ChangeImageUI(0, false);
+            this.stars[i].gameObject.SetActive(i < starCount);
         }
     }
 

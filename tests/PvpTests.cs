@@ -22,6 +22,14 @@ public class PvpTests
         return game.Static("UnityEngine.Object", "FindObjectOfType", game.Type(type));
     }
 
+    /// <summary>The stars shown on a waiting room's player slot.</summary>
+    static int Stars(dynamic slot)
+    {
+        int shown = 0;
+        foreach (var star in slot.stars) if (star.gameObject.activeSelf) shown++;
+        return shown;
+    }
+
     [Fact]
     public void QuickPlayWonPaysTwiceTheStakeAndWaveGold()
     {
@@ -84,8 +92,11 @@ public class PvpTests
     {
         using var game = Player(("Gold", 20000), ("PvP1Played", 1));
         string room = game.Do("click btnMultiplayer", "click btnQuickMatch1vs3", "click btnGold10000", "wait 1",
-            "peer join Bob", "peer join Carl", "peer join Dan 600", "show");
+            "peer join Eve 120", "peer quit Eve", "peer join Bob", "peer join Carl", "peer join Dan 600", "show");
         Assert.Contains("Player4/nickname: Dan", room);
+        var slots = Find(game, "RoomManager").playerProfiles;
+        Assert.Equal(0, Stars(slots[1]));
+        Assert.Equal(2, Stars(slots[3]));
         Assert.Contains("betAmount: 10000", room);
         Assert.Contains("winPoint: Win +25", room);
         Assert.Contains("losePoint: Lose -17", room);
