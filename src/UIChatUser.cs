@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Base for chat user rows: holds the user and shows the last status pushed through
+/// Base for chat user rows: holds the user and shows its last status pushed through
 /// FriendStatusUpdateEvent.
 /// </summary>
 public class UIChatUser : MonoBehaviour {
@@ -14,12 +14,11 @@ public class UIChatUser : MonoBehaviour {
 
     public void OnFriendStatusUpdate(object statusObj)
     {
-        // The last status is stored even when it belongs to another user, so ShowStatus may later
-        // show that other user's status.
-        mStatusData = (StatusData)statusObj;
-        if (mStatusData == null) return;
-        if (info.IsSameUser(mStatusData.user))
+        StatusData statusData = (StatusData)statusObj;
+        if (statusData == null) return;
+        if (info.IsSameUser(statusData.user))
         {
+            mStatusData = statusData;
             onlineStateText.text = mStatusData.GetReadableStatus();
         }
     }
