@@ -13,9 +13,7 @@ public class ChatHomeManager : MonoBehaviour {
 
 	public void OnClickConnect() {
 		if(!string.IsNullOrEmpty(inputFieldUsername.text)) {
-			// The name is saved under "chatUsername", while Awake reads "NameUser", so this value
-			// is not the one shown next time.
-			PlayerPrefs.SetString("chatUsername", inputFieldUsername.text);
+			PlayerPrefs.SetString("NameUser", inputFieldUsername.text);
 		}
 		ChatHandler.Instance.Connect(inputFieldUsername.text, GAMESTATE.user_id, GetDefaultChannelToJoin(), delegate(bool sucess) {
 			SceneManager.LoadScene("ChatScene");
