@@ -54,11 +54,11 @@ public class FBAvatarDownloader : Singleton<FBAvatarDownloader>
                 if (result.Texture == null)
                     return;
 
-                if (result.Texture != null)
+                // The image may be destroyed before the reply arrives.
+                if (result.Texture != null && ava != null)
                 {
-                    // The sprite uses a fixed 100x100 rect out of the 111x111 texture that was
-                    // requested.
-                    ava.sprite = Sprite.Create(result.Texture, new Rect(0, 0, 100, 100), new Vector2(0.5f, 0.5f));
+                    // The sprite takes the whole texture, whatever size it came back at.
+                    ava.sprite = Sprite.Create(result.Texture, new Rect(0, 0, result.Texture.width, result.Texture.height), new Vector2(0.5f, 0.5f));
                 }
             }
         );

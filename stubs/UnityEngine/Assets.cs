@@ -8,6 +8,8 @@ namespace UnityEngine
 {
     public class Texture : Object
     {
+        public int width { get; set; }
+        public int height { get; set; }
     }
 
     public class Texture2D : Texture
