@@ -173,8 +173,8 @@ public class ChatHandler : MonoBehaviour, IChatClientListener{
 	}
 	private Dictionary<string, ChannelData> connectedPrivateChannels = new Dictionary<string, ChannelData>();
 	public void AddConnectedPrivateChannel(ChannelData channel) {
-		// Dictionary.Add throws if a channel with the same name is already tracked.
-		connectedPrivateChannels.Add(channel.channelName, channel);
+		// A channel with the same name already tracked is replaced.
+		connectedPrivateChannels[channel.channelName] = channel;
 	}
 
 	public void RemoveConnectedPrivateChannel(ChannelData channel) {
