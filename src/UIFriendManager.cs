@@ -16,7 +16,7 @@ public class UIFriendManager : MonoBehaviour
 
     /// <summary>
     /// Count of pending requests sent out with RemainFriendRequestEvent; it goes up once per
-    /// request event and down once per accept or deny.
+    /// request event and down once per request item removed.
     /// </summary>
     int friendRequestCount = 0;
 
@@ -180,13 +180,12 @@ public class UIFriendManager : MonoBehaviour
                 UIFriendRequestItem obj = friendRequestList[i];
                 DestroyImmediate(obj.gameObject);
                 friendRequestList.RemoveAt(i);
+                // The count goes down only with a removed item, so it stays the number shown.
+                friendRequestCount--;
                 break;
             }
         }
 
-        // The count goes down even when no match is found, so a second call for the same user
-        // makes it lower than the number of items shown.
-        friendRequestCount--;
         EventManager.TriggerEvent(EventName.RemainFriendRequestEvent, friendRequestCount);
     }
 
