@@ -30,10 +30,9 @@ public class TopEvent : MonoBehaviour
 			Show();
 			return;
 		}
-		string text = GAMESTATE.name;
 		// The local player's level and coins are read from PlayerPrefs keys suffixed with the
 		// event name, e.g. "Level" + nameEvent; a missing key yields 0.
-		Infor = new EventGame(1000, text, GAMESTATE.user_id, PlayerPrefs.GetInt("Level" + GAMESTATE.nameEvent), PlayerPrefs.GetInt("coin" + GAMESTATE.nameEvent));
+		Infor = new EventGame(1000, GAMESTATE.name, GAMESTATE.user_id, PlayerPrefs.GetInt("Level" + GAMESTATE.nameEvent), PlayerPrefs.GetInt("coin" + GAMESTATE.nameEvent));
 		Show();
 	}
 
@@ -81,8 +80,8 @@ public class TopEvent : MonoBehaviour
 					// The sprite rect is fixed at 100x100 from the origin while 111x111 is
 					// requested, so a texture smaller than 100 on either side would make
 					// Sprite.Create fail.
-					Sprite sprite = (avatar = Sprite.Create(result.Texture, new Rect(0f, 0f, 100f, 100f), new Vector2(0.5f, 0.5f)));
-					Avatar.sprite = sprite;
+					avatar = Sprite.Create(result.Texture, new Rect(0f, 0f, 100f, 100f), new Vector2(0.5f, 0.5f));
+					Avatar.sprite = avatar;
 				}
 			}
 		});
@@ -90,21 +89,21 @@ public class TopEvent : MonoBehaviour
 
 	public static string Getpicture(string facebookID, int? width = null, int? height = null, string type = null, bool onlyURL = false)
 	{
-		string text = $"/{facebookID}/picture";
+		string path = $"/{facebookID}/picture";
 		// Each present option adds an "&key=value" pair; with none given the path is returned
 		// without a query string.
-		string text2 = ((!width.HasValue) ? string.Empty : ("&width=" + width));
-		text2 += ((!height.HasValue) ? string.Empty : ("&height=" + height));
-		text2 += ((type == null) ? string.Empty : ("&type=" + type));
+		string query = ((!width.HasValue) ? string.Empty : ("&width=" + width));
+		query += ((!height.HasValue) ? string.Empty : ("&height=" + height));
+		query += ((type == null) ? string.Empty : ("&type=" + type));
 		if (onlyURL)
 		{
-			text2 += "&redirect=false";
+			query += "&redirect=false";
 		}
-		if (text2 != string.Empty)
+		if (query != string.Empty)
 		{
 			// For width 111 and height 111 this gives "/{id}/picture?g&width=111&height=111".
-			text = text + "?g" + text2;
+			path = path + "?g" + query;
 		}
-		return text;
+		return path;
 	}
 }
