@@ -58,7 +58,7 @@ public class TournamentLevelGenerator : MonoBehaviour
 
 	private int[] bossIgnoreLevels = new int[] { 80, 104, 108 };
 
-	private int invalideBossWaveCount = 1;
+	private int invalidBossWaveCount = 1;
 
 	private static TournamentLevelGenerator mInstance;
 
@@ -67,22 +67,22 @@ public class TournamentLevelGenerator : MonoBehaviour
 		TournamentLevelGenerator.mInstance = this;
 	}
 
-	public void Init(CPRange cPRange)
+	public void Init(CPRange cpRange)
 	{
 		// CPRange is 1-based here; the top league (Range_6) plays the band of Range_5.
-		int band = Mathf.Min((int)cPRange, MIN_CAMPAIGN_LEVEL_BY_CP.Length) - 1;
+		int band = Mathf.Min((int)cpRange, MIN_CAMPAIGN_LEVEL_BY_CP.Length) - 1;
 		TournamentLevelGenerator.MIN_CAMPAIGN_LEVEL = TournamentLevelGenerator.MIN_CAMPAIGN_LEVEL_BY_CP[band];
 		TournamentLevelGenerator.MAX_CAMPAIGN_LEVEL = TournamentLevelGenerator.MAX_CAMPAIGN_LEVEL_BY_CP[band];
 		// Integer division runs first: for band 1, 50 / 4 = 12, times 3 boss modes gives 36 unique
 		// bosses.
-		this.maxUniqueBoss = (float)(TournamentLevelGenerator.MAX_CAMPAIGN_LEVEL / TournamentLevelGenerator.CAMPAIGN_BOSS_DURATION * TournamentLevelGenerator.MAX_RANDOM_BOSS_MODE);
+		this.maxUniqueBoss = TournamentLevelGenerator.MAX_CAMPAIGN_LEVEL / TournamentLevelGenerator.CAMPAIGN_BOSS_DURATION * TournamentLevelGenerator.MAX_RANDOM_BOSS_MODE;
 		// Spreads the 1000 to 36000 boss HP span over the unique bosses, about 972 per boss wave
 		// in band 1.
 		this.bossHPDelta = 35000f / this.maxUniqueBoss;
 		// For band 1, 49 levels times 9 waves gives 441 draws before the played list is cleared.
-		this.maxUniqueWave = (float)((TournamentLevelGenerator.MAX_CAMPAIGN_LEVEL - 1) * TournamentLevelGenerator.MAX_RANDOM_WAVE);
+		this.maxUniqueWave = (TournamentLevelGenerator.MAX_CAMPAIGN_LEVEL - 1) * TournamentLevelGenerator.MAX_RANDOM_WAVE;
 		// For band 1, 40 / 50 = 0.8 HP added per counted normal wave, starting from 10.
-		this.enemyHPDelta = 40f / (float)TournamentLevelGenerator.MAX_CAMPAIGN_LEVEL;
+		this.enemyHPDelta = 40f / TournamentLevelGenerator.MAX_CAMPAIGN_LEVEL;
 	}
 
 	public static TournamentLevelGenerator Instance
@@ -105,16 +105,16 @@ public class TournamentLevelGenerator : MonoBehaviour
 
 	private string GetRandomNormalWave()
 	{
-		string str = string.Empty;
+		string levelName = string.Empty;
 		int tries = 0;
 		// The empty start value forces at least one draw, and Level72 waves are always rejected.
-		while (this.IsLevelPlayed(str, false) || string.IsNullOrEmpty(str) || this.IsIgnoreLevel(str))
+		while (this.IsLevelPlayed(levelName, false) || string.IsNullOrEmpty(levelName) || this.IsIgnoreLevel(levelName))
 		{
 			tries++;
-			str = this.GetNextLevelName(false);
+			levelName = this.GetNextLevelName(false);
 			// Once the tries reach the unique wave count, the played list is cleared on every
 			// later try until an unplayed name is drawn.
-			if ((float)tries >= this.maxUniqueWave)
+			if (tries >= this.maxUniqueWave)
 			{
 				this.ResetPlayedWaves();
 			}
@@ -129,8 +129,8 @@ public class TournamentLevelGenerator : MonoBehaviour
 			this.normalWaveIndex++;
 		}
 		this.allIndex++;
-		this.playedWaves.Add(str);
-		return str;
+		this.playedWaves.Add(levelName);
+		return levelName;
 	}
 
 	private bool IsIgnoreLevel(string levelName)
@@ -140,19 +140,19 @@ public class TournamentLevelGenerator : MonoBehaviour
 
 	private string GetRandomBossWave()
 	{
-		string str = string.Empty;
-		while (this.IsLevelPlayed(str, true) || string.IsNullOrEmpty(str))
+		string levelName = string.Empty;
+		while (this.IsLevelPlayed(levelName, true) || string.IsNullOrEmpty(levelName))
 		{
-			this.invalideBossWaveCount++;
-			str = this.GetNextLevelName(true);
+			this.invalidBossWaveCount++;
+			levelName = this.GetNextLevelName(true);
 			// This counter is never reset, so after the threshold every later draw clears the boss
 			// history.
-			if ((float)this.invalideBossWaveCount >= this.maxUniqueBoss)
+			if (this.invalidBossWaveCount >= this.maxUniqueBoss)
 			{
 				this.ResetPlayedBosses();
 			}
 		}
-		if ((float)this.bossWaveIndex >= this.maxUniqueBoss)
+		if (this.bossWaveIndex >= this.maxUniqueBoss)
 		{
 			this.isReachMaxUniqueBoss = true;
 		}
@@ -161,36 +161,36 @@ public class TournamentLevelGenerator : MonoBehaviour
 			this.bossWaveIndex++;
 		}
 		this.allIndex++;
-		this.playedBosses.Add(str);
-		return str;
+		this.playedBosses.Add(levelName);
+		return levelName;
 	}
 
 	private string GetNextLevelName(bool bossLevel)
 	{
-		string result = string.Empty;
-		int num = this.RandomLevel(bossLevel);
-		int num2 = this.RandomWave(bossLevel);
+		string levelName = string.Empty;
+		int level = this.RandomLevel(bossLevel);
+		int wave = this.RandomWave(bossLevel);
 		if (bossLevel)
 		{
-			result = string.Format("DataBossMulti/LevelBoss{0}-{1}", num, num2);
+			levelName = string.Format("DataBossMulti/LevelBoss{0}-{1}", level, wave);
 		}
 		else
 		{
-			result = string.Format("Level{0}-{1}", num, num2);
+			levelName = string.Format("Level{0}-{1}", level, wave);
 		}
-		return result;
+		return levelName;
 	}
 
 	private bool IsLevelPlayed(string level, bool bossLevel)
 	{
-		ArrayList arrayList = (!bossLevel) ? this.playedWaves : this.playedBosses;
-		if (arrayList.Count == 0)
+		ArrayList played = (!bossLevel) ? this.playedWaves : this.playedBosses;
+		if (played.Count == 0)
 		{
 			return false;
 		}
-		for (int i = 0; i < arrayList.Count; i++)
+		for (int i = 0; i < played.Count; i++)
 		{
-			if (((string)arrayList[i]).Equals(level))
+			if (((string)played[i]).Equals(level))
 			{
 				return true;
 			}
@@ -200,25 +200,25 @@ public class TournamentLevelGenerator : MonoBehaviour
 
 	private int RandomLevel(bool bossLevel)
 	{
-		int num = UnityEngine.Random.Range(TournamentLevelGenerator.MIN_CAMPAIGN_LEVEL, TournamentLevelGenerator.MAX_CAMPAIGN_LEVEL + 1);
-		if (this.IsFirtEasyLevels())
+		int level = UnityEngine.Random.Range(TournamentLevelGenerator.MIN_CAMPAIGN_LEVEL, TournamentLevelGenerator.MAX_CAMPAIGN_LEVEL + 1);
+		if (this.IsFirstEasyLevels())
 		{
-			num = UnityEngine.Random.Range(TournamentLevelGenerator.MIN_CAMPAIGN_LEVEL, TournamentLevelGenerator.FIRST_WAVE_RANDOM_LEVEL + 1);
+			level = UnityEngine.Random.Range(TournamentLevelGenerator.MIN_CAMPAIGN_LEVEL, TournamentLevelGenerator.FIRST_WAVE_RANDOM_LEVEL + 1);
 		}
 		// Normal waves reject levels divisible by 4 and boss waves require them, bar the ignored
 		// boss levels, so redraw until the kind matches.
-		while (bossLevel ? (!this.IsBossLevel(num) || this.IsBossIgnoreLevel(num)) : this.IsBossLevel(num))
+		while (bossLevel ? (!this.IsBossLevel(level) || this.IsBossIgnoreLevel(level)) : this.IsBossLevel(level))
 		{
-			if (this.IsFirtEasyLevels())
+			if (this.IsFirstEasyLevels())
 			{
-				num = UnityEngine.Random.Range(TournamentLevelGenerator.MIN_CAMPAIGN_LEVEL, TournamentLevelGenerator.FIRST_WAVE_RANDOM_LEVEL + 1);
+				level = UnityEngine.Random.Range(TournamentLevelGenerator.MIN_CAMPAIGN_LEVEL, TournamentLevelGenerator.FIRST_WAVE_RANDOM_LEVEL + 1);
 			}
 			else
 			{
-				num = UnityEngine.Random.Range(TournamentLevelGenerator.MIN_CAMPAIGN_LEVEL, TournamentLevelGenerator.MAX_CAMPAIGN_LEVEL + 1);
+				level = UnityEngine.Random.Range(TournamentLevelGenerator.MIN_CAMPAIGN_LEVEL, TournamentLevelGenerator.MAX_CAMPAIGN_LEVEL + 1);
 			}
 		}
-		return num;
+		return level;
 	}
 
 	private bool IsBossLevel(int level)
@@ -244,7 +244,7 @@ public class TournamentLevelGenerator : MonoBehaviour
 		{
 			return UnityEngine.Random.Range(TournamentLevelGenerator.MIN_RANDOM_BOSS_MODE, TournamentLevelGenerator.MAX_RANDOM_BOSS_MODE + 1);
 		}
-		if (this.IsFirtEasyLevels())
+		if (this.IsFirstEasyLevels())
 		{
 			// During the first three rounds the wave number follows the round, giving waves 1, 2
 			// and 3.
@@ -256,12 +256,12 @@ public class TournamentLevelGenerator : MonoBehaviour
 	private float GetNextEnemyHP()
 	{
 		// The first counted wave gets exactly 10 HP, the second 10 plus one step.
-		return 10f + (float)(this.normalWaveIndex - 1) * this.enemyHPDelta;
+		return TournamentLevelGenerator.MIN_ENEMY_HP + (this.normalWaveIndex - 1) * this.enemyHPDelta;
 	}
 
 	private float GetNextBossHP()
 	{
-		return 1000f + (float)(this.bossWaveIndex - 1) * this.bossHPDelta;
+		return TournamentLevelGenerator.MIN_BOSS_HP + (this.bossWaveIndex - 1) * this.bossHPDelta;
 	}
 
 	private void ResetPlayedBosses()
@@ -274,7 +274,7 @@ public class TournamentLevelGenerator : MonoBehaviour
 		this.playedWaves.Clear();
 	}
 
-	private bool IsFirtEasyLevels()
+	private bool IsFirstEasyLevels()
 	{
 		// Rounds 0 to 2 draw only from the band minimum up to level 30.
 		return this.allIndex == 0 || this.allIndex == 1 || this.allIndex == 2;
