@@ -44,7 +44,7 @@ public class Enemy : MonoBehaviour
 
 	private Transform mTransform;
 	private PlayerController mPlayerController;
-	private Animator mAnimatior;
+	private Animator mAnimator;
 	EnemyFly eFly;
 
 	private static int checkTypeDuration = 0;
@@ -91,7 +91,7 @@ public class Enemy : MonoBehaviour
 	float dropQuestEnemy = 0;
 	float dropQuestBoss = 0;
 
-	private Coroutine waitFastAttackCouroutine;
+	private Coroutine waitFastAttackCoroutine;
 	float distanceToPlayer = 0f;
 
 	WaitForSeconds waitSpawnMini;
@@ -100,7 +100,7 @@ public class Enemy : MonoBehaviour
 	{
 		mTransform = transform;
 		mPlayerController = PlayerController.Instance;
-		mAnimatior = mTransform.GetComponentInChildren<Animator> ();
+		mAnimator = mTransform.GetComponentInChildren<Animator> ();
 		eFly = GetComponent<EnemyFly> ();
 		if (boss) {
 			hpTransform = hpBoss.transform;
@@ -152,8 +152,8 @@ public class Enemy : MonoBehaviour
 
 	void OnDisable ()
 	{
-		if (waitFastAttackCouroutine != null) {
-			StopCoroutine (waitFastAttackCouroutine);
+		if (waitFastAttackCoroutine != null) {
+			StopCoroutine (waitFastAttackCoroutine);
 		}
 		if (boss) {
 			// Only bosses started this coroutine in OnEnable.
@@ -212,7 +212,7 @@ public class Enemy : MonoBehaviour
 	{
 		yield return waitStartFastAttack;
 		isCheckReturn = false;
-		waitFastAttackCouroutine = StartCoroutine (WaitFastAttack ());
+		waitFastAttackCoroutine = StartCoroutine (WaitFastAttack ());
 	}
 
 	/// <summary>
@@ -229,12 +229,12 @@ public class Enemy : MonoBehaviour
 		StartCoroutine (WaitDelayShield ());
 	}
 
-	public float TakeDame (int _dame)
+	public float TakeDame (int damage)
 	{
 		if (hp <= 0) {
 			return hp;
 		}
-		hp -= _dame;
+		hp -= damage;
 		if (hp <= 0) {
 			hp = 0;
 			CheckDie ();
@@ -425,8 +425,7 @@ public class Enemy : MonoBehaviour
 		// The stored offset is uniform in (-r, r). Example: r = 0.5 shifts each shot interval by
 		// between -0.5 and +0.5 seconds.
 		if (randomTimeShot != 0) {
-			float earlyTimeToShot = Random.Range (-randomTimeShot, randomTimeShot);
-			this.randomTimeShot = earlyTimeToShot;
+			this.randomTimeShot = Random.Range (-randomTimeShot, randomTimeShot);
 		} else {
 			this.randomTimeShot = 0;
 		}
@@ -438,10 +437,10 @@ public class Enemy : MonoBehaviour
 	//ban
 	void Fire ()
 	{
-		EBull eB = PoolUtils.Spawn<EBull> ("BullEnemy", mTransform.position, Quaternion.identity, null);
+		EBull bullet = PoolUtils.Spawn<EBull> ("BullEnemy", mTransform.position, Quaternion.identity, null);
 		// Speed rises with campaign difficulty and drops by the snow-card fraction. Example: base
 		// 5, difficulty 1, slow 0.2 gives 5 + 0.3 * 5 - 1 = 5.5.
-		eB.speed = speedBullet + ((GameManager.difficultLevelCampaign * 2 + 1) / 10f) * speedBullet - speedBullet * speedSlowPer;
+		bullet.speed = speedBullet + ((GameManager.difficultLevelCampaign * 2 + 1) / 10f) * speedBullet - speedBullet * speedSlowPer;
 	}
 
 	void FireLoop ()
@@ -457,8 +456,8 @@ public class Enemy : MonoBehaviour
 
 	void StartAnim ()
 	{
-		if (mAnimatior != null)
-			mAnimatior.SetInteger ("state", 1);
+		if (mAnimator != null)
+			mAnimator.SetInteger ("state", 1);
 	}
 
 	/// <summary>
@@ -472,9 +471,8 @@ public class Enemy : MonoBehaviour
 			if (hp < 0) {
 				hp = 0;
 			}
-			float tmpHp = hp;
 			// Example: hp 250 with maxHp 1000 gives a bar x-scale of 0.25.
-			hpTransform.localScale = new Vector3 (tmpHp / maxHp, 1, 1);
+			hpTransform.localScale = new Vector3 (hp / maxHp, 1, 1);
 		}
 	}
 
@@ -488,7 +486,7 @@ public class Enemy : MonoBehaviour
 
 	private static string ANIM_DAMAGE_TRIGGER = "Damage";
 
-	public void TakeDamageByLazer (float dmg, float dmgPercentatePerBoss = 0)
+	public void TakeDamageByLazer (float dmg, float dmgPercentagePerBoss = 0)
 	{
 		if (objShield != null && objShield.activeInHierarchy) {
 			return;
@@ -502,7 +500,7 @@ public class Enemy : MonoBehaviour
 
 		// For bosses, a nonzero percentage replaces the flat damage. Example: maxHp 10000 at 2%
 		// gives 200.
-		float dmgPercent = maxHp * dmgPercentatePerBoss / 100;
+		float dmgPercent = maxHp * dmgPercentagePerBoss / 100;
 		if (boss && dmgPercent != 0) {
 			dmg = dmgPercent;
 		}
@@ -551,19 +549,19 @@ public class Enemy : MonoBehaviour
 				SoundManager.Instance.PlaySoundFx (GAMESTATE.SOUND_ENEMY_DIE);
 			}
 			if (ItemManager.powerUp) {
-				Drop (10);
+				Drop ((int)TypeSpaceShip.POWER_UP);
 				ItemManager.powerUp = false;
 				// A pending power-up or super power is spent on this kill and counted as one
 				// booster use.
 				AchivermentManager.coutBoosterUse++;
 				AchivermentManager.Instance.UpdateData ();
-				DailyQuestManager.UpdateData (1, TypeDailyQuest.OTHER, 21);
+				DailyQuestManager.UpdateData (1, TypeDailyQuest.OTHER, (int)TypeDataDailyQuestOhter.BOOSTER_USE);
 			} else if (ItemManager.superPower) {
-				Drop (11);
+				Drop ((int)TypeSpaceShip.SUPER_POWER);
 				ItemManager.superPower = false;
 				AchivermentManager.coutBoosterUse++;
 				AchivermentManager.Instance.UpdateData ();
-				DailyQuestManager.UpdateData (1, TypeDailyQuest.OTHER, 21);
+				DailyQuestManager.UpdateData (1, TypeDailyQuest.OTHER, (int)TypeDataDailyQuestOhter.BOOSTER_USE);
 			} else if (dropBonus) {
 				Drop ();
 			}
@@ -628,7 +626,7 @@ public class Enemy : MonoBehaviour
 	void DoCollideWithBullet(Collider2D c)
 	{
         BulletController b = c.gameObject.GetComponent<BulletController>();
-        if (PlayerController.Instance.typeBull == 8)
+        if (PlayerController.Instance.typeBull == (int)TypeBull.LIGHT_X)
         {
             if (b.dmgPercentagePerEnemy == 0 && b.dmgPercentagePerBoss == 0)
             {
@@ -695,7 +693,7 @@ public class Enemy : MonoBehaviour
 
         if (boss)
         {
-            if (PlayerController.Instance.typeBull == 8)
+            if (PlayerController.Instance.typeBull == (int)TypeBull.LIGHT_X)
             {
                 PoolUtils.Spawn("EffHitBull8", c.gameObject.transform.position + Vector3.up / 3, Quaternion.identity);
             }
@@ -711,7 +709,7 @@ public class Enemy : MonoBehaviour
 
         if (enemy18)
         {
-            if (PlayerController.Instance.typeBull == 8)
+            if (PlayerController.Instance.typeBull == (int)TypeBull.LIGHT_X)
             {
                 PoolUtils.Spawn("EffHitBull8", c.gameObject.transform.position + Vector3.up / 3, Quaternion.identity);
             }
@@ -871,17 +869,17 @@ public class Enemy : MonoBehaviour
 				SoundManager.Instance.PlaySoundFx (GAMESTATE.SOUND_ENEMY_DIE);
 			}
 			if (ItemManager.powerUp) {
-				Drop (10);
+				Drop ((int)TypeSpaceShip.POWER_UP);
 				ItemManager.powerUp = false;
 				AchivermentManager.coutBoosterUse++;
 				AchivermentManager.Instance.UpdateData ();
-				DailyQuestManager.UpdateData (1, TypeDailyQuest.OTHER, 21);
+				DailyQuestManager.UpdateData (1, TypeDailyQuest.OTHER, (int)TypeDataDailyQuestOhter.BOOSTER_USE);
 			} else if (ItemManager.superPower) {
-				Drop (11);
+				Drop ((int)TypeSpaceShip.SUPER_POWER);
 				ItemManager.superPower = false;
 				AchivermentManager.coutBoosterUse++;
 				AchivermentManager.Instance.UpdateData ();
-				DailyQuestManager.UpdateData (1, TypeDailyQuest.OTHER, 21);
+				DailyQuestManager.UpdateData (1, TypeDailyQuest.OTHER, (int)TypeDataDailyQuestOhter.BOOSTER_USE);
 			} else if (dropBonus) {
 				Drop ();
 			}
@@ -915,8 +913,8 @@ public class Enemy : MonoBehaviour
 		// Stops the shield loop, delayed fire and the return-timer coroutines. The later explicit
 		// stop is then redundant but harmless.
 		StopAllCoroutines ();
-		if (waitFastAttackCouroutine != null) {
-			StopCoroutine (waitFastAttackCouroutine);
+		if (waitFastAttackCoroutine != null) {
+			StopCoroutine (waitFastAttackCoroutine);
 		}
 		if (!TSingleton<GameContext>.Instance.isTutorial) {
 			AchivermentManager.coutChickenKill++;
@@ -984,7 +982,7 @@ public class Enemy : MonoBehaviour
 			mTransform.GetChild (0).DOLocalJump (mTransform.GetChild (0).localPosition, mTransform.GetChild (0).localPosition.y + 0.1f, 1, 0.2f)
                 .OnComplete (EndTake);	
 
-			if (mPlayerController.typeBull == 8) {
+			if (mPlayerController.typeBull == (int)TypeBull.LIGHT_X) {
 				//Spawn Eff bull 8 - EffHitBull8
 				PoolUtils.Spawn ("EffHitBull8", mTransform.position + Vector3.up / 2, Quaternion.identity);
 			}
@@ -1000,10 +998,10 @@ public class Enemy : MonoBehaviour
 
 
 
-	void Drop (int index)
+	void Drop (int type)
 	{
 		BonusController bonus = PoolUtils.Spawn<BonusController> ("Bonus", transform.position, Quaternion.identity);
-		bonus.SetType (index);
+		bonus.SetType (type);
 		return;
 	}
 
@@ -1012,9 +1010,9 @@ public class Enemy : MonoBehaviour
 	{
 
 		if (!GameManager.Instance.bossCampaign) {
-			int dropspace = BonusController.GetRandomType (mPlayerController.typeBull, mPlayerController.levelBull, mPlayerController.minDropBonusDuration);
+			int dropType = BonusController.GetRandomType (mPlayerController.typeBull, mPlayerController.levelBull, mPlayerController.minDropBonusDuration);
 			// GetRandomType returns -1 when nothing may drop, which cancels the bonus.
-			dropBonus = dropspace != -1;
+			dropBonus = dropType != -1;
 			if (dropBonus) {
 				//drop space ship in wave9
 				if (DropBonusTryShip ()) {
@@ -1022,26 +1020,26 @@ public class Enemy : MonoBehaviour
 					return;
 				}
 
-				int rand1 = Random.Range (0, 100);
-				if (rand1 < percentBonus) {
+				int dropRoll = Random.Range (0, 100);
+				if (dropRoll < percentBonus) {
 
-					// A drop chance of 50 or more splits evenly between a super power and bonus
-					// type 10. Lower chances drop the type chosen above.
+					// A drop chance of 50 or more splits evenly between a super power and a power-up.
+					// Lower chances drop the type chosen above.
 					if (percentBonus >= 50) {
-						int rand = Random.Range (0, 100);
+						int boostRoll = Random.Range (0, 100);
 						BonusController boost = PoolUtils.Spawn<BonusController> ("Bonus", transform.position, Quaternion.identity);
-						if (rand < 50) {
+						if (boostRoll < 50) {
 							boost.SuperPower ();
 						} else {
-							boost.SetType (10);
+							boost.SetType ((int)TypeSpaceShip.POWER_UP);
 						}
 					} else {
 						TSingleton<GameContext>.Instance.lastSpawShipTime = Time.realtimeSinceStartup;
 						BonusController bonus = PoolUtils.Spawn<BonusController> ("Bonus", transform.position, Quaternion.identity);
-						if (dropspace != 20) {
-                            Debug.Log("Sapce ship  " + (dropspace + 1) + " Times Drop " + GAMESTATE.turnDropSpaceShip[dropspace]);
+						if (dropType != (int)TypeSpaceShip.REVIVAL) {
+                            Debug.Log("Sapce ship  " + (dropType + 1) + " Times Drop " + GAMESTATE.turnDropSpaceShip[dropType]);
 						}
-						bonus.SetType (dropspace);
+						bonus.SetType (dropType);
 					}
 
 				}

@@ -151,8 +151,8 @@ public class Stone : MonoBehaviour
             bCol2D[type - 1].enabled = true;
             effectSub[type - 1].SetActive(true);
             // Each type owns two sprites. Type 2 picks index 2 or 3, since the max is exclusive.
-            int num = Random.Range(type * 2 - 2, 2 * type);
-            GetComponent<SpriteRenderer>().sprite = sprites[num];
+            int spriteIndex = Random.Range(type * 2 - 2, 2 * type);
+            GetComponent<SpriteRenderer>().sprite = sprites[spriteIndex];
         }
 
 
@@ -222,7 +222,7 @@ public class Stone : MonoBehaviour
                         bonus.SetType(bonusType);
                         if (bonusType != (int)TypeSpaceShip.REVIVAL)
                         {
-                            Debug.Log("Sapce ship  " + ((int)bonusType + 1) + " Times Drop " + GAMESTATE.turnDropSpaceShip[(int)bonusType]);
+                            Debug.Log("Sapce ship  " + (bonusType + 1) + " Times Drop " + GAMESTATE.turnDropSpaceShip[bonusType]);
                             GameContext.Instance.lastSpawShipTime = Time.realtimeSinceStartup;
                         }
                     }
@@ -460,18 +460,18 @@ public class Stone : MonoBehaviour
             PoolUtils.Despawn(mTransform, true);
         }
     }
-    private void Drop(int index)
+    private void Drop(int type)
     {
-        BonusController b = PoolUtils.Spawn<BonusController>("Bonus", transform.position, Quaternion.identity);
-        b.SetType(index);
+        BonusController bonus = PoolUtils.Spawn<BonusController>("Bonus", transform.position, Quaternion.identity);
+        bonus.SetType(type);
     }
     /// <summary>
     /// Direct damage clamps health at 0 and returns the remainder. Death handling runs on every
     /// call where health is 0 or less.
     /// </summary>
-    public float TakeDame(int _dame)
+    public float TakeDame(int damage)
     {
-        hp -= _dame;
+        hp -= damage;
         if (hp <= 0)
         {
             hp = 0;
