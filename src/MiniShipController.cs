@@ -48,7 +48,7 @@ public class MiniShipController : MonoBehaviour {
 	[Header ("Miniship 4")]
 	public GameObject laserObj;
 	public LineRenderer bulletLaser;
-	private WaitForSeconds waitLaseFire;
+	private WaitForSeconds waitLaserFire;
 	private float widthLaser = 0.2f;
 
 	private float[] dmgBulletMini5 = new float[] { 7, 10, 15, 25, 35, 45, 30, 35, 40, 45, 50 };
@@ -197,13 +197,13 @@ public class MiniShipController : MonoBehaviour {
 				shootDelay = 1f;
 				damage = dmgBulletMini4[this.levelPower];
 				// The beam widens 0.03 per level, from 0.2 at level 0 to 0.5 at level 10. The same
-				// width spaces the two side rays in FireLazeMini4.
+				// width spaces the two side rays in FireLaserMini4.
 				widthLaser = 0.2f + 0.03f * this.levelPower;
 				// For type 4, waitFire is how long the beam stays on, not a gap between shots.
 				waitFire = new WaitForSeconds (2.5f);
 				bulletLaser.startWidth = widthLaser;
 				bulletLaser.endWidth = widthLaser;
-				waitLaseFire = new WaitForSeconds (0.2f);
+				waitLaserFire = new WaitForSeconds (0.2f);
 				break;
 			case 5:
 				shootDelay = 2 - (this.levelPower / 20f);
@@ -635,8 +635,8 @@ public class MiniShipController : MonoBehaviour {
 	/// the beam off ends the chain.
 	/// </summary>
 	private IEnumerator DmgFireMiniShip4 () {
-		FireLazeMini4 ();
-		yield return waitLaseFire;
+		FireLaserMini4 ();
+		yield return waitLaserFire;
 		if (laserObj.activeInHierarchy) {
 			StartCoroutine (DmgFireMiniShip4 ());
 		}
@@ -646,7 +646,7 @@ public class MiniShipController : MonoBehaviour {
 	/// Three parallel rays (centre and both beam edges). Only the first ray that hits takes damage,
 	/// checked centre first, so one tick never hits twice.
 	/// </summary>
-	private void FireLazeMini4 () {
+	private void FireLaserMini4 () {
 		RaycastHit2D hit = Physics2D.Raycast (mTrans.position + Vector3.up / 2, mTrans.up, 12.8f, this.maskCheck);
 		RaycastHit2D hit2 = Physics2D.Raycast (mTrans.position + new Vector3 (-widthLaser / 2, 1f, 0), mTrans.up, 12.8f, this.maskCheck);
 		RaycastHit2D hit3 = Physics2D.Raycast (mTrans.position + new Vector3 (widthLaser / 2, 1f, 0), mTrans.up, 12.8f, this.maskCheck);
@@ -761,7 +761,7 @@ public class MiniShipController : MonoBehaviour {
 	private IEnumerator FireMiniShip6 () {
 		yield return waitFire;
 		posFire = mTrans.position;
-		if ((int) this.stateMini <= 2) {
+		if (this.stateMini <= State_Miniship.STATE2) {
 			FireMiniShip6 (posFire, 0, getDirCenter ());
 		} else {
 			posFireSub.Set (0.1f, 0, 0);
