@@ -162,15 +162,15 @@ public class GameManager : PvPGameMonoBehaviour
             {
                 fxSpecialMode.SetActive(true);
             }
-            GameObject ld = (GameObject)Resources.Load("LevelSpecial"+ItemManager.levelSpecial);
-            Instantiate(ld, Vector3.zero, Quaternion.identity);
+            GameObject levelPrefab = (GameObject)Resources.Load("LevelSpecial"+ItemManager.levelSpecial);
+            Instantiate(levelPrefab, Vector3.zero, Quaternion.identity);
             Singleton<AnalysticManager>.Instance.PlayMode(ModePlay.SpecialMode);
         }
         else if (bossCampaign)
         {
             relifeInlevel = false;
-            GameObject levelSprite = (GameObject)Resources.Load("DataBossCampaign/LevelBoss"+ GameManager.levelScene +"-"+ GameManager.difficultLevelBoss);
-            Instantiate(levelSprite, Vector3.zero, Quaternion.identity);
+            GameObject levelPrefab = (GameObject)Resources.Load("DataBossCampaign/LevelBoss"+ GameManager.levelScene +"-"+ GameManager.difficultLevelBoss);
+            Instantiate(levelPrefab, Vector3.zero, Quaternion.identity);
             Singleton<AnalysticManager>.Instance.PlayMode(ModePlay.BossMode);
         }
         else if (!endless)
@@ -180,8 +180,8 @@ public class GameManager : PvPGameMonoBehaviour
             {
                 relifeInlevel = false;
                 goldMake = 0;
-                GameObject levelSprite = (GameObject)Resources.Load("DataEvent/Level" + GameManager.levelScene);
-                Instantiate(levelSprite, Vector3.zero, Quaternion.identity);
+                GameObject levelPrefab = (GameObject)Resources.Load("DataEvent/Level" + GameManager.levelScene);
+                Instantiate(levelPrefab, Vector3.zero, Quaternion.identity);
                 Singleton<AnalysticManager>.Instance.PlayMode(ModePlay.Event);
             }
             else if (!isBossWorld)
@@ -190,8 +190,8 @@ public class GameManager : PvPGameMonoBehaviour
                 // The tutorial loads no campaign level prefab and skips the campaign analytics
                 // call.
                 if (TSingleton<GameContext>.Instance.isTutorial) return;
-                GameObject levelSprite = (GameObject)Resources.Load("Level" + GameManager.levelScene);
-                Instantiate(levelSprite, Vector3.zero, Quaternion.identity);
+                GameObject levelPrefab = (GameObject)Resources.Load("Level" + GameManager.levelScene);
+                Instantiate(levelPrefab, Vector3.zero, Quaternion.identity);
                 Singleton<AnalysticManager>.Instance.PlayMode(ModePlay.Camgpaign);
             }
         }
@@ -922,8 +922,8 @@ public class GameManager : PvPGameMonoBehaviour
                 // Endless gold is 10 per wave plus twice the triangular number of the waves before
                 // it. Example: wave 5 gives 50 + 2 * (4 + 3 + 2 + 1) = 70, plus the VIP bonus for
                 // each full 10 waves.
-                int toGive = 10 * LevelManager.Instance.GetWave() + 2 * GetSumDown(LevelManager.Instance.GetWave() - 1);
-                goldMake = toGive; if (ItemManager.vip > 3)
+                goldMake = 10 * LevelManager.Instance.GetWave() + 2 * GetSumDown(LevelManager.Instance.GetWave() - 1);
+                if (ItemManager.vip > 3)
                 {
                     goldMake += 100 * (LevelManager.Instance.GetWave() / 10);
                 }
@@ -1045,8 +1045,8 @@ public class GameManager : PvPGameMonoBehaviour
 
                     DailyTaskManager.UpdateData(goldMake, 0, 0, 0);
                     Singleton<AnalysticManager>.Instance.LoseCamPaign((LevelCaimpaign)difficultLevelCampaign, GameManager.levelScene);
-                    int count = PlayerPrefs.GetInt("LevelStuck", 1);
-                    if (count == GameManager.levelScene)
+                    int stuckLevel = PlayerPrefs.GetInt("LevelStuck", 1);
+                    if (stuckLevel == GameManager.levelScene)
                     {
                         PlayerPrefs.SetInt("TotalTurn", PlayerPrefs.GetInt("TotalTurn", 0) + 1);
                     }
@@ -1064,36 +1064,36 @@ public class GameManager : PvPGameMonoBehaviour
         {
             Time.timeScale = 1;
             UbhTimer.Instance.Pause();
-            int count = 0;
+            int reviveLimit = 0;
             countSave++;
             if (ItemManager.vip >= 12)
             {
-                count = 4;
+                reviveLimit = 4;
             }
             else if (ItemManager.vip >= 5)
             {
-                count = 3;
+                reviveLimit = 3;
             }
             else
             {
-                count = 2;
+                reviveLimit = 2;
             }
             // NameBossView must exist in campaign scenes; a non-zero levelBossNow means a boss is
             // on screen.
             if (isCampaign && NameBossView.Instance.levelBossNow != 0)
             {
-                count++;
+                reviveLimit++;
             }
             Debug.Log(countSave);
-            Debug.Log(count);
+            Debug.Log(reviveLimit);
             // The number of revive offers depends on VIP: 2 by default, 3 from VIP 5, and 4 from
             // VIP 12, plus one during a campaign boss. countSave is raised before this check, so
             // the first death compares 1 against the limit.
-            if (countSave <= count && levelScene != 0 && !isBossWorld)
+            if (countSave <= reviveLimit && levelScene != 0 && !isBossWorld)
             {
                 // The last revive offered during a campaign boss fight records which boss killed
                 // the player. isShowReviveBoss makes sure this is flagged once per session.
-                if (!uiGameplayController.isShowReviveBoss && isCampaign && NameBossView.Instance.levelBossNow != 0 && countSave == count)
+                if (!uiGameplayController.isShowReviveBoss && isCampaign && NameBossView.Instance.levelBossNow != 0 && countSave == reviveLimit)
                 {
                     dieByBossCampaign = NameBossView.Instance.levelBossNow;
                     Debug.Log("dieByBossCampaign:" + dieByBossCampaign);
