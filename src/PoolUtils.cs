@@ -8,41 +8,30 @@ public static class PoolUtils
     /// </summary>
     public static T Spawn<T>(Transform transform, Vector3 position, Quaternion rotation) where T : Component
     {
-        Transform result = PoolManager.Pools[POOL_KEY].Spawn(transform, position, rotation);
-        T component = result.GetComponent<T>();
-
-        return component;
+        return PoolManager.Pools[POOL_KEY].Spawn(transform, position, rotation).GetComponent<T>();
     }
 
-    public static T Spawn<T>(string prefapName, Vector3 position, Quaternion rotation, string poolkey = null) where T : Component
+    public static T Spawn<T>(string prefabName, Vector3 position, Quaternion rotation, string poolkey = null) where T : Component
     {
         // A null poolkey falls back to POOL_KEY; a key that names no pool fails at the lookup.
         if (poolkey != null)
         {
-            Transform result = PoolManager.Pools[poolkey].Spawn(prefapName, position, rotation);
-            T component = result.GetComponent<T>();
-
-            return component;
+            return PoolManager.Pools[poolkey].Spawn(prefabName, position, rotation).GetComponent<T>();
         }
         else
         {
-            Transform result = PoolManager.Pools[POOL_KEY].Spawn(prefapName, position, rotation);
-            T component = result.GetComponent<T>();
-
-            return component;
+            return PoolManager.Pools[POOL_KEY].Spawn(prefabName, position, rotation).GetComponent<T>();
         }
     }
 
-    public static Transform Spawn(string prefapName, Vector3 position, Quaternion rotation)
+    public static Transform Spawn(string prefabName, Vector3 position, Quaternion rotation)
     {
-        Transform result = PoolManager.Pools[POOL_KEY].Spawn(prefapName, position, rotation);
-        return result;
+        return PoolManager.Pools[POOL_KEY].Spawn(prefabName, position, rotation);
     }
 
     public static Transform Spawn(Transform transform, Vector3 position, Quaternion rotation)
     {
-        Transform result = PoolManager.Pools[POOL_KEY].Spawn(transform, position, rotation);
-        return result;
+        return PoolManager.Pools[POOL_KEY].Spawn(transform, position, rotation);
     }
 
     /// <summary>
