@@ -9,7 +9,7 @@ public class ChickenHair : MonoBehaviour {
     public float angleTrend;
     public float speedMove;
     float time;
-    int x, x1, x2;
+    int lastDirection, direction, nextDirection;
     Transform mTransform;
     void Awake()
     {
@@ -22,29 +22,29 @@ public class ChickenHair : MonoBehaviour {
 	}
     void AutoMove(){
         time = Random.Range(2f, 2.5f);
-        // x2 is the next direction: 1 means right, 0 means left. It is forced inward when a 2-unit
-        // step would pass ±3.6.
-        x2 = Random.Range(0, 2);
+        // nextDirection: 1 means right, 0 means left. It is forced inward when a 2-unit step
+        // would pass ±3.6.
+        nextDirection = Random.Range(0, 2);
         if (mTransform.position.x + 2 > 3.6f){
-            x2 = 0;
+            nextDirection = 0;
         }
         if (mTransform.position.x - 2 < -3.6f){
-            x2 = 1;
+            nextDirection = 1;
         }
-        // x is the last direction and x1 the current one; the ease is chosen from whether the
-        // direction is kept or changes.
-        if (x2 == x1&&x==x1){
-            // The step is ±1 unit (2*x1-1), even though the edge check tests 2 units.
-            mTransform.DOMoveX(mTransform.position.x + (2 * x1 - 1), time).SetEase(Ease.Linear).OnComplete(EndMove);
+        // The ease is chosen from whether the direction is kept or changes, from lastDirection to
+        // direction to nextDirection.
+        if (nextDirection == direction&&lastDirection==direction){
+            // The step is ±1 unit (2*direction-1), even though the edge check tests 2 units.
+            mTransform.DOMoveX(mTransform.position.x + (2 * direction - 1), time).SetEase(Ease.Linear).OnComplete(EndMove);
         }
-        if (x2 == x1 && x != x1){
-            mTransform.DOMoveX(mTransform.position.x + (2 * x1 - 1), time).SetEase(Ease.InQuad).OnComplete(EndMove);
+        if (nextDirection == direction && lastDirection != direction){
+            mTransform.DOMoveX(mTransform.position.x + (2 * direction - 1), time).SetEase(Ease.InQuad).OnComplete(EndMove);
         }
-        if (x2 != x1 && x != x1){
-            mTransform.DOMoveX(mTransform.position.x + (2 * x1 - 1), time).SetEase(Ease.InOutQuad).OnComplete(EndMove);
+        if (nextDirection != direction && lastDirection != direction){
+            mTransform.DOMoveX(mTransform.position.x + (2 * direction - 1), time).SetEase(Ease.InOutQuad).OnComplete(EndMove);
         }
-        if (x2 != x1 && x == x1){
-            mTransform.DOMoveX(mTransform.position.x + (2 * x1 - 1), time).SetEase(Ease.OutQuad).OnComplete(EndMove);
+        if (nextDirection != direction && lastDirection == direction){
+            mTransform.DOMoveX(mTransform.position.x + (2 * direction - 1), time).SetEase(Ease.OutQuad).OnComplete(EndMove);
         }
         // Y drops by up to 2 or rises by up to 0.1 in each step, so over time the object drifts
         // down.
@@ -52,8 +52,8 @@ public class ChickenHair : MonoBehaviour {
     }
     void EndMove()
     {
-        x = x1;
-        x1 = x2;
+        lastDirection = direction;
+        direction = nextDirection;
         AutoMove();
     }
     void EndRot()

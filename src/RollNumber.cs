@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public class RollNumber : MonoBehaviour
 {
 	public int begin;
-	private float tmp;
+	private float shown;
 	public int end;
 	private float speed;
 	public bool hightScore;
@@ -15,7 +15,7 @@ public class RollNumber : MonoBehaviour
 	public Text mesh;
 	private float sec;
 
-	private int fadeCout = 5;
+	private int fadeCount = 5;
 	private bool roll;
 	private float timeRoll = 1f;
 	private Transform mTransform;
@@ -27,7 +27,7 @@ public class RollNumber : MonoBehaviour
 	{
 		// Speed is units per second, so the full range is covered in one second by default.
 		speed = end  - begin;
-		tmp = begin;
+		shown = begin;
 		if (hightScore)
 		{
 			// The high score or wave is shown as it is; roll set to true keeps the counter still.
@@ -45,24 +45,24 @@ public class RollNumber : MonoBehaviour
 		sec = 0f;
 		roll = false;
 		begin = 0;
-		tmp = begin;
+		shown = begin;
 	}
 	void Update()
 	{
 		if (roll)
 			return;
 		sec += Time.deltaTime;
-		if ((int)tmp != end)
+		if ((int)shown != end)
 		{
-			tmp += Time.deltaTime * speed;
+			shown += Time.deltaTime * speed;
 			// Ends the roll when time is up, or once the count falls to zero or below.
-			if (sec >= timeRoll || tmp <= 0)
+			if (sec >= timeRoll || shown <= 0)
 			{
-				tmp = end;
+				shown = end;
 				begin = end;
 				roll = true;
 			}
-			mesh.text = (int)tmp + string.Empty;
+			mesh.text = (int)shown + string.Empty;
 		}
 	}
 	public void Roll(int start, int finish, float time = 1)
@@ -72,13 +72,13 @@ public class RollNumber : MonoBehaviour
 		begin = start;
 		end = finish;
 		speed = end  - begin;
-		tmp = begin;
+		shown = begin;
 		timeRoll = time;
 	}
 	public void UpdateHighScore()
 	{
 		mesh.text = PlayerPrefs.GetInt("HighScore" + GameManager.levelScene, 0) + string.Empty;
-		fadeCout = 5;
+		fadeCount = 5;
 		Fade();
 	}
 	public void UpdateHighWave()
@@ -98,12 +98,12 @@ public class RollNumber : MonoBehaviour
 	}
 	private void Fade2()
 	{
-		fadeCout--;
+		fadeCount--;
 		for (int i = 0; i < mTransform.childCount; i++)
 		{
 			mTransform.GetChild(i).gameObject.SetActive(true);
 		}
-		if (fadeCout == 0)
+		if (fadeCount == 0)
 			return;
 		Invoke("Fade", 0.15f);
 	}

@@ -7,7 +7,7 @@ using UnityEngine;
 public class RollObject : MonoBehaviour
 {
 	private bool roll;
-	Vector3 tmp;
+	Vector3 angles;
 	Transform mTransform;
 	public float speedRoll;
 	void Awake()
@@ -18,14 +18,14 @@ public class RollObject : MonoBehaviour
 	void OnEnable()
 	{
 		roll = true;
-		tmp = transform.localRotation.eulerAngles;
+		angles = transform.localRotation.eulerAngles;
 	}
 	void Update()
 	{
 		if (roll)
 		{
-			tmp.z += Time.deltaTime * speedRoll;
-			mTransform.localRotation = Quaternion.Euler(tmp);
+			angles.z += Time.deltaTime * speedRoll;
+			mTransform.localRotation = Quaternion.Euler(angles);
 		}
 	}
 }
