@@ -70,10 +70,10 @@ public class UIChooseLevel : MonoBehaviour
     {
         for (int i = 0; i < maxLevel; i++)
         {
-            Vector3 vt = listLevel[i].gameObject.transform.position;
+            Vector3 levelPosition = listLevel[i].gameObject.transform.position;
             // Takes the camera's z so the world-to-viewport projection depends only on x and y.
-            vt.z = Camera.main.transform.position.z;
-            var pointOnScreen = Camera.main.WorldToViewportPoint(vt);
+            levelPosition.z = Camera.main.transform.position.z;
+            var pointOnScreen = Camera.main.WorldToViewportPoint(levelPosition);
             if (pointOnScreen.y < 1.2f && pointOnScreen.y > -0.2)
             {
                 listLevel[i].gameObject.SetActive(true);
@@ -324,14 +324,14 @@ public class UIChooseLevel : MonoBehaviour
     /// </summary>
     private void CheckLevelSpecial()
     {
-        int number = (PlayerPrefs.GetInt("Level", 0) - 1) / 6;
-        if (number > 10)
+        int hiddenCount = (PlayerPrefs.GetInt("Level", 0) - 1) / 6;
+        if (hiddenCount > 10)
         {
-            number = 10;
+            hiddenCount = 10;
         }
-        if (number != 0)
+        if (hiddenCount != 0)
         {
-            for (int i = 0; i < number; i++)
+            for (int i = 0; i < hiddenCount; i++)
             {
                 listLevelSpecial[i].SetActive(false);
             }
@@ -617,11 +617,11 @@ public class UIChooseLevel : MonoBehaviour
             UIRewardAll.instance.ShowItem(itemReward, numberItem);
         }
 
-        DateTime timeTmp;
+        DateTime timestamp;
         // Reads the stored weekly countdown, with now as the default. The remaining span decides
         // below whether a new cooldown has to start.
-        timeTmp = Singleton<ItemManager>.Instance.ReadTimestamp("CountDownWeekyQuest", Singleton<TimeFromToGoogle>.Instance.Now().AddSeconds(0));
-        TimeSpan timeWeekyQuest = timeTmp - Singleton<TimeFromToGoogle>.Instance.Now();
+        timestamp = Singleton<ItemManager>.Instance.ReadTimestamp("CountDownWeekyQuest", Singleton<TimeFromToGoogle>.Instance.Now().AddSeconds(0));
+        TimeSpan timeWeekyQuest = timestamp - Singleton<TimeFromToGoogle>.Instance.Now();
         
         Singleton<ItemManager>.Instance.SetItemWeekyQuest(0);
         Singleton<AnalysticManager>.Instance.CollectTicket( WeekyQuestManager.instance.listWeekyQuest[currentQuest - 1].reward1,
@@ -638,8 +638,8 @@ public class UIChooseLevel : MonoBehaviour
             }
             else
             {
-                timeTmp = ItemManager.timeRemainQuest;
-                Singleton<ItemManager>.Instance.WriteTimestamp("TimeWaittingQuest", timeTmp);
+                timestamp = ItemManager.timeRemainQuest;
+                Singleton<ItemManager>.Instance.WriteTimestamp("TimeWaittingQuest", timestamp);
             }
         }
         else
@@ -647,18 +647,18 @@ public class UIChooseLevel : MonoBehaviour
             Singleton<ItemManager>.Instance.SetCurrentWeekyQuest(false);
             if (PlayerPrefs.GetInt("Vip", 0) >= 12)
             {
-                timeTmp = Singleton<TimeFromToGoogle>.Instance.Now().AddSeconds(0);
-                Singleton<ItemManager>.Instance.WriteTimestamp("CountDownWeekyQuest", timeTmp);
+                timestamp = Singleton<TimeFromToGoogle>.Instance.Now().AddSeconds(0);
+                Singleton<ItemManager>.Instance.WriteTimestamp("CountDownWeekyQuest", timestamp);
             } else if (timeWeekyQuest.TotalSeconds <= 0)
             {
-                timeTmp = Singleton<TimeFromToGoogle>.Instance.Now().AddSeconds(ItemManager.timeCooldownQuest[
+                timestamp = Singleton<TimeFromToGoogle>.Instance.Now().AddSeconds(ItemManager.timeCooldownQuest[
                     Singleton<ItemManager>.Instance.GetCurrentWeek()]);
-                Singleton<ItemManager>.Instance.WriteTimestamp("CountDownWeekyQuest", timeTmp);
+                Singleton<ItemManager>.Instance.WriteTimestamp("CountDownWeekyQuest", timestamp);
             }
             else
             {
-                timeTmp =  Singleton<TimeFromToGoogle>.Instance.Now().AddSeconds(timeWeekyQuest.TotalSeconds);
-                Singleton<ItemManager>.Instance.WriteTimestamp("TimeWaittingQuest", timeTmp);
+                timestamp =  Singleton<TimeFromToGoogle>.Instance.Now().AddSeconds(timeWeekyQuest.TotalSeconds);
+                Singleton<ItemManager>.Instance.WriteTimestamp("TimeWaittingQuest", timestamp);
             }
         }
 
