@@ -4,7 +4,7 @@ using DG.Tweening;
 public class ButonClose : MonoBehaviour
 {
 
-    Vector3 currenttramform;
+    Vector3 restPosition;
     public TextMesh name, star, Endlesss, Level, limit, power, Combat;
     public int space;
     public SpriteRenderer avatar, spaceship;
@@ -15,12 +15,12 @@ public class ButonClose : MonoBehaviour
     {
         // Captures the panel's resting position at startup; a click slides the parent back to that
         // Y position.
-        currenttramform = transform.parent.transform.position;
+        restPosition = transform.parent.transform.position;
     }
 
     void OnMouseDown()
     { 
-        transform.parent.transform.DOMoveY (currenttramform.y, 0.3f).SetEase (Ease.OutQuad);
+        transform.parent.transform.DOMoveY (restPosition.y, 0.3f).SetEase (Ease.OutQuad);
         if (GameObject.Find("SoundClick") != null)
         {
             GameObject.Find("SoundClick").GetComponent<SoundFollow>().PlaySound();

@@ -23,7 +23,7 @@ public class BuyCardManager : MonoBehaviour
 
 	public SoundFollow sound;
 
-	int coutStar = 0;
+	int starCount = 0;
 	public bool notBuy = false;
 	
 	/// <summary>
@@ -85,15 +85,15 @@ public class BuyCardManager : MonoBehaviour
 					
 					// Star total is summed over every level up to "Level", counting an unplayed
 					// level as 1 because of the default. With Level 3 and stored values 3, 2 and
-					// missing, coutStar is 6.
+					// missing, starCount is 6.
 					for (int i = 1; i<= PlayerPrefs.GetInt("Level"); i++)
 					{
-						coutStar += PlayerPrefs.GetInt("PassCampaign" + i, 1);
+						starCount += PlayerPrefs.GetInt("PassCampaign" + i, 1);
 					}
 					
-					// coutStar is only filled in this branch, so for gold and crystal cards
+					// starCount is only filled in this branch, so for gold and crystal cards
 					// OnMouseUpAsButton relies on Start having run first.
-					if (coutStar < requireStar) {
+					if (starCount < requireStar) {
 						
 						
 						if (txtRequire != null) {
@@ -123,7 +123,7 @@ public class BuyCardManager : MonoBehaviour
 		// requirement only applies to the first two.
 		if (typeBuy == 0) {
 
-			if (coutStar < requireStar) {
+			if (starCount < requireStar) {
 
 				SingletonPopup<DialogConfirm>.Instance.Show (LocalizationManager.Instance.GetLocalizedValue (LocalizationKey.msg_require_star, requireStar), null, null);
 			} else {
@@ -151,7 +151,7 @@ public class BuyCardManager : MonoBehaviour
 			}
 		} else if (typeBuy == 1) {
 
-			if (coutStar < requireStar) {
+			if (starCount < requireStar) {
 
                 SingletonPopup<DialogConfirm>.Instance.Show(LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_require_star, requireStar), null, null);
             }

@@ -30,7 +30,7 @@ public class SpinController : SingletonPopup<SpinController> {
 
     public GameObject btnAbout;
 
-    private int indexQuay = 1;
+    private int slot = 1;
     public int numSpin = 0; //default: 0
     private bool checkAds;//default: false
     bool isRunTime = false;
@@ -139,17 +139,17 @@ public class SpinController : SingletonPopup<SpinController> {
     private System.TimeSpan countDownNormal;
     private System.TimeSpan countDownEpic;
 
-    private System.DateTime _S_time_remaing_NormalChest;
-    private System.DateTime _S_time_remaing_EpicChest;
+    private System.DateTime normalChestEnd;
+    private System.DateTime epicChestEnd;
 
     void Update() {
         // A missing key gives "now" as the end time, so its countdown is zero or slightly negative
         // and counts as ready.
-        _S_time_remaing_NormalChest = ReadTimestamp("CountDownNormalChest", Singleton<TimeFromToGoogle>.Instance.Now().AddSeconds(0));
-        countDownNormal = _S_time_remaing_NormalChest - Singleton<TimeFromToGoogle>.Instance.Now();
+        normalChestEnd = ReadTimestamp("CountDownNormalChest", Singleton<TimeFromToGoogle>.Instance.Now().AddSeconds(0));
+        countDownNormal = normalChestEnd - Singleton<TimeFromToGoogle>.Instance.Now();
 
-        _S_time_remaing_EpicChest = ReadTimestamp("CountDownEpicChest", Singleton<TimeFromToGoogle>.Instance.Now().AddSeconds(0));
-        countDownEpic = _S_time_remaing_EpicChest - Singleton<TimeFromToGoogle>.Instance.Now();
+        epicChestEnd = ReadTimestamp("CountDownEpicChest", Singleton<TimeFromToGoogle>.Instance.Now().AddSeconds(0));
+        countDownEpic = epicChestEnd - Singleton<TimeFromToGoogle>.Instance.Now();
 
         // The chest badge shows when either chest type is both off cooldown and owned.
         if (countDownNormal.TotalSeconds <= 0 && Singleton<ItemManager>.Instance.GetNormalChest() > 0
@@ -319,62 +319,62 @@ public class SpinController : SingletonPopup<SpinController> {
         // thresholds; each slot's chance is its band width over 322. Slot 8 covers 105..164, so 60
         // of 322 (about 18.6%), while slot 3 covers 25..30, only 6 of 322. Adding or resizing a
         // slot means moving every later threshold and the upper bound together, or some draws
-        // would fall through and keep the previous indexQuay.
-        int ran = UnityEngine.Random.Range(0, 0 + 322);
-        if (ran < 10) {
-            indexQuay = 1;
-        } else if (ran < 25) {
-            indexQuay = 2;
-        } else if (ran < 31) {
-            indexQuay = 3;
-        } else if (ran < 43) {
-            indexQuay = 4;
-        } else if (ran < 55) {
-            indexQuay = 5;
-        } else if (ran < 75) {
-            indexQuay = 6;
-        } else if (ran < 105) {
-            indexQuay = 7;
-        } else if (ran < 165) {
-            indexQuay = 8;
-        } else if (ran < 185) {
-            indexQuay = 9;
-        } else if (ran < 245) {
-            indexQuay = 10;
-        } else if (ran < 260) {
-            indexQuay = 11;
-        } else if (ran < 290) {
-            indexQuay = 12;
-        } else if (ran < 302) {
-            indexQuay = 13;
-        } else if (ran < 322) {
-            indexQuay = 14;
+        // would fall through and keep the previous slot.
+        int draw = UnityEngine.Random.Range(0, 0 + 322);
+        if (draw < 10) {
+            slot = 1;
+        } else if (draw < 25) {
+            slot = 2;
+        } else if (draw < 31) {
+            slot = 3;
+        } else if (draw < 43) {
+            slot = 4;
+        } else if (draw < 55) {
+            slot = 5;
+        } else if (draw < 75) {
+            slot = 6;
+        } else if (draw < 105) {
+            slot = 7;
+        } else if (draw < 165) {
+            slot = 8;
+        } else if (draw < 185) {
+            slot = 9;
+        } else if (draw < 245) {
+            slot = 10;
+        } else if (draw < 260) {
+            slot = 11;
+        } else if (draw < 290) {
+            slot = 12;
+        } else if (draw < 302) {
+            slot = 13;
+        } else if (draw < 322) {
+            slot = 14;
         }
-        int randomNum = UnityEngine.Random.Range(4, 6);
+        int turns = UnityEngine.Random.Range(4, 6);
         // Each slot spans 25.714 degrees (360 / 14), so slot n lands at (n - 1) * 25.714 plus 4 or
-        // 5 full backward turns. For example, slot 3 with randomNum 4 adds 51.43 - 1440 = -1388.57
+        // 5 full backward turns. For example, slot 3 with turns 4 adds 51.43 - 1440 = -1388.57
         // degrees. The rotation is additive, so bgSpin starts each spin from slot 1.
         bgSpin.localRotation = Quaternion.identity;
-        bgSpin.DORotate(new Vector3(0, 0, (indexQuay - 1) * 25.714f - 360 * randomNum), 5, RotateMode.LocalAxisAdd).SetEase(Ease.OutQuart).OnComplete(EndRotate);
+        bgSpin.DORotate(new Vector3(0, 0, (slot - 1) * 25.714f - 360 * turns), 5, RotateMode.LocalAxisAdd).SetEase(Ease.OutQuart).OnComplete(EndRotate);
         // isSpinning is set only after the tween has started and is cleared in EndRotate; tab,
         // close, gold, free and video clicks all check it, so the popup cannot change or close
         // mid-spin.
         Singleton<HomeController>.Instance.isSpinning = true;
     }
     /// <summary>
-    /// Runs when the wheel tween completes. The reward is chosen by the indexQuay picked in
-    /// ClickSpin, so nothing may change indexQuay between the two.
+    /// Runs when the wheel tween completes. The reward is chosen by the slot picked in
+    /// ClickSpin, so nothing may change slot between the two.
     /// </summary>
     public void EndRotate() {
         DailyQuestManager.UpdateData(1, TypeDailyQuest.OTHER, 23);
         Singleton<HomeController>.Instance.isSpinning = false;
-        Singleton<AnalysticManager>.Instance.Spin(indexQuay);
+        Singleton<AnalysticManager>.Instance.Spin(slot);
         Singleton<SoundManager>.Instance.StopSoundUI();
         Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_DAILYTASK_SUCCESS, false);
         // msg is rebuilt for gold slots but is not shown here; the reward popups show the amounts
         // themselves.
         string msg = LocalizationManager.Instance.GetLocalizedValue("msg_") + " x1";
-        switch (indexQuay) {
+        switch (slot) {
             case 1:
                 PlayerPrefs.SetInt("NumSpaceship8", PlayerPrefs.GetInt("NumSpaceship8", 0) + 1);
                 int[] typeItem1 = { 14 };

@@ -73,25 +73,25 @@ public class SpinNewSpaceShip : MonoBehaviour {
         // With 250 crystals the threshold is 45, so the win band is 45..89, 45 of 360. Below 50
         // crystals the wheel is forced to 0 and the spin always fails. Any draw outside 0..89
         // leaves takeGift unchanged from the last spin.
-        int ran = UnityEngine.Random.Range(0, 0 + 360);
-        if (ran >= 0 && ran < 90) {
+        int angle = UnityEngine.Random.Range(0, 0 + 360);
+        if (angle >= 0 && angle < 90) {
             if (crystal < 50) {
-                ran = 0;
+                angle = 0;
                 takeGift = false;
             } else {
-                if (ran >= 90 - 90 * ((float)crystal / 500f)) {
+                if (angle >= 90 - 90 * (crystal / 500f)) {
                     takeGift = true;
                 } else {
                     takeGift = false;
                 }
             }
         }
-        Debug.Log(takeGift + "------Random Number = " + ran);
+        Debug.Log(takeGift + "------Random Number = " + angle);
         // Hiding the collider and sprite blocks another click until EndRotate restores them.
         GetComponent<Collider2D>().enabled = false;
         GetComponent<SpriteRenderer>().enabled = false;
         circleSpin.localRotation = saveRotation;
-        circleSpin.DORotate(new Vector3(0, 0, ran - 360 * UnityEngine.Random.Range(4, 6)), 5, RotateMode.LocalAxisAdd).SetEase(Ease.OutQuart).OnComplete(EndRotate);
+        circleSpin.DORotate(new Vector3(0, 0, angle - 360 * UnityEngine.Random.Range(4, 6)), 5, RotateMode.LocalAxisAdd).SetEase(Ease.OutQuart).OnComplete(EndRotate);
     }
 
     void TakeSpaceship8() {
@@ -120,7 +120,7 @@ public class SpinNewSpaceShip : MonoBehaviour {
 
     }
 
-    void SetDefauft() {
+    void SetDefault() {
 
     }
 

@@ -323,8 +323,8 @@ public class UIMiniShip : MonoBehaviour
     /// </summary>
     public void SetIndexPower()
     {
-        int _power = Singleton<ItemManager>.Instance.GetPowerMiniShip(UIUpgradeShip.instance.currentIndexMini + 1);
-        for (int i = 0; i < _power; i++)
+        int power = Singleton<ItemManager>.Instance.GetPowerMiniShip(UIUpgradeShip.instance.currentIndexMini + 1);
+        for (int i = 0; i < power; i++)
         {
             switch (UIUpgradeShip.instance.currentIndexMini)
             {

@@ -254,30 +254,30 @@ public class UIUpgradeShip : MonoBehaviour {
         for (int i = 0; i < 5; i++)
             starMain[i].sprite = sprStarDeactive;
 
-        int number = 0;
+        int stars = 0;
 
         if (index >= 1 && index <= 3)
         {
-            number = 1;
+            stars = 1;
         }
         else if (index == 4 || index == 5) 
         {
-            number = 2;
+            stars = 2;
         }
         else if(index == 6)
         {
-            number = 3;
+            stars = 3;
         }
         else if (index == 7 || index == 8)
         {
-            number = 4;
+            stars = 4;
         }
         else if (index == 9 || index == 10)
         {
-            number = 5;
+            stars = 5;
         }
 
-        for (int i = 0; i < number; i++)
+        for (int i = 0; i < stars; i++)
         {
             starMain[i].sprite = sprStarActive;
         }
