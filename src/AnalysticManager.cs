@@ -205,9 +205,9 @@ public class AnalysticManager : Singleton<AnalysticManager>
             }
         }
     }
-    public void LoseCamPaign(LevelCaimpaign _level, int _levelCamPaign)
+    public void LoseCamPaign(LevelCaimpaign _mode, int _levelCamPaign)
     {
-        FirebaseAnalytics.LogEvent("Campaign_" + _level + "_Lose", "Level" , _levelCamPaign);
+        FirebaseAnalytics.LogEvent("Campaign_" + _mode + "_Lose", "Level" , _levelCamPaign);
     }
     public void EndLess(int _wave)
     {
@@ -244,9 +244,9 @@ public class AnalysticManager : Singleton<AnalysticManager>
     {
         FirebaseAnalytics.LogEvent("DailyGift", "Day", _day);
     }
-    public void DailyTask(int _tasKid)
+    public void DailyTask(int _taskId)
     {
-        FirebaseAnalytics.LogEvent("DailyTask", "Taskid", _tasKid);
+        FirebaseAnalytics.LogEvent("DailyTask", "Taskid", _taskId);
     }
     public void DailyTaskCombo(int Combo)
     {
@@ -293,9 +293,9 @@ public class AnalysticManager : Singleton<AnalysticManager>
     {
         FirebaseAnalytics.LogEvent("Ship_Upgrade_Power" + (int)_shipType, "Ship", _time);
     }
-    public void BuySkin(ShipType _shipType, int _typeKin)
+    public void BuySkin(ShipType _shipType, int _typeSkin)
     {
-        FirebaseAnalytics.LogEvent("Ship_Skin_Buy" + (int)_shipType, "Type", _typeKin);
+        FirebaseAnalytics.LogEvent("Ship_Skin_Buy" + (int)_shipType, "Type", _typeSkin);
     }
     public void IAP(string _sku)
     {

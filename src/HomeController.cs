@@ -70,14 +70,14 @@ public class HomeController : Singleton<HomeController> {
         ItemManager.typeAds = ItemManager.TypeAds.IRONSOURCE;
         WaitScene.Instance.HideLoading();
 
-        var obj = new GameObject();
+        var queryObject = new GameObject();
 
         // The leaderboard query components sit on a new bare GameObject, so they live in the scene
         // separately from this controller.
-        dataLeaderBoardGlobal = obj.AddComponent<TestQueryLeaderboard>();
-        dataLeaderBoardCountry = obj.AddComponent<TestQueryLeaderboardCountry>();
+        dataLeaderBoardGlobal = queryObject.AddComponent<TestQueryLeaderboard>();
+        dataLeaderBoardCountry = queryObject.AddComponent<TestQueryLeaderboardCountry>();
 
-        waitShowBestSale = new WaitForSeconds((float)2);
+        waitShowBestSale = new WaitForSeconds(2);
         ItemManager.isHome = true;
         ItemManager.isPassCampaign = false;
         CrossAdsManager.Instance.HideFloatAds();
@@ -568,7 +568,7 @@ public class HomeController : Singleton<HomeController> {
     {
         // The avatar is requested at 111x111, and the sprite rect assumes the returned texture is
         // at least that size.
-        FB.API(Getpicture(id, 111, 111), HttpMethod.GET, (FacebookDelegate<IGraphResult>)delegate (IGraphResult result)
+        FB.API(Getpicture(id, 111, 111), HttpMethod.GET, delegate (IGraphResult result)
         {
             if (result.Error != null)
             {
@@ -702,9 +702,9 @@ public class HomeController : Singleton<HomeController> {
         DialogConfirm.Instance.Show("Done!");
     }
 
-    void OnResultGlobal(bool resuft)
+    void OnResultGlobal(bool result)
     {
-        if (resuft)
+        if (result)
         {
             dataLeaderBoardCountry.RequestLeaderBoardCountry((OnResultCountry), OnError);
         }
@@ -716,9 +716,9 @@ public class HomeController : Singleton<HomeController> {
         UIWating.Instance.Hide(error);
     }
 
-    void OnResultCountry(bool resuft)
+    void OnResultCountry(bool result)
     {
-        if (resuft)
+        if (result)
         {
             UIWating.Instance.Hide();
             WaitScene.Instance.LoadScene("NewLeaderBoard");

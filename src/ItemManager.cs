@@ -148,16 +148,14 @@ public class ItemManager : Singleton<ItemManager>
         // Unix epoch with DateTimeKind.Unspecified; callers must pass UTC for the result to mean
         // UTC.
         DateTime startTime = new DateTime(1970, 1, 1, 0, 0, 0, 0);
-        DateTime finalTime = startTime.AddMilliseconds(timestamp);
-        return finalTime;
+        return startTime.AddMilliseconds(timestamp);
     }
 
     public static long ConvertUTCtimeToTimestamp(DateTime UTCtime) // miliseconds
     {
         DateTime startTime = new DateTime(1970, 1, 1, 0, 0, 0, 0);
         TimeSpan finalTime = (UTCtime - startTime);
-        long total = (long)finalTime.TotalMilliseconds;
-        return total;
+        return (long)finalTime.TotalMilliseconds;
     }
 
     private void OnApplicationQuit()
@@ -271,12 +269,12 @@ public class ItemManager : Singleton<ItemManager>
         // saved Level. If parsing fails, Level is set to 0.
         if (PlayerPrefs.GetInt("firstTutorialPass", 0) == 0)
         {
-            string LevelRecomendString = GooglePlayInstant.InstallLauncher.GetPostInstallIntentStringExtra("tryLevel");
-            if(!string.IsNullOrEmpty(LevelRecomendString))
+            string tryLevelText = GooglePlayInstant.InstallLauncher.GetPostInstallIntentStringExtra("tryLevel");
+            if(!string.IsNullOrEmpty(tryLevelText))
             {
-                int LevelRecomend = 0;
-                int.TryParse(LevelRecomendString, out LevelRecomend);
-                PlayerPrefs.SetInt("Level", LevelRecomend);
+                int tryLevel = 0;
+                int.TryParse(tryLevelText, out tryLevel);
+                PlayerPrefs.SetInt("Level", tryLevel);
             }
         }
         typeAds = TypeAds.NONE;
@@ -377,13 +375,13 @@ public class ItemManager : Singleton<ItemManager>
 
     }
 
-    public void SetVip(int nVip, int lenghtVip)
+    public void SetVip(int nVip, int vipLevels)
     {
         vip = nVip;
         PlayerPrefs.SetInt("Vip", nVip);
         // Marks every perk from 1 to nVip as collectible. Lowering the VIP level never clears
         // flags that were already set.
-        for (int i = 1; i <= lenghtVip; i++)
+        for (int i = 1; i <= vipLevels; i++)
         {
             if (vip >= i && PlayerPrefs.GetInt("CollectVip" + i,0) == 0)
             {
@@ -446,9 +444,9 @@ public class ItemManager : Singleton<ItemManager>
         {
             if (PlayerPrefs.GetInt("levelbosscheck_v2", 0) == 0)
             {
-                int lvc = PlayerPrefs.GetInt("Level", 0) / 4;
-                PlayerPrefs.SetInt("LevelBoss", lvc * 4);
-                PlayerPrefs.SetInt("LevelBossSee", lvc * 4);
+                int bossCount = PlayerPrefs.GetInt("Level", 0) / 4;
+                PlayerPrefs.SetInt("LevelBoss", bossCount * 4);
+                PlayerPrefs.SetInt("LevelBossSee", bossCount * 4);
                 PlayerPrefs.SetInt("levelbosscheck_v2", 1);
             }
         }
@@ -458,8 +456,7 @@ public class ItemManager : Singleton<ItemManager>
 
     public void UpdateCP()
     {
-        CombatPowerManager cpManager = new CombatPowerManager();
-        combatPower = cpManager.CalculateTotalCP();
+        combatPower = new CombatPowerManager().CalculateTotalCP();
         PlayerPrefs.SetInt("CombatPower", combatPower);
         activeTourCP = RoomManager.CalcCPRange();
     }
@@ -762,11 +759,11 @@ public class ItemManager : Singleton<ItemManager>
         }
         else
         {
-            int wee = GetCurrentWeek();
-            if (wee < 10)
+            int week = GetCurrentWeek();
+            if (week < 10)
             {
-                wee++;
-                PlayerPrefs.SetInt("CurrentWeek", wee);
+                week++;
+                PlayerPrefs.SetInt("CurrentWeek", week);
             }
         }
     }
@@ -782,9 +779,9 @@ public class ItemManager : Singleton<ItemManager>
         // it.
         if (value != 0)
         {
-            int get_value = GetItemWeekyQuest();
-            get_value += value;
-            PlayerPrefs.SetInt("ItemWeekyQuest", get_value);
+            int count = GetItemWeekyQuest();
+            count += value;
+            PlayerPrefs.SetInt("ItemWeekyQuest", count);
         }
         else
         {
@@ -800,8 +797,8 @@ public class ItemManager : Singleton<ItemManager>
 
     public void SetTicketMiniship(int value)
     {
-        int get_value = ReadCode("TicketMiniship") + value;
-        WriteCode(get_value, "TicketMiniship");
+        int count = ReadCode("TicketMiniship") + value;
+        WriteCode(count, "TicketMiniship");
     }
 
     public int GetMiniShip(int miniShip)

@@ -41,8 +41,7 @@ public class WeekyQuestManager : MonoBehaviour {
         TextAsset dataTable = Resources.Load(fileName) as TextAsset;
         if (dataTable != null)
         {
-            JsonData jsonData = JsonMapper.ToObject(dataTable.text);
-            return jsonData;
+            return JsonMapper.ToObject(dataTable.text);
         }
 
         return null;
@@ -55,18 +54,18 @@ public class WeekyQuestManager : MonoBehaviour {
         listWeekyQuest = new List<WeekyQuest>();
         try
         {
-            JsonData JsonDataCh = loadData("01 QuarelixJson/WeekyQuest");
-            for (int i = 0; i < JsonDataCh.Count; i++)
+            JsonData quests = loadData("01 QuarelixJson/WeekyQuest");
+            for (int i = 0; i < quests.Count; i++)
             {
                 WeekyQuest questInfo = new WeekyQuest();
 
                 // Values go through ToString and int.Parse, so numbers stored as JSON strings
                 // parse as well.
-                questInfo.questID = int.Parse(JsonDataCh[i]["questID"].ToString());
-                questInfo.questName = JsonDataCh[i]["questName"].ToString();
-                questInfo.target = int.Parse(JsonDataCh[i]["target"].ToString());
-                questInfo.reward1 = int.Parse(JsonDataCh[i]["reward1"].ToString());
-                questInfo.reward2 = int.Parse(JsonDataCh[i]["reward2"].ToString());
+                questInfo.questID = int.Parse(quests[i]["questID"].ToString());
+                questInfo.questName = quests[i]["questName"].ToString();
+                questInfo.target = int.Parse(quests[i]["target"].ToString());
+                questInfo.reward1 = int.Parse(quests[i]["reward1"].ToString());
+                questInfo.reward2 = int.Parse(quests[i]["reward2"].ToString());
 
                 listWeekyQuest.Add(questInfo);
             }
