@@ -51,9 +51,9 @@ public class ChatHandler : MonoBehaviour, IChatClientListener{
 			if(mInstance == null) { 
 				mInstance = FindObjectOfType<ChatHandler>();
 				if(mInstance == null) {
-					GameObject chatManagerPrefab = new GameObject("[ChatMananger]");
-					DontDestroyOnLoad(chatManagerPrefab);
-					mInstance = chatManagerPrefab.AddComponent<ChatHandler>();
+					GameObject chatManagerObject = new GameObject("[ChatMananger]");
+					DontDestroyOnLoad(chatManagerObject);
+					mInstance = chatManagerObject.AddComponent<ChatHandler>();
 				}
 			}
 			return mInstance;
@@ -116,11 +116,11 @@ public class ChatHandler : MonoBehaviour, IChatClientListener{
 	
 	public void SubcribleDefautChannel() {
 		if(mChannelsToJoinOnConnect != null && mChannelsToJoinOnConnect.Length > 0) {
-			string[] channelNameArrayToSubcribe = new string[mChannelsToJoinOnConnect.Length];
-			for(int i = 0; i < channelNameArrayToSubcribe.Length;i++) {
-				channelNameArrayToSubcribe[i] = mChannelsToJoinOnConnect[i].ToChannelInfo();
+			string[] channelNameArrayToSubscribe = new string[mChannelsToJoinOnConnect.Length];
+			for(int i = 0; i < channelNameArrayToSubscribe.Length;i++) {
+				channelNameArrayToSubscribe[i] = mChannelsToJoinOnConnect[i].ToChannelInfo();
 			}
-			chatClient.Subscribe(channelNameArrayToSubcribe, mHistoryLengthToFetch);
+			chatClient.Subscribe(channelNameArrayToSubscribe, mHistoryLengthToFetch);
 		}
 	}
 
@@ -128,11 +128,11 @@ public class ChatHandler : MonoBehaviour, IChatClientListener{
 		Debug.Log("UnsubscribeDefaultChannels called");
 		if(mChannelsToJoinOnConnect != null && mChannelsToJoinOnConnect.Length > 0) {
 			Debug.Log("UnsubscribeDefaultChannels");
-			string[] channelNameArrayToSubcribe = new string[mChannelsToJoinOnConnect.Length];
-			for(int i = 0; i < channelNameArrayToSubcribe.Length;i++) {
-				channelNameArrayToSubcribe[i] = mChannelsToJoinOnConnect[i].ToChannelInfo();
+			string[] channelNameArrayToSubscribe = new string[mChannelsToJoinOnConnect.Length];
+			for(int i = 0; i < channelNameArrayToSubscribe.Length;i++) {
+				channelNameArrayToSubscribe[i] = mChannelsToJoinOnConnect[i].ToChannelInfo();
 			}
-			chatClient.Unsubscribe(channelNameArrayToSubcribe);
+			chatClient.Unsubscribe(channelNameArrayToSubscribe);
 		}
 	}
 	public void OnDisconnected() {
@@ -151,7 +151,7 @@ public class ChatHandler : MonoBehaviour, IChatClientListener{
                 Singleton<WaitScene>.Instance.ShowLoading();
                 AccessToken token = AccessToken.CurrentAccessToken;
                 string fbId = token == null ? string.Empty : token.UserId;
-                Instance.Connect(username, fbId, GetDefaultChannelToJoin(), delegate (bool sucess) {
+                Instance.Connect(username, fbId, GetDefaultChannelToJoin(), delegate (bool success) {
                     Singleton<WaitScene>.Instance.LoadScene("ChatScene");
                 });
             }, delegate {
@@ -279,22 +279,22 @@ public class ChatHandler : MonoBehaviour, IChatClientListener{
 	}
 
 	#region ChannelAction
-	public void SendPublishMessage(ChannelData channelIfo, MessageData content) {
+	public void SendPublishMessage(ChannelData channelInfo, MessageData content) {
 		if(!string.IsNullOrEmpty(facebookId)) {
 			content.fbId = facebookId ;
 		}
-		chatClient.PublishMessage(channelIfo.ToChannelInfo(), content.ToMessage(), false);
+		chatClient.PublishMessage(channelInfo.ToChannelInfo(), content.ToMessage(), false);
 	}
 
 	public void OnGetMessages(string channelInfo, string[] senders, object[] messages) {
 		if(PublishMessagesDelegate != null) {
 			ChatUserData[] senderDatas = new ChatUserData[senders.Length];
-			MessageData[] mMessages = new MessageData[senders.Length];
+			MessageData[] messageDatas = new MessageData[senders.Length];
 			for(int i = 0; i < senders.Length;i++) {
 				senderDatas[i] = ChatUserData.Parse(senders[i]);
-				mMessages[i] = MessageData.Parse((string)(messages[i]));
+				messageDatas[i] = MessageData.Parse((string)(messages[i]));
 			}
-			PublishMessagesDelegate(ChannelData.Parse(channelInfo), senderDatas, mMessages);
+			PublishMessagesDelegate(ChannelData.Parse(channelInfo), senderDatas, messageDatas);
 		}
 	}
 
@@ -305,7 +305,7 @@ public class ChatHandler : MonoBehaviour, IChatClientListener{
 	public void OnSubscribed(string[] channels, bool[] results) {
 		Debug.Log("OnSubscribed: " + string.Join(", ", channels));
 		if(OnSubscribedPrivateChannel != null) {
-			OnSubscribedPrivateChannel(ConvertToChatData(channels));
+			OnSubscribedPrivateChannel(ParseChannelData(channels));
 		}
 	}
 
@@ -366,8 +366,8 @@ public class ChatHandler : MonoBehaviour, IChatClientListener{
 		BPDebug.LogMessage("channelName: " + channelName);
 		// Private channel names are expected to hold a colon; the part after the first one is
 		// parsed, and a name without a colon throws.
-		string[] seperateArray = channelName.Split(':');
-		string realChannelName = seperateArray[1];
+		string[] nameParts = channelName.Split(':');
+		string realChannelName = nameParts[1];
 		BPDebug.LogMessage("realChannelName: " + realChannelName);
 		ChannelData channel = ChannelData.Parse(realChannelName);	
 		ChatUserData senderData = ChatUserData.Parse(sender);
@@ -463,9 +463,9 @@ public class ChatHandler : MonoBehaviour, IChatClientListener{
 	/// fresh empty list.
 	/// </summary>
 	private void LoadLocalFriendListData() {
-		string mFriendListString = PlayerPrefs.GetString("FriendListB",string.Empty);
-		if(!string.IsNullOrEmpty(mFriendListString)) {
-			mFriendListData = JsonReader.Deserialize<FriendListData>(mFriendListString);
+		string friendListString = PlayerPrefs.GetString("FriendListB",string.Empty);
+		if(!string.IsNullOrEmpty(friendListString)) {
+			mFriendListData = JsonReader.Deserialize<FriendListData>(friendListString);
 		} else {
 			mFriendListData = new FriendListData();
 		}
@@ -491,10 +491,10 @@ public class ChatHandler : MonoBehaviour, IChatClientListener{
 		return converted;
 	}
 
-	private ChannelData[] ConvertToChatData(string[] stringDatas) {
-		ChannelData[] converted = new ChannelData[stringDatas.Length];
-		for(int i=0; i < stringDatas.Length;i++) {
-			converted[i] = ChannelData.Parse(stringDatas[i]);
+	private ChannelData[] ParseChannelData(string[] channelInfos) {
+		ChannelData[] converted = new ChannelData[channelInfos.Length];
+		for(int i=0; i < channelInfos.Length;i++) {
+			converted[i] = ChannelData.Parse(channelInfos[i]);
 		}
 		return converted;
 	}

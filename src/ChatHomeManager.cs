@@ -15,7 +15,7 @@ public class ChatHomeManager : MonoBehaviour {
 		if(!string.IsNullOrEmpty(inputFieldUsername.text)) {
 			PlayerPrefs.SetString("NameUser", inputFieldUsername.text);
 		}
-		ChatHandler.Instance.Connect(inputFieldUsername.text, GAMESTATE.user_id, GetDefaultChannelToJoin(), delegate(bool sucess) {
+		ChatHandler.Instance.Connect(inputFieldUsername.text, GAMESTATE.user_id, GetDefaultChannelToJoin(), delegate(bool success) {
 			SceneManager.LoadScene("ChatScene");
 		});
 	}

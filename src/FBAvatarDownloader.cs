@@ -74,14 +74,14 @@ public class FBAvatarDownloader : Singleton<FBAvatarDownloader>
 
     public static string Getpicture(string facebookID, int? width = null, int? height = null, string type = null, bool onlyURL = false)
     {
-        string q = string.Format("/{0}/picture", facebookID);
+        string path = string.Format("/{0}/picture", facebookID);
         // Example: id 42 with 111 by 111 gives /42/picture?g&width=111&height=111.
         string query = width != null ? "&width=" + width.ToString() : string.Empty;
         query += height != null ? "&height=" + height.ToString() : string.Empty;
         query += type != null ? "&type=" + type : string.Empty;
         query += onlyURL ? "&redirect=false" : string.Empty;
         if (query != string.Empty)
-            q = q + ("?g" + query);
-        return q;
+            path = path + ("?g" + query);
+        return path;
     }
 }

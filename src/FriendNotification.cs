@@ -27,14 +27,14 @@ public class FriendNotification : MonoBehaviour
         EventManager.RemoveListener(EventName.RemainFriendRequestEvent, OnFriendRequestCountEvent);
     }
 
-    void OnFriendRequestCountEvent(object _quality)
+    void OnFriendRequestCountEvent(object requestCount)
     {
         // The payload must be a boxed int or the cast throws.
-        int num = (int)_quality;
-        this.number.text = num.ToString();
+        int count = (int)requestCount;
+        this.number.text = count.ToString();
         // A count of zero hides the badge but still plays the animation.
-        this.backgroundImg.enabled = num > 0;
-        this.number.enabled = num > 0;
+        this.backgroundImg.enabled = count > 0;
+        this.number.enabled = count > 0;
 
         animator.Play("NotificationAnimation");
     }

@@ -146,10 +146,10 @@ public class UIMultiplayer : MonoBehaviour
 		// The loading overlay stays up until the Connect callback runs. Both the success and
 		// failure branches hide it.
 		this.ShowLoading();
-		ChatHandler.Instance.Connect(userName, GAMESTATE.user_id, this.GetDefaultChannelToJoin(), delegate(bool sucess)
+		ChatHandler.Instance.Connect(userName, GAMESTATE.user_id, this.GetDefaultChannelToJoin(), delegate(bool success)
 		{
 			this.HideLoading();
-			if (sucess)
+			if (success)
 			{
 				Singleton<WaitScene>.Instance.LoadScene("ChatScene");
 			}
