@@ -17,31 +17,31 @@ public class StatusData
     }
 
     public string GetReadableStatus() {
-        string status;
+        string label;
         // Status codes 1 to 6 map to labels; any other value, including 0, reads as Offline.
         switch (this.status) {
             case 1:
-                status = "Invisible";
+                label = "Invisible";
                 break;
             case 2:
-                status = "Online";
+                label = "Online";
                 break;
             case 3:
-                status = "Away";
+                label = "Away";
                 break;
             case 4:
-                status = "Do not disturb";
+                label = "Do not disturb";
                 break;
             case 5:
-                status = "Looking For Game/Group";
+                label = "Looking For Game/Group";
                 break;
             case 6:
-                status = "Playing";
+                label = "Playing";
                 break;
             default:
-                status = "Offline";
+                label = "Offline";
                 break;
         }
-        return status;
+        return label;
     }
 }

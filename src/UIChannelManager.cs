@@ -145,12 +145,12 @@ public class UIChannelManager : MonoBehaviour
     public void ClosePrivateChannel(object channel) {
         ChannelData channelData = (ChannelData)channel;
         if (actIndivChannel.ContainsKey(channelData.id)) {
-            IndividualChannelInfo nextActive = actIndivChannel[channelData.id];
+            IndividualChannelInfo closedInfo = actIndivChannel[channelData.id];
             // Removed from the map before the objects are destroyed, so a later message for this
             // id builds a new channel.
             actIndivChannel.Remove(channelData.id);
-            DestroyImmediate(nextActive.chatChannel.gameObject);
-            DestroyImmediate(nextActive.chatHead.gameObject);
+            DestroyImmediate(closedInfo.chatChannel.gameObject);
+            DestroyImmediate(closedInfo.chatHead.gameObject);
             ChatHandler.Instance.UnSubscribeChannel(channelData);
         }
     }

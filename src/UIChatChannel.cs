@@ -121,10 +121,10 @@ public class UIChatChannel : MonoBehaviour
         if (msg.cmd == MessageCmd.RaisePWM)
         {
             // This flag is true when the user is not the local player.
-            bool fromMe = !ChatHandler.Instance.IsItMe(user);
+            bool fromOther = !ChatHandler.Instance.IsItMe(user);
             UIPlayWithMeItem item = Instantiate<UIPlayWithMeItem>(this.pwmItemPrefab, Vector3.zero, Quaternion.identity, content);
             item.name = messageIndex.ToString();
-            item.SetAdapter(user, PWMData.Parse(msg.content), channelInfo, fromMe, channelType == ChannelType.Individual);
+            item.SetAdapter(user, PWMData.Parse(msg.content), channelInfo, fromOther, channelType == ChannelType.Individual);
             mMessages.Add(item);
             mLastSenderMessage = null;
             messageIndex++;
@@ -254,10 +254,10 @@ public class UIChatChannel : MonoBehaviour
                 ItemManager.pwmChannelInfo = channelInfo;
                 ItemManager.pwmData = mLastPWMData;
                 ItemManager.isChatScene = false;
-                ItemManager.maxPlayer = 2;
+                ItemManager.maxPlayer = MAX_PLAYER.PVP2;
                 
                 // The room code doubles as the password so only the challenged player can join.
-                var config = CreateGameConfig(2, mLastPWMData.bet, mLastPWMData.betType, null, mLastPWMData.roomCode.ToString());
+                var config = CreateGameConfig(MAX_PLAYER.PVP2, mLastPWMData.bet, mLastPWMData.betType, null, mLastPWMData.roomCode);
                 TSingleton<PvPGameFlowHandler>.Instance.CreateRoomWithCode(config);
             } else {
                 SingletonPopup<DialogConfirm>.Instance.Show(LocalizationManager.Instance.GetLocalizedValue(betType == BetType.Gold ? LocalizationKey.text_missing_gold : LocalizationKey.text_missing_crystal), () => {
@@ -268,22 +268,22 @@ public class UIChatChannel : MonoBehaviour
         });
     }
     
-    public static PvPGameConfig CreateGameConfig(int maxPlayer, int bet, BetType betType, int[] roomFilters, string pasword = "") {
+    public static PvPGameConfig CreateGameConfig(int maxPlayer, int bet, BetType betType, int[] roomFilters, string password = "") {
         return new PvPGameConfig() {
             roomFilters = roomFilters,
             maxPlayer = maxPlayer,
             bet = bet,
             betType = betType,
-            password = pasword
+            password = password
         };
     }
 
     private void InstanceNewSenderWithMessage(ChatUserData userInfo, MessageData msgInfo)
     {
-        bool fromMe = !ChatHandler.Instance.IsItMe(userInfo);
-        UIMessageItem chatMessage = Instantiate<UIMessageItem>(fromMe ? optChatMessage : myChatMessage, Vector3.zero, Quaternion.identity, content);
+        bool fromOther = !ChatHandler.Instance.IsItMe(userInfo);
+        UIMessageItem chatMessage = Instantiate<UIMessageItem>(fromOther ? optChatMessage : myChatMessage, Vector3.zero, Quaternion.identity, content);
         chatMessage.name = messageIndex.ToString();
-        chatMessage.SetAdapter(userInfo, fromMe, msgInfo, (this.channelType == ChannelType.Individual));
+        chatMessage.SetAdapter(userInfo, fromOther, msgInfo, (this.channelType == ChannelType.Individual));
         mMessages.Add(chatMessage);
         mLastSenderMessage = chatMessage;
         messageIndex++;
@@ -300,8 +300,7 @@ public class UIChatChannel : MonoBehaviour
         var truncateCount = mMessages.Count - this.messageLimit;
         for (var i = 0; i < truncateCount; i++)
         {
-            var msgInfo = mMessages[i];
-            msgInfo.Delete();
+            mMessages[i].Delete();
         }
         // Removed after the loop so the indexes stay valid while deleting.
         mMessages.RemoveRange(0, truncateCount);

@@ -119,10 +119,10 @@ public class UIFriendManager : MonoBehaviour
     }
 
     public void OnFriendRequestEvent(ChatUserData friend) {
-        UIFriendRequestItem instance       = Instantiate(fiendRequestItemPrefab, Vector3.zero, Quaternion.identity, friendRequestContent);
-        instance.SetData(friend);
-        instance.MovetToTop();
-        friendRequestList.Add(instance);
+        UIFriendRequestItem item       = Instantiate(fiendRequestItemPrefab, Vector3.zero, Quaternion.identity, friendRequestContent);
+        item.SetData(friend);
+        item.MovetToTop();
+        friendRequestList.Add(item);
 
         friendRequestCount++;
         EventManager.TriggerEvent(EventName.RemainFriendRequestEvent, friendRequestCount);
@@ -154,11 +154,11 @@ public class UIFriendManager : MonoBehaviour
         return item;
     }
 
-    public void InstanceAllFriendList(List<ChatUserData> friendList)
+    public void InstanceAllFriendList(List<ChatUserData> friends)
     {
-        for (int i = 0; i < friendList.Count; i++)
+        for (int i = 0; i < friends.Count; i++)
         {
-            UIFriendItem item = InstanceFriendItem(friendList[i]);
+            UIFriendItem item = InstanceFriendItem(friends[i]);
             // Objects are named by their index in the given list, so names follow the starting
             // order even after MovetToTop reverses what is shown.
             item.gameObject.name = i.ToString();
@@ -177,8 +177,7 @@ public class UIFriendManager : MonoBehaviour
         {
             if (friendRequestList[i].info.IsSameUser(friend))
             {
-                UIFriendRequestItem obj = friendRequestList[i];
-                DestroyImmediate(obj.gameObject);
+                DestroyImmediate(friendRequestList[i].gameObject);
                 friendRequestList.RemoveAt(i);
                 // The count goes down only with a removed item, so it stays the number shown.
                 friendRequestCount--;
