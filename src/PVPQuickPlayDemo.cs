@@ -16,7 +16,7 @@ public class PvPQuickPlayDemo : PvPRoomMonoBehaviour
     {
         PvPGameConfig config = new PvPGameConfig();
         config.roomFilters = new int[] { 4 };
-        config.maxPlayer = 2;
+        config.maxPlayer = MAX_PLAYER.PVP2;
         config.bet = 100;
         config.betType = BetType.Crystal;
         TSingleton<PvPGameFlowHandler>.Instance.QuickPlay(config);

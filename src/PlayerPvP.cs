@@ -110,20 +110,20 @@ public class PlayerPvP
     /// </summary>
     public void ParsePlayerData(PhotonPlayer[] listPlayers)
     {
-        foreach (PhotonPlayer pt in listPlayers)
+        foreach (PhotonPlayer player in listPlayers)
         {
 
-            if (id == pt.UserId)
+            if (id == player.UserId)
             {
                 // Each property is parsed from its string form, so a missing key or non-numeric
                 // value throws here.
-                wave = int.Parse(pt.CustomProperties["Wave"].ToString());
-                timeInwave = int.Parse(pt.CustomProperties["TimeInWave"].ToString());
-                nowSpaceship = int.Parse(pt.CustomProperties["NowSpaceship"].ToString());
-                nowSpaceshipSkill = int.Parse(pt.CustomProperties["NowSpaceshipSkill"].ToString());
+                wave = int.Parse(player.CustomProperties["Wave"].ToString());
+                timeInwave = int.Parse(player.CustomProperties["TimeInWave"].ToString());
+                nowSpaceship = int.Parse(player.CustomProperties["NowSpaceship"].ToString());
+                nowSpaceshipSkill = int.Parse(player.CustomProperties["NowSpaceshipSkill"].ToString());
                 // Status is cast directly, so the stored property must already be a Status value,
                 // not a string.
-                status = (Status)pt.CustomProperties["Status"];
+                status = (Status)player.CustomProperties["Status"];
             }
         }
     }

@@ -262,11 +262,11 @@ public class PvPGameFlowHandler : TSingleton<PvPGameFlowHandler>
         {
             if (!slots.Contains(player.ID)) slots.Add(player.ID);
         }
-        PvPPlayerData[] list = PlayerDatas();
+        PvPPlayerData[] playerDatas = PlayerDatas();
         DataIn place = isLoadingStarted ? DataIn.GamePlay : DataIn.WaitingRoom;
-        foreach (PvPRoomMonoBehaviour room in RoomBehaviours()) room.OnSomePlayerDataChangeEvent(list, place);
-        foreach (PvPGameMonoBehaviour game in GameBehaviours()) game.OnSomePlayerDataChangeEvent(list, place);
-        CheckFull(list);
+        foreach (PvPRoomMonoBehaviour room in RoomBehaviours()) room.OnSomePlayerDataChangeEvent(playerDatas, place);
+        foreach (PvPGameMonoBehaviour game in GameBehaviours()) game.OnSomePlayerDataChangeEvent(playerDatas, place);
+        CheckFull(playerDatas);
         CheckAllLoaded();
         Judge();
     }
@@ -303,9 +303,9 @@ public class PvPGameFlowHandler : TSingleton<PvPGameFlowHandler>
     /// A room with all its players and their data is locked: the stake is taken and the master
     /// closes the room and sends the level data.
     /// </summary>
-    private void CheckFull(PvPPlayerData[] list)
+    private void CheckFull(PvPPlayerData[] playerDatas)
     {
-        if (isFull || PhotonNetwork.room.PlayerCount < PhotonNetwork.room.MaxPlayers || Array.IndexOf(list, null) >= 0)
+        if (isFull || PhotonNetwork.room.PlayerCount < PhotonNetwork.room.MaxPlayers || Array.IndexOf(playerDatas, null) >= 0)
         {
             return;
         }
@@ -574,11 +574,11 @@ public class PvPGameFlowHandler : TSingleton<PvPGameFlowHandler>
 
     private void UpdateLeader(PvPGameMonoBehaviour game)
     {
-        PvPPlayerData[] list = PlayerDatas();
+        PvPPlayerData[] playerDatas = PlayerDatas();
         int leader = 0;
-        for (int i = 1; i < list.Length; i++)
+        for (int i = 1; i < playerDatas.Length; i++)
         {
-            if (list[i] != null && (list[leader] == null || game.IsFirstHigherSecondResult(list[i], list[leader]))) leader = i;
+            if (playerDatas[i] != null && (playerDatas[leader] == null || game.IsFirstHigherSecondResult(playerDatas[i], playerDatas[leader]))) leader = i;
         }
         if (leader != leaderIndex)
         {
@@ -614,12 +614,12 @@ public class PvPGameFlowHandler : TSingleton<PvPGameFlowHandler>
     /// </summary>
     private PvPPlayerData[] PlayerDatas()
     {
-        PvPPlayerData[] list = new PvPPlayerData[Math.Max(PhotonNetwork.room.MaxPlayers, slots.Count)];
+        PvPPlayerData[] playerDatas = new PvPPlayerData[Math.Max(PhotonNetwork.room.MaxPlayers, slots.Count)];
         for (int i = 0; i < slots.Count; i++)
         {
-            list[i] = DataOf(FindPlayer(slots[i]));
+            playerDatas[i] = DataOf(FindPlayer(slots[i]));
         }
-        return list;
+        return playerDatas;
     }
 
     private static PvPPlayerData DataOf(PhotonPlayer player)

@@ -60,7 +60,7 @@ public class PvPGameManager :  GameManager
     public override bool IsLoseSoFarCompareWithLeader(PvPPlayerData player, PvPPlayerData leader)
     {
         // Counts as losing when 6 or more waves behind, once both have played over 30 seconds.
-        if (leader.wave - player.wave >= 6 && player.matchTime > 30 && leader.matchTime > 30)
+        if (leader.wave - player.wave >= PvPConst.ABOVE_WAVE_TO_WIN && player.matchTime > 30 && leader.matchTime > 30)
         {
             return true;
         }
@@ -84,7 +84,7 @@ public class PvPGameManager :  GameManager
                 }
                 break;
             case WinReason.WinOnReachTarget:
-                if ((winPlayer.matchTime < 300 && localPlayer.matchTime < 300) || winPlayer.wave < 48)
+                if ((winPlayer.matchTime < 300 && localPlayer.matchTime < 300) || winPlayer.wave < PvPLevelGenerator.TARGET_MAX_WAVE)
                 {
                     Debug.LogError("IsValidOpponentWinResult false");
                     return false;
@@ -147,34 +147,34 @@ public class PvPGameManager :  GameManager
                 LevelManager.Instance.StartEndless();
                 break;
             case PvPGameFlowEvent.LoseGame:
-                if (maxPlayer == 2)
+                if (maxPlayer == MAX_PLAYER.PVP2)
                 {
                     GameManager.Instance.ShowLoseMulti();
                 }
-                if (maxPlayer == 4)
+                if (maxPlayer == MAX_PLAYER.PVP4)
                 {
                     GameManager.Instance.ShowLosePvP4Player();
                 }
                 break;
             case PvPGameFlowEvent.WinGame:
                 {
-                    if (maxPlayer == 2)
+                    if (maxPlayer == MAX_PLAYER.PVP2)
                     {
                         GameManager.Instance.ShowWinMulti();
                     }
-                    if (maxPlayer == 4)
+                    if (maxPlayer == MAX_PLAYER.PVP4)
                     {
                         GameManager.Instance.ShowWinPvP4Player();
                     }
                 }
                 break;
             case PvPGameFlowEvent.LoadingWaitingRoom:
-                if (maxPlayer == 2)
+                if (maxPlayer == MAX_PLAYER.PVP2)
                 {
                     WaitScene.Instance.LoadScene("FindMatchMulti");
                 }
 
-                if (maxPlayer == 4)
+                if (maxPlayer == MAX_PLAYER.PVP4)
                 {
                     WaitScene.Instance.LoadScene("RoomPvP");
                 }

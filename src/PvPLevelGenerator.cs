@@ -132,7 +132,7 @@ public class PvPLevelGenerator : TSingleton<PvPLevelGenerator>
         int[] result = new int[CURRENT_MAX_MULTI_BOSS];
         for (int i = 0; i < result.Length; ++i)
         {
-            result[i] = 4 * (i + 1);
+            result[i] = CAMPAIN_BOSS_WAVE_DELTA * (i + 1);
         }
 
         return result;
@@ -244,11 +244,11 @@ public class PvPLevelGenerator : TSingleton<PvPLevelGenerator>
     // Đảm bảo kiểm soát giới hạn trong enum được khai báo
     private void ValideCPRange(ref CPRange cpRange)
     {
-        if ((int)cpRange > (int)CPRange.Range_6)
+        if (cpRange > CPRange.Range_6)
         {
             cpRange = CPRange.Range_6;
         }
-        else if ((int)cpRange < (int)CPRange.Range_1)
+        else if (cpRange < CPRange.Range_1)
         {
             cpRange = CPRange.Range_1;
         }

@@ -29,12 +29,12 @@ public class PvPModeManager : PvPRoomMonoBehaviour
                 {
                     // Reads the player count from ItemManager, not from HUD slots, because this
                     // scene has none.
-                    if (ItemManager.maxPlayer == 2)
+                    if (ItemManager.maxPlayer == MAX_PLAYER.PVP2)
                     {
                         WaitScene.Instance.LoadScene("FindMatchMulti");
                     }
 
-                    if (ItemManager.maxPlayer == 4)
+                    if (ItemManager.maxPlayer == MAX_PLAYER.PVP4)
                     {
                         WaitScene.Instance.LoadScene("RoomPvP");
                     }

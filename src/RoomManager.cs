@@ -141,13 +141,11 @@ public class RoomManager : PvPRoomMonoBehaviour
     /* PUBLIC FUNCTIONS */
     public override string CreateLevelData()
     {
-        string jsonLevelData = string.Empty;
         // Level data is generated from this client's combat-power range and sent to the others as
         // JSON.
         CPRange cpRange = CalcCPRange();
         TSingleton<PvPLevelGenerator>.Instance.CreateLevelData(cpRange);
-        jsonLevelData = TSingleton<PvPLevelGenerator>.Instance.ToJsonString();
-        return jsonLevelData;
+        return TSingleton<PvPLevelGenerator>.Instance.ToJsonString();
     }
 
     /// <summary>
@@ -186,11 +184,11 @@ public class RoomManager : PvPRoomMonoBehaviour
             case PvPGameFlowEvent.StartLoadingGameScene:
 
                 // Room size picks the game scene; a size other than 2 or 4 loads no scene.
-                if (maxPlayer == 2)
+                if (maxPlayer == MAX_PLAYER.PVP2)
                 {
                     Singleton<WaitScene>.Instance.LoadScene("MultiPlayerGame");
                 }
-                if (maxPlayer == 4)
+                if (maxPlayer == MAX_PLAYER.PVP4)
                 {
                     Singleton<WaitScene>.Instance.LoadScene("4PlayerGame");
                 }
@@ -343,7 +341,7 @@ public class RoomManager : PvPRoomMonoBehaviour
         //Kiem tra neu da du nguoi choi trong match thi cap nhat UI Bet info roi an nut leave room di
         if (countPlayerInfoData == this.playerProfiles.Length && this.playerProfiles.Length == this.maxPlayer)
         {
-            if (maxPlayer == 2)
+            if (maxPlayer == MAX_PLAYER.PVP2)
             {
                 // In a two-player room the last entry is taken as the opponent, so its rank
                 // decides the point swing.
@@ -351,7 +349,7 @@ public class RoomManager : PvPRoomMonoBehaviour
                 HideLeaveButton();
             }
 
-            if (maxPlayer == 4)
+            if (maxPlayer == MAX_PLAYER.PVP4)
             {
                 // In a four-player room the three entries after the local player's are the opponents.
                 int[] optPoint = new int[listPlayerDatas.Length - 1];
@@ -435,7 +433,7 @@ public class RoomManager : PvPRoomMonoBehaviour
         playerData.vip = PlayerPrefs.GetInt("Vip");
 
         // Two-player matches give 3 lives, four-player matches give 1.
-        playerData.life = this.maxPlayer == 2 ? 3 : 1;
+        playerData.life = this.maxPlayer == MAX_PLAYER.PVP2 ? 3 : 1;
 
         // Picks the highest owned ship from 4 to 10 by checking each unlock flag; with none
         // unlocked it stays at 3.
@@ -461,10 +459,10 @@ public class RoomManager : PvPRoomMonoBehaviour
     /// <summary>
     /// Returns 0 for indexes with no case: ships 9 and 10 have no skins.
     /// </summary>
-    public static int GetSkillSpaceShip(int typeBullIndex)
+    public static int GetSkillSpaceShip(int shipIndex)
     {
         var result = 0;
-        switch (typeBullIndex)
+        switch (shipIndex)
         {
             case 0:
                 result = ItemManager.indexSkinSpaceship1;
@@ -501,8 +499,8 @@ public class RoomManager : PvPRoomMonoBehaviour
     {
         // Win points rise and lose points fall against a higher-ranked opponent; at level 5 versus
         // level 7 with no league bonus the player wins 22 and loses 13.
-        int yourWinPoint = 20 - (GetLevelPvP(PlayerPrefs.GetInt("RankPoint", 0)) - GetLevelPvP(optPoint)) + GetBonusPointByLeage();
-        int yourLosePoint = 15 + (GetLevelPvP(PlayerPrefs.GetInt("RankPoint", 0)) - GetLevelPvP(optPoint)) + GetBonusPointByLeage();
+        int yourWinPoint = 20 - (GetLevelPvP(PlayerPrefs.GetInt("RankPoint", 0)) - GetLevelPvP(optPoint)) + GetBonusPointByLeague();
+        int yourLosePoint = 15 + (GetLevelPvP(PlayerPrefs.GetInt("RankPoint", 0)) - GetLevelPvP(optPoint)) + GetBonusPointByLeague();
 
         // Kept in statics so the results screen can apply the points shown here.
         winPointEnd = yourWinPoint;
@@ -523,7 +521,7 @@ public class RoomManager : PvPRoomMonoBehaviour
         }
     }
 
-    private int GetBonusPointByLeage()
+    private int GetBonusPointByLeague()
     {
         int[] bonusPoints = new int[]
         {
@@ -547,7 +545,7 @@ public class RoomManager : PvPRoomMonoBehaviour
             yourWinPoint += 20 - (GetLevelPvP(PlayerPrefs.GetInt("RankPoint", 0)) - GetLevelPvP(optPoint[i - 1]));
             yourLosePoint += 15 + (GetLevelPvP(PlayerPrefs.GetInt("RankPoint", 0)) - GetLevelPvP(optPoint[i - 1]));
         }
-        int bonusPoint = GetBonusPointByLeage();
+        int bonusPoint = GetBonusPointByLeague();
         yourLosePoint = yourLosePoint / 3;
         yourWinPoint = yourWinPoint / 3;
 
@@ -610,11 +608,9 @@ public class RoomManager : PvPRoomMonoBehaviour
     public static int[] CalcDevideCPRange(bool isTwoPlayer, int range)
     {
         CombatPowerManager cpManager = new CombatPowerManager();
-        int[] maxCpRanges = new int[0];
 
         CrossAdsConfig crossAdsConfig = ABIPlugins.Singleton<CrossAdsManager>.Instance.Config;
-        maxCpRanges = cpManager.GetDevideCPRange(crossAdsConfig.combatPowerPvPRanges, range);
-        return maxCpRanges;
+        return cpManager.GetDevideCPRange(crossAdsConfig.combatPowerPvPRanges, range);
     }
 
     public void OnClickInvite()
