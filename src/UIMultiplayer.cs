@@ -85,7 +85,7 @@ public class UIMultiplayer : MonoBehaviour
 		{
 			// The quick-match, create and join popups all read maxPlayer as 2. The 1vs3 popup sets
 			// it to 4, so each entry point must set it again.
-			ItemManager.maxPlayer = 2;
+			ItemManager.maxPlayer = MAX_PLAYER.PVP2;
 			SingletonPopup<UIQuickPlay1vs1>.Instance.Show(false);
 		}
 	}
@@ -95,7 +95,7 @@ public class UIMultiplayer : MonoBehaviour
 		Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK, false);
 		if (RoomManager.CheckConnection())
 		{
-			ItemManager.maxPlayer = 2;
+			ItemManager.maxPlayer = MAX_PLAYER.PVP2;
 			SingletonPopup<UIQuickPlay1vs1>.Instance.Show(true);
 		}
 	}
@@ -105,7 +105,7 @@ public class UIMultiplayer : MonoBehaviour
 		Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK, false);
 		if (RoomManager.CheckConnection())
 		{
-			ItemManager.maxPlayer = 2;
+			ItemManager.maxPlayer = MAX_PLAYER.PVP2;
 			SingletonPopup<UIDialogJoin>.Instance.Show();
 		}
 	}
@@ -115,7 +115,7 @@ public class UIMultiplayer : MonoBehaviour
 		Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK, false);
 		if (RoomManager.CheckConnection())
 		{
-			ItemManager.maxPlayer = 4;
+			ItemManager.maxPlayer = MAX_PLAYER.PVP4;
 			SingletonPopup<UIQuickPlay1vs3>.Instance.Show();
 		}
 	}

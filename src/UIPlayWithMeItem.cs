@@ -76,9 +76,9 @@ public class UIPlayWithMeItem : UIMessageBase
 
             SendJointPWM();
 
-            ItemManager.maxPlayer = 2;
+            ItemManager.maxPlayer = MAX_PLAYER.PVP2;
             // A two-player room keyed by the invite's roomCode, with a single 100 entry.
-            PvPGameConfig config = UIQuickPlay1vs1.CreateGameConfig(2, data.bet, data.betType, new int[] { 100 }, data.roomCode.ToString());
+            PvPGameConfig config = UIQuickPlay1vs1.CreateGameConfig(MAX_PLAYER.PVP2, data.bet, data.betType, new int[] { 100 }, data.roomCode);
             PvPGameFlowHandler.Instance.JoinRoomWithCode(config);
         }
         else

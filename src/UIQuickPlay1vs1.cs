@@ -117,7 +117,7 @@ public class UIQuickPlay1vs1 : SingletonPopup<UIQuickPlay1vs1>
 	/// traffic balancer or the list from CalcDevideCPRange, and an empty password means an open
 	/// quick match.
 	/// </summary>
-	public static PvPGameConfig CreateGameConfig(int maxPlayer, int bet, BetType betType, int[] roomFilters, string pasword = "")
+	public static PvPGameConfig CreateGameConfig(int maxPlayer, int bet, BetType betType, int[] roomFilters, string password = "")
 	{
 		return new PvPGameConfig
 		{
@@ -125,7 +125,7 @@ public class UIQuickPlay1vs1 : SingletonPopup<UIQuickPlay1vs1>
 			maxPlayer = maxPlayer,
 			bet = bet,
 			betType = betType,
-			password = pasword
+			password = password
 		};
 	}
 
@@ -185,14 +185,14 @@ public class UIQuickPlay1vs1 : SingletonPopup<UIQuickPlay1vs1>
 							{
 								this.ShowRecommendCP(delegate
 								{
-									PvPGameConfig config2 = UIQuickPlay1vs1.CreateGameConfig(2, gold, BetType.Gold, roomFilters, string.Empty);
-									TSingleton<PvPGameFlowHandler>.Instance.QuickPlay(config2);
+									PvPGameConfig config = UIQuickPlay1vs1.CreateGameConfig(MAX_PLAYER.PVP2, gold, BetType.Gold, roomFilters, string.Empty);
+									TSingleton<PvPGameFlowHandler>.Instance.QuickPlay(config);
 								}, (int)ABIPlugins.Singleton<CrossAdsManager>.Instance.Config.combatPowerPvPRanges[2]);
 							});
 						}
 						else
 						{
-							PvPGameConfig config = UIQuickPlay1vs1.CreateGameConfig(2, gold, BetType.Gold, roomFilters, string.Empty);
+							PvPGameConfig config = UIQuickPlay1vs1.CreateGameConfig(MAX_PLAYER.PVP2, gold, BetType.Gold, roomFilters, string.Empty);
 							TSingleton<PvPGameFlowHandler>.Instance.QuickPlay(config);
 						}
 					}
@@ -211,15 +211,15 @@ public class UIQuickPlay1vs1 : SingletonPopup<UIQuickPlay1vs1>
 							{
 								this.ShowRecommendCP(delegate
 								{
-									PvPGameConfig config4 = UIQuickPlay1vs1.CreateGameConfig(2, gold, BetType.Gold, cpFilters, string.Empty);
-									TSingleton<PvPGameFlowHandler>.Instance.QuickPlay(config4);
+									PvPGameConfig config = UIQuickPlay1vs1.CreateGameConfig(MAX_PLAYER.PVP2, gold, BetType.Gold, cpFilters, string.Empty);
+									TSingleton<PvPGameFlowHandler>.Instance.QuickPlay(config);
 								}, (int)ABIPlugins.Singleton<CrossAdsManager>.Instance.Config.combatPowerPvPRanges[2]);
 							});
 						}
 						else
 						{
-							PvPGameConfig config3 = UIQuickPlay1vs1.CreateGameConfig(2, gold, BetType.Gold, cpFilters, string.Empty);
-							TSingleton<PvPGameFlowHandler>.Instance.QuickPlay(config3);
+							PvPGameConfig config = UIQuickPlay1vs1.CreateGameConfig(MAX_PLAYER.PVP2, gold, BetType.Gold, cpFilters, string.Empty);
+							TSingleton<PvPGameFlowHandler>.Instance.QuickPlay(config);
 						}
 					}
 				});
@@ -229,8 +229,8 @@ public class UIQuickPlay1vs1 : SingletonPopup<UIQuickPlay1vs1>
 				// Created rooms use a code derived from the stake as their password, so joiners
 				// with the same stake arrive at the same room code.
 				int password = RoomCodeFactory.CoinToRoomCode(gold);
-				PvPGameConfig config2 = UIQuickPlay1vs1.CreateGameConfig(2, gold, BetType.Gold, RoomManager.CalcDevideCPRange(true, (int)RoomManager.CalcCPRange()), password.ToString());
-				TSingleton<PvPGameFlowHandler>.Instance.CreateRoomWithCode(config2);
+				PvPGameConfig config = UIQuickPlay1vs1.CreateGameConfig(MAX_PLAYER.PVP2, gold, BetType.Gold, RoomManager.CalcDevideCPRange(true, (int)RoomManager.CalcCPRange()), password.ToString());
+				TSingleton<PvPGameFlowHandler>.Instance.CreateRoomWithCode(config);
 			}
 			Singleton<AnalysticManager>.Instance.PlayMode(ModePlay.PvP2);
 			// This Hide runs right after the balancer request is sent, so the popup may close
@@ -283,14 +283,14 @@ public class UIQuickPlay1vs1 : SingletonPopup<UIQuickPlay1vs1>
 			{
 				this.ShowRecommendCP(delegate
 				{
-					PvPGameConfig config2 = UIQuickPlay1vs1.CreateGameConfig(2, crystal, BetType.Crystal, roomFilters, string.Empty);
-					TSingleton<PvPGameFlowHandler>.Instance.QuickPlay(config2);
+					PvPGameConfig config = UIQuickPlay1vs1.CreateGameConfig(MAX_PLAYER.PVP2, crystal, BetType.Crystal, roomFilters, string.Empty);
+					TSingleton<PvPGameFlowHandler>.Instance.QuickPlay(config);
 				}, (int)ABIPlugins.Singleton<CrossAdsManager>.Instance.Config.combatPowerPvPRanges[3]);
 			});
 		}
 		else
 		{
-			PvPGameConfig config = UIQuickPlay1vs1.CreateGameConfig(2, crystal, BetType.Crystal, roomFilters, string.Empty);
+			PvPGameConfig config = UIQuickPlay1vs1.CreateGameConfig(MAX_PLAYER.PVP2, crystal, BetType.Crystal, roomFilters, string.Empty);
 			TSingleton<PvPGameFlowHandler>.Instance.QuickPlay(config);
 		}
 	}
@@ -310,7 +310,7 @@ public class UIQuickPlay1vs1 : SingletonPopup<UIQuickPlay1vs1>
 		{
 			// The 7-crystal stake needs at least 200000 combat power. It then turns on full-skill
 			// PvP and disables the super-league skin before any room is chosen.
-			if (crystal == 7)
+			if (crystal == PVP_CRAZY_CRYSTAL)
 			{
 				if (ItemManager.combatPower < 200000)
 				{
@@ -325,11 +325,11 @@ public class UIQuickPlay1vs1 : SingletonPopup<UIQuickPlay1vs1>
 			GameManager.difficultLevelCampaign = 0;
 			if (!isCreate)
 			{
-				if (crystal == 7)
+				if (crystal == PVP_CRAZY_CRYSTAL)
 				{
 					// 7-crystal matches skip the balancer and always use room filter 10000,
 					// keeping full-skill players in their own pool.
-					this.PlayPVP(crystal, 10000);
+					this.PlayPVP(crystal, PvPConst.SUPER_LEAGUE_ROOM_CODE);
 				}
 				else
 				{
@@ -352,14 +352,14 @@ public class UIQuickPlay1vs1 : SingletonPopup<UIQuickPlay1vs1>
 								{
 									this.ShowRecommendCP(delegate
 									{
-										PvPGameConfig config2 = UIQuickPlay1vs1.CreateGameConfig(2, crystal, BetType.Crystal, cpFilters, string.Empty);
-										TSingleton<PvPGameFlowHandler>.Instance.QuickPlay(config2);
+										PvPGameConfig config = UIQuickPlay1vs1.CreateGameConfig(MAX_PLAYER.PVP2, crystal, BetType.Crystal, cpFilters, string.Empty);
+										TSingleton<PvPGameFlowHandler>.Instance.QuickPlay(config);
 									}, (int)ABIPlugins.Singleton<CrossAdsManager>.Instance.Config.combatPowerPvPRanges[3]);
 								});
 							}
 							else
 							{
-								PvPGameConfig config = UIQuickPlay1vs1.CreateGameConfig(2, crystal, BetType.Crystal, cpFilters, string.Empty);
+								PvPGameConfig config = UIQuickPlay1vs1.CreateGameConfig(MAX_PLAYER.PVP2, crystal, BetType.Crystal, cpFilters, string.Empty);
 								TSingleton<PvPGameFlowHandler>.Instance.QuickPlay(config);
 							}
 						}
@@ -376,10 +376,10 @@ public class UIQuickPlay1vs1 : SingletonPopup<UIQuickPlay1vs1>
 				{
 					roomFilters = new int[]
 					{
-						10000
+						PvPConst.SUPER_LEAGUE_ROOM_CODE
 					};
 				}
-				PvPGameConfig config = UIQuickPlay1vs1.CreateGameConfig(2, crystal, BetType.Crystal, roomFilters, roomCode.ToString());
+				PvPGameConfig config = UIQuickPlay1vs1.CreateGameConfig(MAX_PLAYER.PVP2, crystal, BetType.Crystal, roomFilters, roomCode.ToString());
 				TSingleton<PvPGameFlowHandler>.Instance.CreateRoomWithCode(config);
 			}
 			Singleton<AnalysticManager>.Instance.PlayMode(ModePlay.PvP2);

@@ -109,8 +109,8 @@ public class UIQuickPlay1vs3 : SingletonPopup<UIQuickPlay1vs3>
 						{
 							returnIndex
 						};
-						PvPGameConfig config2 = UIQuickPlay1vs1.CreateGameConfig(4, gold, BetType.Gold, roomFilters, string.Empty);
-						TSingleton<PvPGameFlowHandler>.Instance.QuickPlay(config2);
+						PvPGameConfig config = UIQuickPlay1vs1.CreateGameConfig(MAX_PLAYER.PVP4, gold, BetType.Gold, roomFilters, string.Empty);
+						TSingleton<PvPGameFlowHandler>.Instance.QuickPlay(config);
 					}
 					else
 					{
@@ -118,7 +118,7 @@ public class UIQuickPlay1vs3 : SingletonPopup<UIQuickPlay1vs3>
 						// Passing false asks CalcDevideCPRange for the four-player split, unlike
 						// the true used for 1vs1.
 						int[] roomFilters = RoomManager.CalcDevideCPRange(false, cpRange);
-						PvPGameConfig config = UIQuickPlay1vs1.CreateGameConfig(4, gold, BetType.Gold, roomFilters, string.Empty);
+						PvPGameConfig config = UIQuickPlay1vs1.CreateGameConfig(MAX_PLAYER.PVP4, gold, BetType.Gold, roomFilters, string.Empty);
 						TSingleton<PvPGameFlowHandler>.Instance.QuickPlay(config);
 						// Analytics for this mode are sent only on the fallback path; matches
 						// placed by a returned balancer index report nothing.
@@ -155,7 +155,7 @@ public class UIQuickPlay1vs3 : SingletonPopup<UIQuickPlay1vs3>
 		// prior 1vs1 game.
 		if (Singleton<GoldInapp>.Instance.CheckCrystal(crystal))
 		{
-			if (crystal == 7)
+			if (crystal == UIQuickPlay1vs1.PVP_CRAZY_CRYSTAL)
 			{
 				if (ItemManager.combatPower < 200000)
 				{
@@ -169,15 +169,15 @@ public class UIQuickPlay1vs3 : SingletonPopup<UIQuickPlay1vs3>
 			GameManager.difficultLevelCampaign = 0;
 			base.Hide(delegate
 			{
-				if (crystal == 7)
+				if (crystal == UIQuickPlay1vs1.PVP_CRAZY_CRYSTAL)
 				{
 					// As in 1vs1, the 7-crystal tier bypasses the balancer and uses the reserved
 					// filter 10000.
 					int[] roomFilters = new int[]
 					{
-						10000
+						PvPConst.SUPER_LEAGUE_ROOM_CODE
 					};
-					PvPGameConfig config = UIQuickPlay1vs1.CreateGameConfig(4, crystal, BetType.Crystal, roomFilters, string.Empty);
+					PvPGameConfig config = UIQuickPlay1vs1.CreateGameConfig(MAX_PLAYER.PVP4, crystal, BetType.Crystal, roomFilters, string.Empty);
 					TSingleton<PvPGameFlowHandler>.Instance.QuickPlay(config);
 				}
 				else
@@ -190,14 +190,14 @@ public class UIQuickPlay1vs3 : SingletonPopup<UIQuickPlay1vs3>
 							{
 								returnIndex
 							};
-							PvPGameConfig config2 = UIQuickPlay1vs1.CreateGameConfig(4, crystal, BetType.Crystal, roomFilters, string.Empty);
-							TSingleton<PvPGameFlowHandler>.Instance.QuickPlay(config2);
+							PvPGameConfig config = UIQuickPlay1vs1.CreateGameConfig(MAX_PLAYER.PVP4, crystal, BetType.Crystal, roomFilters, string.Empty);
+							TSingleton<PvPGameFlowHandler>.Instance.QuickPlay(config);
 						}
 						else
 						{
 							int cpRange = (int)RoomManager.CalcCPRange();
 							int[] roomFilters = RoomManager.CalcDevideCPRange(false, cpRange);
-							PvPGameConfig config = UIQuickPlay1vs1.CreateGameConfig(4, crystal, BetType.Crystal, roomFilters, string.Empty);
+							PvPGameConfig config = UIQuickPlay1vs1.CreateGameConfig(MAX_PLAYER.PVP4, crystal, BetType.Crystal, roomFilters, string.Empty);
 							TSingleton<PvPGameFlowHandler>.Instance.QuickPlay(config);
 						}
 					});
