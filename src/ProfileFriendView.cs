@@ -44,13 +44,13 @@ public class ProfileFriendView : Singleton<ProfileFriendView>
         // Slides the panel to y = 0 over 0.3 seconds.
         transform.DOMoveY(0, 0.3f).SetEase(Ease.OutQuad);
         Setimagewithid(friend.id);
-        string newText = friend.name;
+        string shownName = friend.name;
         if (friend.name.Length > 16)
         {
-            newText = friend.name.Substring(0, 16);
+            shownName = friend.name.Substring(0, 16);
         }
        
-        txtName.text = newText;
+        txtName.text = shownName;
         txtHighWave.text = string.Empty + friend.highWaveEndless;
         txtLevel.text = friend.level + string.Empty;
         // Values below 3 are raised to 3 and written back into the passed friend object.

@@ -43,7 +43,7 @@ public class UIFriendLeaderboard : SingletonPopup<UIFriendLeaderboard>
         Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK);
         // The callback argument is ignored, so the name, both avatars and the buttons update on
         // every callback.
-        SingletonGame<FBManager>.Instance.OnLoginClick((callback) =>
+        SingletonGame<FBManager>.Instance.OnLoginClick((loggedIn) =>
         {
             txtName.text = GAMESTATE.name;
             Singleton<HomeController>.Instance.Setimagewithid(imgAvatar, GAMESTATE.user_id);
@@ -68,13 +68,13 @@ public class UIFriendLeaderboard : SingletonPopup<UIFriendLeaderboard>
     public void Show(User user, Sprite avatar, bool isUser)
     {
         imgAvatar.sprite = avatar;
-        string _name = user.n;
+        string shownName = user.n;
         // Names longer than 16 characters are cut to the first 16 so they fit the label.
         if (user.n.Length > 16)
         {
-            _name = user.n.Substring(0, 16);
+            shownName = user.n.Substring(0, 16);
         }
-        txtName.text = _name;
+        txtName.text = shownName;
         txtEndless.text = user.b.ToString();
         txtLevel.text = "Lv <color=Yellow>" + user.c.ToString() + "</color>";
         txtStar.text = user.d.ToString();
@@ -93,7 +93,7 @@ public class UIFriendLeaderboard : SingletonPopup<UIFriendLeaderboard>
         txtPower.text = (user.g + startPower[user.h]).ToString();
         txtCombat.text = user.e.ToString();
         txtPvpPoint.text = user.pvpPoint.ToString();
-        HandleListSpaceSHip(user.listSpaceShip, ref spaceShip);
+        HandleListSpaceShip(user.listSpaceShip, ref spaceShip);
         HandleListMiniship(user.listMiniShip, ref miniShip);
         HandleListCard(user.listCard, ref borderCard, ref iconCard);
         txtVip.text = user.vip.ToString();
@@ -120,23 +120,23 @@ public class UIFriendLeaderboard : SingletonPopup<UIFriendLeaderboard>
     /// at position i tints mini-ship i white. Example: 10100 lights slots 0 and 2. Zero leaves
     /// every slot untouched.
     /// </summary>
-    private void HandleListMiniship(int listMiniShip, ref List<Image> _MiniShip)
+    private void HandleListMiniship(int listMiniShip, ref List<Image> miniShipImages)
     {
-        int j = 10000;
-        int k0 = listMiniShip;
-        if (k0 == 0)
+        int place = 10000;
+        int rest = listMiniShip;
+        if (rest == 0)
         {
             return;
         }
         for (int i = 0; i < 5; i++)
         {
-            var k1 = k0 / j;
-            if (k1 != 0)
+            var digit = rest / place;
+            if (digit != 0)
             {
-                _MiniShip[i].color = Color.white;
+                miniShipImages[i].color = Color.white;
             }
-            k0 %= j;
-            j /= 10;
+            rest %= place;
+            place /= 10;
         }
     }
     /// <summary>
@@ -145,42 +145,42 @@ public class UIFriendLeaderboard : SingletonPopup<UIFriendLeaderboard>
     /// that card as it was. Example: with 0203000000, card 1 gets border 2 and card 3 gets border
     /// 3.
     /// </summary>
-    private void HandleListCard(long _listCard, ref List<Image> _border, ref List<Image> _iconCard)
+    private void HandleListCard(long listCard, ref List<Image> borders, ref List<Image> iconCards)
     {
-        long j = 1000000000;
-        long k0 = _listCard;
-        if (k0 == 0)
+        long place = 1000000000;
+        long rest = listCard;
+        if (rest == 0)
         {
             return;
         }
         // Nine passes only reach the tens place, so the lowest digit of the value is never read.
         for (int i = 1; i <= 9; i++)
         {
-            var k1 = k0 / j;
-            if (k1 >= 1 && k1 <= 4)
+            var digit = rest / place;
+            if (digit >= 1 && digit <= 4)
             {
-                switch (k1 - 1)
+                switch (digit - 1)
                 {
                     case 0:
-                        _border[i - 1].sprite = typeCard[0];
-                        _iconCard[i - 1].sprite = activeIconCard[i - 1];
+                        borders[i - 1].sprite = typeCard[0];
+                        iconCards[i - 1].sprite = activeIconCard[i - 1];
                         break;
                     case 1:
-                        _border[i - 1].sprite = typeCard[1];
-                        _iconCard[i - 1].sprite = activeIconCard[i - 1];
+                        borders[i - 1].sprite = typeCard[1];
+                        iconCards[i - 1].sprite = activeIconCard[i - 1];
                         break;
                     case 2:
-                        _border[i - 1].sprite = typeCard[2];
-                        _iconCard[i - 1].sprite = activeIconCard[i - 1];
+                        borders[i - 1].sprite = typeCard[2];
+                        iconCards[i - 1].sprite = activeIconCard[i - 1];
                         break;
                     case 3:
-                        _border[i - 1].sprite = typeCard[3];
-                        _iconCard[i - 1].sprite = activeIconCard[i - 1];
+                        borders[i - 1].sprite = typeCard[3];
+                        iconCards[i - 1].sprite = activeIconCard[i - 1];
                         break;
                 }
             }
-            k0 %= j;
-            j /= 10;
+            rest %= place;
+            place /= 10;
         }
     }
     /// <summary>
@@ -188,47 +188,47 @@ public class UIFriendLeaderboard : SingletonPopup<UIFriendLeaderboard>
     /// ship i; 1 shows the default skin and 2-4 show Skin1-Skin3. Example: 1200000000 shows ship 1
     /// default, ship 2 in Skin1 and blacks out the other eight.
     /// </summary>
-    private void HandleListSpaceSHip(long listSpaceShip, ref List<Image> _listSpaceShip)
+    private void HandleListSpaceShip(long listSpaceShip, ref List<Image> spaceShipImages)
     {
-        long j = 1000000000;
-        long k0 = listSpaceShip;
+        long place = 1000000000;
+        long rest = listSpaceShip;
         // A zero value returns before the loop, so no ship is blacked out and the images keep
         // their last state.
-        if (k0 == 0)
+        if (rest == 0)
         {
             return;
         }
         for (int i = 1; i <= 10; i++)
         {
-            var k1 = k0 / j;
-            if (k1 >= 0 && k1 <= 4)
+            var digit = rest / place;
+            if (digit >= 0 && digit <= 4)
             {
-                switch (k1)
+                switch (digit)
                 {
                     case 0:
-                        _listSpaceShip[i - 1].color = Color.black;
+                        spaceShipImages[i - 1].color = Color.black;
                         break;
                     case 1:
-                        _listSpaceShip[i - 1].color = Color.white;
-                        _listSpaceShip[i - 1].sprite = skinSpaceShip[i - 1].defaultSkin;
+                        spaceShipImages[i - 1].color = Color.white;
+                        spaceShipImages[i - 1].sprite = skinSpaceShip[i - 1].defaultSkin;
                         break;
                     case 2:
-                        _listSpaceShip[i - 1].color = Color.white;
-                        _listSpaceShip[i - 1].sprite = skinSpaceShip[i - 1].Skin1;
+                        spaceShipImages[i - 1].color = Color.white;
+                        spaceShipImages[i - 1].sprite = skinSpaceShip[i - 1].Skin1;
                         break;
                     case 3:
-                        _listSpaceShip[i - 1].color = Color.white;
-                        _listSpaceShip[i - 1].sprite = skinSpaceShip[i - 1].Skin2;
+                        spaceShipImages[i - 1].color = Color.white;
+                        spaceShipImages[i - 1].sprite = skinSpaceShip[i - 1].Skin2;
                         break;
                     case 4:
-                        _listSpaceShip[i - 1].color = Color.white;
-                        _listSpaceShip[i - 1].sprite = skinSpaceShip[i - 1].Skin3;
+                        spaceShipImages[i - 1].color = Color.white;
+                        spaceShipImages[i - 1].sprite = skinSpaceShip[i - 1].Skin3;
                         break;
 
                 }
             }
-            k0 %= j;
-            j /= 10;
+            rest %= place;
+            place /= 10;
         }
     }
 }

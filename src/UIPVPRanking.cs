@@ -45,7 +45,7 @@ public class UIPVPRanking : MonoBehaviour
 	
 	private bool isGlobal;
 	private PvPBadge current;
-	private int randomBadge;
+	private int badgeTier;
 
 	private void Start()
 	{
@@ -53,9 +53,9 @@ public class UIPVPRanking : MonoBehaviour
 		imgAvatarUserSprite = imgAvatarUser.sprite;
 		int level = RoomManager.GetLevelPvP(PlayerPrefs.GetInt("RankPoint", 0));
 		// Every three PvP levels make one badge tier, 1-based here: level 1-3 gives 1, level 4-6
-		// gives 2. listSprRank is indexed with randomBadge - 1, so it needs one sprite per tier.
-		randomBadge = ((level - 1) / 3) + 1;
-		switch (randomBadge)
+		// gives 2. listSprRank is indexed with badgeTier - 1, so it needs one sprite per tier.
+		badgeTier = ((level - 1) / 3) + 1;
+		switch (badgeTier)
 		{
 			case 1:
 				current = PvPBadge.Bronze;
@@ -80,7 +80,7 @@ public class UIPVPRanking : MonoBehaviour
 		}
 		// A level past 15 gives a tier above 5; the switch then leaves the text unchanged, and
 		// this index needs more than five sprites.
-		imgCurrentRank.sprite = listSprRank[randomBadge - 1];
+		imgCurrentRank.sprite = listSprRank[badgeTier - 1];
 
 		btnGlobal.onClick.AddListener(() => { ClickGlobal(); });
 		btnRank.onClick.AddListener(() => { ClickRank(); });
@@ -142,11 +142,11 @@ public class UIPVPRanking : MonoBehaviour
 		PvPRankUser pvpOwnerRank = new PvPRankUser();
 		pvpOwnerRank.pvpPoint = PlayerPrefs.GetInt("RankPoint", 0);
 		int level = RoomManager.GetLevelPvP(pvpOwnerRank.pvpPoint);
-		int levelBage = (level - 1) / 3;
+		int levelBadge = (level - 1) / 3;
 		// Stars run 1-3 within a tier: level 4 gives tier index 1 with 1 star, and level 6 gives 3
 		// stars.
 		pvpOwnerRank.stars = ((level - 1) % 3) + 1;
-		pvpOwnerRank.badge = (PvPBadge) levelBage;
+		pvpOwnerRank.badge = (PvPBadge) levelBadge;
 		pvpOwnerRank.userId = GAMESTATE.user_id;
 		FiBPvPLeaderBoard.GetOrRandomUserId(ref pvpOwnerRank.id);
 		return pvpOwnerRank;
@@ -167,16 +167,16 @@ public class UIPVPRanking : MonoBehaviour
 			Setimagewithid(imgAvatarUser, GAMESTATE.user_id);
 		// read point pvp current
 		int level = RoomManager.GetLevelPvP(pvpOwnerRank.pvpPoint);
-		int levelBage = (level - 1) / 3;
+		int levelBadge = (level - 1) / 3;
 
 		//init level
 		pvpOwnerRankNext = new PvPRankUser();
 		// The preview is the next level, or the top level itself once reached. At the last level of
 		// a tier it rolls into the next badge: level 3 leads to level 4, one star on the next sprite.
 		int levelNext = Mathf.Min(level + 1, RoomManager.PointDatas.Length - 1);
-		int levelBageNext = (levelNext - 1) / 3;
+		int levelBadgeNext = (levelNext - 1) / 3;
 		pvpOwnerRankNext.stars = ((levelNext - 1) % 3) + 1;
-		pvpOwnerRankNext.badge = (PvPBadge) levelBageNext;
+		pvpOwnerRankNext.badge = (PvPBadge) levelBadgeNext;
 
 		txtNameUser.text = PlayerPrefs.GetString("NameUser", "NoName");
 		// PointDatas is indexed by the level, so it must have an entry for the highest level
@@ -202,8 +202,8 @@ public class UIPVPRanking : MonoBehaviour
 			listStarUserNext[i].SetActive(true);
 		}
 
-		imgBadgeUser.sprite = listSprRank[levelBage];
-		imgBadgeUserNext.sprite = listSprRank[levelBageNext];
+		imgBadgeUser.sprite = listSprRank[levelBadge];
+		imgBadgeUserNext.sprite = listSprRank[levelBadgeNext];
 	}
 
 	public PvPRankUser GetUserPvPInfo()
@@ -216,8 +216,8 @@ public class UIPVPRanking : MonoBehaviour
 		result.stars = ((level - 1) % 3) + 1;
 		// The tier is 1-based here; the switch maps tiers 1-5 to badges. Any other tier leaves
 		// result.badge at its default.
-		int levelBage = ((level - 1) / 3) + 1;
-		switch(levelBage)
+		int levelBadge = ((level - 1) / 3) + 1;
+		switch(levelBadge)
 		{
 		case 1:
 			result.badge = PvPBadge.Bronze;
@@ -323,7 +323,7 @@ public class UIPVPRanking : MonoBehaviour
 		
 		// Every row on this tab shows the viewer's own badge, since the query only asks for
 		// players of the same rank.
-		listPlayer[i].imgRank.sprite = listSprRank[randomBadge - 1];
+		listPlayer[i].imgRank.sprite = listSprRank[badgeTier - 1];
 
 		listPlayer[i].gameObject.SetActive(true);
     }

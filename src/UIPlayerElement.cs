@@ -19,14 +19,14 @@ public class UIPlayerElement : MonoBehaviour
 
 	public string facebookId { get; set; }
 
-	private Sprite avatarTex;
+	private Sprite defaultAvatar;
 
 	private ProfileBehaviour mProfileBehaviour;
 
 	private void Start()
 	{
 		// Keeps the prefab's sprite so ResetAvatar can restore it after a downloaded avatar.
-		avatarTex = imgAvatar.sprite;
+		defaultAvatar = imgAvatar.sprite;
 
 		if (txtNumber != null)
 		{
@@ -40,7 +40,7 @@ public class UIPlayerElement : MonoBehaviour
 
 	public void ResetAvatar()
 	{
-		imgAvatar.sprite = avatarTex;
+		imgAvatar.sprite = defaultAvatar;
 	}
 
 	public void OnAvatarClick()

@@ -13,7 +13,7 @@ public class WorldCupFlag : MonoBehaviour
 	{
 		// The upper bound is exclusive, so indices 0 to 30 are used and the flag array needs at
 		// least 31 entries.
-		int num = UnityEngine.Random.Range(0, 31);
-		spriteFlag.sprite = flag[num];
+		int flagIndex = UnityEngine.Random.Range(0, 31);
+		spriteFlag.sprite = flag[flagIndex];
 	}
 }
