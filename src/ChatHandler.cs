@@ -372,14 +372,14 @@ public class ChatHandler : MonoBehaviour, IChatClientListener{
 		ChannelData channel = ChannelData.Parse(realChannelName);	
 		ChatUserData senderData = ChatUserData.Parse(sender);
 
-		MessageData mess = MessageData.Parse((string)(message));
+		MessageData messageData = MessageData.Parse((string)(message));
 		// A friend request is queued only once and never from self or an existing friend; its
 		// Facebook id comes from the message body.
-		if(mess.cmd == MessageCmd.FriendRequest) {
+		if(messageData.cmd == MessageCmd.FriendRequest) {
 			if(!IsFriend(senderData) &&
 				!IsItMe(senderData) &&
 				!IsWaitingRequestAccept(senderData)) {
-				senderData.fbId = mess.fbId;
+				senderData.fbId = messageData.fbId;
 				waitingRequestList.Add(senderData);
 				if(FriendRequestDelegate != null) {
 					FriendRequestDelegate(senderData);
@@ -387,8 +387,8 @@ public class ChatHandler : MonoBehaviour, IChatClientListener{
 			}
 		} else {
 			if(PrivateMessagesDelegate != null) {
-				channel.fbId = mess.fbId;
-				PrivateMessagesDelegate(channel, senderData, mess);
+				channel.fbId = messageData.fbId;
+				PrivateMessagesDelegate(channel, senderData, messageData);
 			}
 		}
 	}
